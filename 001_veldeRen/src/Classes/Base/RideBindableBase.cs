@@ -1,0 +1,35 @@
+using veldeRen.Application.Contracts;
+using veldeRen.Customs;
+using veldeRen.Domain.Enums.Common;
+using veldeRen.Navigation.Interfaces;
+
+namespace veldeRen.Classes.Base
+{
+    public class RideBindableBase : VeldeRenBindableBase
+    {
+
+        /// <summary>
+        /// Base view model for ride screens; derived classes assign the start and end ride
+        /// commands.
+        /// </summary>
+        public RideBindableBase(
+            IETollNavigationService veldeRenNavigationService,
+            ITimeConsumingOperationService timeConsumingOperationService)
+            : base()
+        {
+            GoToMessagesCommand = new ApplicationCommand(async () =>
+            {
+                // The loader wraps navigation so repeated taps during a pending operation navigate
+                // back instead of stacking pages.
+                await timeConsumingOperationService.PerformWithLoader(async () =>
+                {
+                    await veldeRenNavigationService.NavigateAsync(PageNames.Messages);
+                }, navigateBackIfTimeConsumingOperationInProgress: true);
+            });
+        }
+
+        public ApplicationCommand GoToMessagesCommand { get; }
+        public ApplicationCommand StartRideCommand { get; protected set; }
+        public ApplicationCommand EndRideCommand { get; protected set; }
+    }
+}

@@ -1,0 +1,32 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Text.Json;
+using System.Text.Json.Serialization;
+using veldeRen.Helpers.Interfaces;
+
+namespace veldeRen.Helpers;
+
+[ExcludeFromCodeCoverage]
+public class JsonHelper : IJsonHelper
+{
+    /// <summary>
+    /// Preserve writes $id and $ref markers, so shared or cyclic references serialize without
+    /// failing, and the output is indented.
+    /// </summary>
+    public string Serialize(object toSerialize)
+    {
+        var serialized = JsonSerializer.Serialize(toSerialize, new JsonSerializerOptions()
+        {
+            WriteIndented = true,
+            ReferenceHandler = ReferenceHandler.Preserve,
+        });
+        return serialized;
+    }
+
+    public T Deserialize<T>(string json)
+    {
+        // Uses default options, so the reference markers written by Serialize are not resolved
+        // here.
+        var deserialized = JsonSerializer.Deserialize<T>(json);
+        return deserialized;
+    }
+}

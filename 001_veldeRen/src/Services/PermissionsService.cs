@@ -1,0 +1,35 @@
+using System.Diagnostics.CodeAnalysis;
+using veldeRen.Services.Interfaces;
+using Microsoft.Maui.ApplicationModel;
+
+namespace veldeRen.Services;
+
+/// <summary>
+///     Represents a service that can request known and unknown permissions in a crossplatform application.
+/// </summary>
+[ExcludeFromCodeCoverage]
+public class PermissionsService : IPermissionsService
+{
+    /// <summary>
+    ///     Check if the user previously granted access to a given permission.
+    /// </summary>
+    /// <typeparam name="T"></typeparam>
+    /// <returns><see cref="PermissionStatus" />.</returns>
+    public async Task<PermissionStatus> GetPermissionsAsync<T>() where T : Permissions.BasePermission, new()
+    {
+        // Only checks the current status; it never shows a system prompt to the user.
+        return await Permissions.CheckStatusAsync<T>();
+    }
+
+    /// <summary>
+    ///     Request permissions asynchronously.
+    /// </summary>
+    /// <typeparam name="T"></typeparam>
+    /// <returns><see cref="PermissionStatus" />.</returns>
+    public Task<PermissionStatus> RequestPermissionAsync<T>() where T : Permissions.BasePermission, new()
+    {
+        // May show a system permission prompt, so callers should expect user interaction before
+        // the task completes.
+        return Permissions.RequestAsync<T>();
+    }
+}

@@ -1,0 +1,19 @@
+using veldeRen.Classes.Base;
+using veldeRen.Layouts;
+using Microsoft.Maui.Controls;
+using System.Diagnostics.CodeAnalysis;
+
+namespace veldeRen.Views.Account;
+
+[ExcludeFromCodeCoverage]
+[XamlCompilation(XamlCompilationOptions.Skip)]
+public partial class AccountVehicleList : VeldeRenPage
+{
+    /// <summary>
+    /// The vehicle list is built from XAML parsed at run time, as compilation is skipped.
+    /// </summary>
+    public AccountVehicleList()
+    {
+        InitializeComponent();
+    }
+}

@@ -1,0 +1,21 @@
+namespace veldeRen.Views.Account;
+
+using CommunityToolkit.Maui.Core;
+using CommunityToolkit.Maui.Core.Extensions;
+using CommunityToolkit.Maui.Extensions;
+using veldeRen.Classes;
+using veldeRen.Classes.Base;
+using veldeRen.Helpers;
+using veldeRen.Mobile.Shared.ViewModels;
+using Microsoft.Maui.Controls;
+using System.Diagnostics.CodeAnalysis;
+
+[ExcludeFromCodeCoverage]
+public partial class BillingAccountDetails : VeldeRenPanelPage
+{
+	public BillingAccountDetails()
+	{
+		// Builds the controls declared in the markup; named elements stay null until this runs.
+		InitializeComponent();
+    }
+}

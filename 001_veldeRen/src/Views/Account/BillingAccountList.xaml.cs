@@ -1,0 +1,14 @@
+using veldeRen.Classes.Base;
+using System.Diagnostics.CodeAnalysis;
+
+namespace veldeRen.Views.Account;
+
+[ExcludeFromCodeCoverage]
+public partial class BillingAccountList : VeldeRenPage
+{
+    public BillingAccountList()
+	{
+        // Loads the page's XAML; named elements are null until this runs.
+        InitializeComponent();
+    }
+}

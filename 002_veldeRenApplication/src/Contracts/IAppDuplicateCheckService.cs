@@ -1,0 +1,6 @@
+namespace veldeRen.Application.Contracts;
+
+public interface IAppDuplicateCheckService
+{
+    Task<bool> IsAppDuplicatedAsync();
+}

@@ -1,0 +1,8 @@
+namespace veldeRen.Application.Contracts;
+
+public interface IBiometricsService
+{
+    Task<bool> AuthenticateAsync();
+    Task<bool> BiometricsAvailableAsync();
+    Task<bool> BiometricsBlockedOrNotConfiguredAsync();
+}

@@ -1,0 +1,7 @@
+namespace veldeRen.Application.Contracts;
+
+public interface ICloudMessagingService
+{
+    Task CheckIfValidAsync();
+    Task<string> GetTokenAsync();
+}

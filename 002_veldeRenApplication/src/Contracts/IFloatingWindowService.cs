@@ -1,0 +1,7 @@
+namespace veldeRen.Application.Contracts;
+
+public interface IFloatingWindowService
+{
+    void StartService();
+    void StopService();
+}

@@ -1,0 +1,15 @@
+using veldeRen.Application.Models;
+
+namespace veldeRen.Application.Contracts;
+
+public interface ILoadingPopupService
+{
+    bool IsLoaderVisible { get; }
+
+    Task ShowLoaderAsync(LoadingPopupModel loadingPopupModel);
+    void ResetPopupToInitial();
+    void ChangeLoadingPopup(LoadingPopupModel loadingPopupModel);
+
+    Task HideLoaderAsync();
+    Task ShowLastLoaderAsync();
+}

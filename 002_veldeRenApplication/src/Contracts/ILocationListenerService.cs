@@ -1,0 +1,7 @@
+namespace veldeRen.Application.Contracts;
+
+public interface ILocationListenerService
+{
+    void StartListeningChanges(bool restartIfListening = false);
+    void StopListeningChanges();
+}

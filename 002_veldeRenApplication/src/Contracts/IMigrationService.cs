@@ -1,0 +1,7 @@
+namespace veldeRen.Application.Contracts;
+
+public interface IMigrationService
+{
+    Task<bool> ShouldMigrateAsync();
+    Task MigrateAsync();
+}

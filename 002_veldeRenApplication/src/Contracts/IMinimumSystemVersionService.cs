@@ -1,0 +1,6 @@
+namespace veldeRen.Application.Contracts;
+
+public interface IMinimumSystemVersionService
+{
+    bool IsCurrentSystemVersionSupported(string minimumSystemVersion);
+}

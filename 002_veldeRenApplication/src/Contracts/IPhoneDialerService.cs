@@ -1,0 +1,6 @@
+namespace veldeRen.Application.Contracts;
+
+public interface IPhoneDialerService
+{
+    void Call(string number);
+}

@@ -1,0 +1,6 @@
+namespace veldeRen.Application.Contracts;
+
+public interface IRepositoryEncryptionService
+{
+    byte[] GetEncryptionKey();
+}

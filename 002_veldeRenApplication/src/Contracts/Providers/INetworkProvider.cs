@@ -1,0 +1,12 @@
+using veldeRen.Application.EventArgs;
+
+namespace veldeRen.Application.Contracts.Providers;
+
+public interface INetworkProvider
+{
+    event EventHandler<ConnectivityStateChangedEventArgs> ConnectivityStateChangedEvent;
+
+    void ConfirmInternetIsConnected();
+
+    bool IsInternetConnected { get; }
+}

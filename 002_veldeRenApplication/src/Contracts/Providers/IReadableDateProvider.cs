@@ -1,0 +1,6 @@
+namespace veldeRen.Application.Contracts.Providers;
+
+public interface IReadableDateProvider
+{
+    string GetReadableDateComparedWithNow(DateTime dateToUse);
+}

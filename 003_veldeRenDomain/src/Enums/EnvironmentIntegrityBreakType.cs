@@ -1,0 +1,15 @@
+namespace veldeRen.Domain.Enums;
+
+/// <summary>
+/// Explicit values 0 to 6; DuplicateDetected, at zero, is also the default.
+/// </summary>
+public enum EnvironmentIntegrityBreakType
+{
+    DuplicateDetected = 0,
+    FakeLocationDetected = 1,
+    GpsDisabled = 2,
+    InvalidTimeDetected = 3,
+    ConfiguredVehicleDeleted = 4,
+    AirplaneModeEnabled = 5,
+    BackgroundFetchDisabled = 6
+}

@@ -1,0 +1,11 @@
+namespace veldeRen.Domain.Enums;
+
+/// <summary>
+/// Sha256 is zero and therefore the default value.
+/// </summary>
+public enum HashType
+{
+    Sha256,
+    Sha384,
+    Sha512
+}

@@ -1,0 +1,28 @@
+namespace veldeRen.Domain.Enums;
+
+public enum HistoryItemType
+{
+    /// <summary>
+    /// Consecutive hex values 0 to 18, e.g. 0x0000000a is 10 and 0x0000000B is 11; digit case does
+    /// not matter.
+    /// </summary>
+    RideStartTolled = 0x00000000,
+    RideEndTolled = 0x00000001,
+    RideStartSent = 0x00000002,
+    RideEndSent = 0x00000003,
+    SentStart = 0x00000004,
+    SentEnd = 0x00000005,
+    SentCancel = 0x00000006,
+    MonitoringDeviceChanged = 0x00000007,
+    TrailerWeightExceeded = 0x00000008,
+    TrailerWeightNotExceeded = 0x00000009,
+    PrePaidTopUp = 0x0000000a,
+    BatteryLow = 0x0000000B,
+    BatteryGood = 0x0000000C,
+    GpsLow = 0x0000000D,
+    GpsGood = 0x0000000E,
+    InternetLow = 0x0000000F,
+    InternetGood = 0x00000010,
+    FakeGpsDetected = 0x00000011,
+    Unknown = 0x00000012,
+}

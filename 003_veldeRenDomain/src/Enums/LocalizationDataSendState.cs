@@ -1,0 +1,12 @@
+namespace veldeRen.Domain.Enums;
+
+/// <summary>
+/// Ok is zero and the default; Unknown is 3, not zero.
+/// </summary>
+public enum LocalizationDataSendState
+{
+    Ok,
+    Warning,
+    Error,
+    Unknown
+}

@@ -1,0 +1,11 @@
+namespace veldeRen.Domain.Enums;
+
+/// <summary>
+/// Info is zero and therefore the default value.
+/// </summary>
+public enum NotificationType
+{
+    Info,
+    Warning,
+    Critical
+}

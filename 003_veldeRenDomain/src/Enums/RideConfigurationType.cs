@@ -1,0 +1,11 @@
+namespace veldeRen.Domain.Enums;
+
+/// <summary>
+/// Mixed is its own value, not a combination of flags; Tolled is the default.
+/// </summary>
+public enum RideConfigurationType
+{
+    Tolled,
+    Sent,
+    Mixed
+}

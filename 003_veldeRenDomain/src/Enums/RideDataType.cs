@@ -1,0 +1,14 @@
+namespace veldeRen.Domain.Enums;
+
+public enum RideDataType
+{
+    Location,
+    Start,
+    End,
+    GpsOnline,
+    GpsOffline,
+    GpsLow,
+    FakeGpsDetected,
+    WeightCategoryIncreaseOn,
+    WeightCategoryIncreaseOff
+}

@@ -1,0 +1,9 @@
+namespace veldeRen.Domain.Enums;
+
+/// <summary>
+/// Sole member, value zero, so the default is VehicleLicensePlateNumber.
+/// </summary>
+public enum SentGroupType
+{
+    VehicleLicensePlateNumber
+}

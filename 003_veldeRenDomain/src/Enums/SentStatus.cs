@@ -1,0 +1,11 @@
+namespace veldeRen.Domain.Enums;
+
+/// <summary>
+/// NonActive is zero, so an unset status reads as NonActive.
+/// </summary>
+public enum SentStatus
+{
+    NonActive,
+
+    Active
+}

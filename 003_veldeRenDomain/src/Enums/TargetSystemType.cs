@@ -1,0 +1,10 @@
+namespace veldeRen.Domain.Enums;
+
+/// <summary>
+/// Same bit values as RideTargetSystems.Tolled and Sent, but not marked as flags.
+/// </summary>
+public enum TargetSystemType
+{
+    TargetSystemTolledOrLight = 0b_0000_0000_0000_0000_0000_0000_0000_0001,
+    TargetSystemSent = 0b_0000_0000_0000_0000_0000_0000_0000_0010
+}

@@ -1,0 +1,10 @@
+namespace veldeRen.Domain.Enums;
+
+/// <summary>
+/// Halfway is zero and the default; Timeout is 1.
+/// </summary>
+public enum TimerMilestone
+{
+    Halfway,
+    Timeout
+}

@@ -1,0 +1,13 @@
+namespace veldeRen.Domain.Enums;
+
+/// <summary>
+/// Available is zero, so an unset status reads as Available.
+/// </summary>
+public enum VehicleAvailabilityStatus
+{
+    Available,
+
+    RecentVehicleChangedToNull,
+
+    VehicleChanged
+}

@@ -1,0 +1,239 @@
+using System;
+using System.Threading.Tasks;
+using System.Linq;
+using System.Globalization;
+
+using MediatR;
+
+using veldeRen.Domain.Enums;
+using veldeRen.Domain.Models.RideHistory;
+using veldeRen.Domain.Models.RideConfiguration;
+
+using veldeRen.Application.Contracts.Infrastructure;
+using veldeRen.Application.Features.RideHistory.Commands.Add;
+
+namespace veldeRen.Infrastructure.Services;
+
+public class RideHistoryEventsService : IRideHistoryEventsService
+{
+	/// <summary>
+	/// Flags are stored as these exact lowercase strings, not as booleans, so readers of the
+	/// serialized data must compare text.
+	/// </summary>
+	public static string ConstTrue { get; } = "true";
+	const string ConstFalse = "false";
+	const string ConstTolled = "TOLLED";
+	const string ConstSent = "SENT";
+
+
+	IMediator mx;
+	IRideConfigurationService my;
+	Application.Contracts.Providers.ISerializationProvider mz;
+
+
+	public RideHistoryEventsService (
+		IMediator mediator,
+		IRideConfigurationService rideConfigurationService,
+		Application.Contracts.Providers.ISerializationProvider serializationProvider
+
+	)
+	{
+		mx = mediator;
+		my = rideConfigurationService;
+		mz = serializationProvider;
+	}
+
+
+	public async Task CreateStartJourneyAsync (long timestamp) 
+		=> await CreateTolledRideHistory (timestamp, HistoryItemType.TOLLED_RIDE_STARTED);
+
+	public async Task CreateEndJourneyAsync (long timestamp) 
+		=> await CreateTolledRideHistory (timestamp, HistoryItemType.TOLLED_RIDE_COMPLETED);
+
+	public async Task CreateStartSentAsync (long timestamp) 
+		=> await CreateSentRideHistory (timestamp, HistoryItemType.SENT_TOUR_STARTED);
+
+	public async Task CreateStopSentAsync (long timestamp) 
+		=> await CreateSentRideHistory (timestamp, HistoryItemType.SENT_TOUR_COMPLETED);
+
+	public async Task CreateStartSentAsync (long timestamp, string sentNumber) 
+		=> await CreateSentSpecificRideHistory (timestamp, sentNumber, HistoryItemType.SENT_SERVICE_STARTED);
+
+	public async Task CreateCancelSentAsync (long timestamp, string sentNumber) 
+		=> await CreateSentSpecificRideHistory (timestamp, sentNumber, HistoryItemType.SENT_SERVICE_CANCELED_BEFORE_EXECUTION);
+
+	public async Task CreateStopSentAsync (long timestamp, string sentNumber) 
+		=> await CreateSentSpecificRideHistory (timestamp, sentNumber, HistoryItemType.SENT_SERVICE_COMPLETED);
+
+	/// <summary>
+	/// Status events take their time from the device clock at the moment of the call and carry no
+	/// extra data, unlike ride events whose timestamp comes from the caller.
+	/// </summary>
+	public async Task CreateTrailerWeightExceededAsync ()
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.TRAILER_WEIGHT_EXCEEDED));
+
+	public async Task CreateTrailerWeightNotExceededAsync ()
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.TRAILER_WEIGHT_NOT_EXCEEDED));
+
+	public async Task CreateBatteryLowAsync ()
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.BATTERY_LOW));
+
+	public async Task CreateBatteryGoodAsync ()
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.BATTERY_GOOD));
+
+	public async Task CreateGpsLowAsync ()
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.GPS_SIGNAL_LOW));
+
+	public async Task CreateGpsGoodAsync ()
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.GPS_SIGNAL_GOOD));
+
+	public async Task CreateInternetLowAsync ()
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.INTERNET_CONNECTION_LOW));
+
+	public async Task CreateInternetGoodAsync ()
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.INTERNET_CONNECTION_GOOD));
+
+	public async Task CreateFakeGpsDetectedAsync ()
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.FAKE_GPS_DETECTED));
+
+
+	/// <summary>
+	/// Milliseconds since the Unix epoch taken from local wall-clock time rather than UTC, so the
+	/// value is shifted by the device's UTC offset; e.g. at 12:00 local in UTC+2 it equals the
+	/// epoch count for 12:00 UTC.
+	/// </summary>
+	long GetCurrentTimeForHistoryRecords ()
+		=> (long)(DateTime.Now - DateTime.UnixEpoch).TotalMilliseconds;
+	/// <summary>
+	/// Null counts as false, so an uninitialized flag and an explicit false serialize the same way
+	/// and cannot be told apart afterwards.
+	/// </summary>
+	string GetBoolValueAsString (bool? value)
+		=> value != null && (bool)value ? ConstTrue : ConstFalse;
+
+
+
+
+	/// <summary>
+	/// A tolled start or end is recorded only while a ride configuration exists; otherwise the call
+	/// returns without writing anything.
+	/// </summary>
+	async Task CreateTolledRideHistory (long timestamp, HistoryItemType historyItemType)
+	{
+		var rideConfiguration = my.GetRideConfiguration ();
+		if (rideConfiguration == null)
+			return;
+
+		var rideData = CreateTolledRideData (rideConfiguration);
+
+		await mx.Send (new AddRideHistoryCommand (
+			timestamp: timestamp,
+			itemType: historyItemType,
+			extraData: mz.Serialize (rideData)));
+	}
+
+	/// <summary>
+	/// Tour start and stop events do not read the configuration and carry only the ride type, so
+	/// they are written even when no configuration is loaded.
+	/// </summary>
+	async Task CreateSentRideHistory (long timestamp, HistoryItemType historyItemType)
+	{
+		var rideData = new RideHistoryRideData {
+			RideType = ConstSent,
+		};
+
+		await mx.Send (new AddRideHistoryCommand (
+			timestamp: timestamp,
+			itemType: historyItemType,
+			extraData: mz.Serialize (rideData)));
+	}
+
+	async Task CreateSentSpecificRideHistory (long timestamp, string sentNumber, HistoryItemType historyItemType)
+	{
+		var rideConfiguration = my.GetRideConfiguration ();
+		// An unknown configuration or a null or empty shipment number writes no entry at all; the
+		// caller is not told that nothing was recorded.
+		if (rideConfiguration == null || string.IsNullOrEmpty (sentNumber))
+			return;
+
+		// Searches every item of every list and takes the first whose number matches, so a
+		// duplicated number always resolves to the earliest one. A missing config or list
+		// short-circuits to null, but a list entry with null Items would throw inside SelectMany.
+		var sent = rideConfiguration
+			.SENTConfig?
+			.SentList?
+			.SelectMany (x => x.Items)
+			.FirstOrDefault (x => x.SentNumber == sentNumber);
+
+		if (sent == null)
+			return;
+
+		var rideData = CreateSpecificSentData (sent);
+
+		await mx.Send (new AddRideHistoryCommand (
+			timestamp: timestamp,
+			itemType: historyItemType,
+			extraData: mz.Serialize (rideData)));
+	}
+
+
+	RideHistoryRideData CreateTolledRideData (RideConfiguration rideConfiguration)
+	{
+		var rideData = new RideHistoryRideData
+		{
+			AccountInfo = new() {
+				BalanceIsInitialized = GetBoolValueAsString (rideConfiguration.Vehicle?.BillingAccount?.BalanceInfo?.IsInitialized),
+				BalanceValue = rideConfiguration.Vehicle?.BillingAccount?.BalanceInfo?.Value.ToString (CultureInfo.InvariantCulture),
+				Type = rideConfiguration.Vehicle?.BillingAccount?.Type
+			},
+			CategoryIncrease = GetBoolValueAsString (rideConfiguration.WeightCategoryIncreased),
+			Vehicle = new () {
+				Brand = rideConfiguration.Vehicle?.Brand,
+				Category = rideConfiguration.Vehicle?.Category.ToString (CultureInfo.InvariantCulture),
+				EmissionClass = rideConfiguration.Vehicle?.EmissionClass,
+				LicensePlate = rideConfiguration.Vehicle?.LicensePlateNumber,
+				Model = rideConfiguration.Vehicle?.Model,
+				WeightCategory = rideConfiguration.Vehicle?.WeightCategory.ToString (CultureInfo.InvariantCulture),
+				Co2EmissionClass = rideConfiguration.Vehicle?.Co2EmissionClass?.ToString (CultureInfo.InvariantCulture),
+			},
+			MonitoringData = new MonitoringData (),
+			RideType = ConstTolled
+		};
+
+		return rideData;
+	}
+
+	/// <summary>
+	/// Address objects are always created; when an address is missing, each of its fields
+	/// serializes as null instead of the address being dropped.
+	/// </summary>
+	RideHistorySpecificSentData CreateSpecificSentData (SentItem sent)
+	{
+		var data = new RideHistorySpecificSentData {
+			SentNumber = sent.SentNumber,
+			StartTimestamp = sent.StartTimestamp.ToString (CultureInfo.InvariantCulture),
+			EndTimestamp = sent.EndTimestamp.ToString (CultureInfo.InvariantCulture),
+			DeliveryAddress = new () {
+				City = sent.DeliveryAddress?.City,
+				Country = sent.DeliveryAddress?.Country,
+				HouseNumber = sent.DeliveryAddress?.HouseNumber,
+				Latitude = sent.DeliveryAddress?.Latitude.ToString (CultureInfo.InvariantCulture),
+				Longitude = sent.DeliveryAddress?.Longitude.ToString (CultureInfo.InvariantCulture),
+				PostalCode = sent.DeliveryAddress?.PostalCode,
+				Street = sent.DeliveryAddress?.Street,
+			},
+			LoadingAddress =  new () {
+				City = sent.LoadingAddress?.City,
+				Country = sent.LoadingAddress?.Country,
+				HouseNumber = sent.LoadingAddress?.HouseNumber,
+				Latitude = sent.LoadingAddress?.Latitude.ToString (CultureInfo.InvariantCulture),
+				Longitude = sent.LoadingAddress?.Longitude.ToString (CultureInfo.InvariantCulture),
+				PostalCode = sent.LoadingAddress?.PostalCode,
+				Street = sent.LoadingAddress?.Street,
+			},
+			MonitoringData = new MonitoringData ()
+		};
+
+		return data;
+	}
+}

@@ -1,0 +1,43 @@
+using Android.Media;
+using Microsoft.Maui;
+using Microsoft.Maui.Controls;
+using Microsoft.Maui.Devices;
+using Microsoft.Maui.Handlers;
+
+namespace Components.MAUI.Controls;
+
+/// <summary>
+/// SwipeView that closes its open swipe items after the screen orientation changes.
+/// </summary>
+public class FixedSwipeView : SwipeView
+{
+    private DisplayOrientation _currentOrientation;
+    public FixedSwipeView()
+    {
+        _currentOrientation = DeviceDisplay.Current.MainDisplayInfo.Orientation;
+        // Appended to the shared mapper, so each new instance adds an entry run for every
+        // SwipeView.
+        SwipeViewHandler.Mapper.AppendToMapping(nameof(Width), OnWidthPropertyChanged);
+    }
+
+    public static readonly BindableProperty AutoCloseProperty =
+    BindableProperty.Create(nameof(AutoClose), typeof(bool), typeof(FixedSwipeView), default(bool));
+
+    public bool AutoClose
+    {
+        get => (bool)GetValue(AutoCloseProperty);
+        set => SetValue(AutoCloseProperty, value);
+    }
+
+    private void OnWidthPropertyChanged(ISwipeViewHandler handler, ISwipeView swipeView)
+    {
+        // Width changes without an orientation change leave the swipe state alone.
+        if (_currentOrientation == DeviceDisplay.Current.MainDisplayInfo.Orientation)
+            return;
+
+        // Closes without animation before the stored orientation is refreshed.
+        swipeView.RequestClose(new SwipeViewCloseRequest(false));
+        _currentOrientation = DeviceDisplay.Current.MainDisplayInfo.Orientation;
+
+    }
+}

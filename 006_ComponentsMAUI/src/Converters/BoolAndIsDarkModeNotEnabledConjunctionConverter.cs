@@ -1,0 +1,25 @@
+using System.Globalization;
+
+namespace Components.MAUI.Converters;
+
+/// <summary>
+/// True only when the bound bool is true and dark mode is off; non-bool input gives false.
+/// ConvertBack throws, so bind one-way.
+/// </summary>
+public class BoolAndIsDarkModeNotEnabledConjunctionConverter : IValueConverter
+{
+    public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+    {
+        if (value is not bool b)
+        {
+            return false;
+        }
+
+        return b && Settings.Settings.DarkModeEnabled is false;
+    }
+
+    public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+    {
+        throw new NotImplementedException();
+    }
+}

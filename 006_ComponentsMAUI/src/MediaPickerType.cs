@@ -1,0 +1,10 @@
+namespace Components.MAUI;
+
+/// <summary>
+/// Kind of media to pick.
+/// </summary>
+public enum MediaPickerType
+{
+    Photo,
+    Video,
+}
