@@ -62,8 +62,12 @@ using Plugin.Firebase.Auth;
 using Plugin.Firebase.CloudMessaging;
 using Plugin.Firebase.Crashlytics;
 using Plugin.Firebase.RemoteConfig;
+using Prism;
 using Prism.Ioc;
 using Prism.Navigation;
+using CommunityToolkit.Maui;
+using Components.MAUI;
+using Mopups.Hosting;
 
 #if ANDROID
 using Android.Runtime;
@@ -76,6 +80,28 @@ namespace veldeRen;
 public static class MauiProgram
 {
     private const string ValidatorName = "Validator";
+
+    public static MauiApp CreateMauiApp()
+    {
+        var builder = MauiApp.CreateBuilder();
+
+        builder
+            .UseMauiApp<App>()
+            .UsePrism(prism => prism
+                .RegisterTypes(RegisterTypes)
+                .OnAppStart(OnAppStartNavigationAsync))
+            .UseMauiCommunityToolkit()
+            .ConfigureMopups()
+            .UseMauiMaps()
+            .UseLocalNotification()
+            .UseComponentsMaui(clientAppLocalizationResourceManager: Resources.Localization.Localization.ResourceManager)
+            .ConfigureFonts(RegisterFonts)
+            .RegisterFirebaseServices();
+
+        ConfigureServices(builder.Services);
+
+        return builder.Build();
+    }
 
     private static void RegisterTypes(IContainerRegistry containerRegistry)
     {

@@ -113,8 +113,8 @@ namespace veldeRen.Infrastructure
 
         public bool IsBiometricAuthOn
         {
-            get => GetBoolValue(Setting.BiometricAuthenticationEnabled, true);
-            set => SaveValue(Setting.BiometricAuthenticationEnabled, value, true);
+            get => GetBoolValue(Setting.IsBiometricAuthOn, true);
+            set => SaveValue(Setting.IsBiometricAuthOn, value, true);
         }
 
         public bool SkipDriverWarning
@@ -171,11 +171,11 @@ namespace veldeRen.Infrastructure
             // Getter and setter must name the same Android preferences file, or the value is
             // written and read in different places.
             get => GetStringValue(
-                setting: Setting.SelectedLanguageIso2,
+                setting: Setting.SelectedLanguage,
                 iosUserDefaults: true,
                 androidPreferencesFileName: AndroidLanguageSettingsFileName);
             set => SaveValue(
-                setting: Setting.SelectedLanguageIso2,
+                setting: Setting.SelectedLanguage,
                 value: value,
                 iosUserDefaults: true,
                 androidPreferencesFileName: AndroidLanguageSettingsFileName);
@@ -195,26 +195,26 @@ namespace veldeRen.Infrastructure
 
         public int PinAuthenticationErrorsCounter
         {
-            get => GetIntValue(Setting.PinAuthenticationErrorsCounter);
-            set => SaveValue(Setting.PinAuthenticationErrorsCounter, value);
+            get => GetIntValue(Setting.PinAuthenticationErrorCounter);
+            set => SaveValue(Setting.PinAuthenticationErrorCounter, value);
         }
 
         public DateTime? PinAuthenticationLockDateTime
         {
-            get => GetDateTimeValue(Setting.PinAuthenticationLockDateTime);
-            set => SaveValue(Setting.PinAuthenticationLockDateTime, value);
+            get => GetDateTimeValue(Setting.PinAuthenticationLockDate);
+            set => SaveValue(Setting.PinAuthenticationLockDate, value);
         }
 
         public int PasswordAuthenticationErrorsCounter
         {
-            get => GetIntValue(Setting.PasswordAuthenticationErrorsCounter);
-            set => SaveValue(Setting.PasswordAuthenticationErrorsCounter, value);
+            get => GetIntValue(Setting.PasswordAuthenticationErrorCounter);
+            set => SaveValue(Setting.PasswordAuthenticationErrorCounter, value);
         }
 
         public DateTime? PasswordAuthenticationLockDateTime
         {
-            get => GetDateTimeValue(Setting.PasswordAuthenticationLockDateTime);
-            set => SaveValue(Setting.PasswordAuthenticationLockDateTime, value);
+            get => GetDateTimeValue(Setting.PasswordAuthenticationLockDate);
+            set => SaveValue(Setting.PasswordAuthenticationLockDate, value);
         }
 
         public string PinSalt
@@ -234,13 +234,13 @@ namespace veldeRen.Infrastructure
             // Cast without range check: a stored integer outside ThemeOption's members comes back
             // as an undefined enum value, and unparsable text as 0.
             get => (ThemeOption)GetIntValue(
-                setting: Setting.SelectedThemeOption,
+                setting: Setting.SelectedTheme,
                 iosUserDefaults: true,
                 androidPreferencesFileName: "app_mode_settings");
             // Bypasses the int SaveValue helper because that overload cannot pass an Android
             // preferences file name.
             set => _safeStoreService.SaveValue(
-                setting: Setting.SelectedThemeOption,
+                setting: Setting.SelectedTheme,
                 value: ((int)value).ToString(Domain.Settings.DefaultCulture),
                 iosUserDefaults: true,
                 androidPreferencesFileName: "app_mode_settings");
@@ -284,8 +284,8 @@ namespace veldeRen.Infrastructure
 
         public string SelectedEnvironmentSettings
         {
-            get => GetStringValue(Setting.SelectedEnvironment, true);
-            set => SaveValue(Setting.SelectedEnvironment, value, true);
+            get => GetStringValue(Setting.SelectedEnvironmentSettings, true);
+            set => SaveValue(Setting.SelectedEnvironmentSettings, value, true);
         }
 
         public int? AcceptedVersion
@@ -306,8 +306,8 @@ namespace veldeRen.Infrastructure
         {
             // Nothing stored returns null; stored text that is not valid JSON makes JsonConvert
             // throw.
-            get => GetObjectValue<Domain.Models.Location.VeldeRenLocation>(Setting.LastKnownLocation, null);
-            set => SaveObjectValue(Setting.LastKnownLocation, value);
+            get => GetObjectValue<Domain.Models.Location.VeldeRenLocation>(Setting.LastStoredLocation, null);
+            set => SaveObjectValue(Setting.LastStoredLocation, value);
         }
 
         public bool SkipChargerRecommendation

@@ -7,13 +7,18 @@ using Mopups.Services;
 namespace veldeRen.Popups;
 
 /// <summary>
-/// Base view model for pop-ups; derived classes must assign CloseCommand themselves.
+/// Base view model for pop-ups; CloseCommand pops the top popup unless a derived class replaces it.
 /// </summary>
 public class PopupBaseVM : VeldeRenBindableBase
 {
+    public PopupBaseVM(IETollPopupNavigationService popupNavigation)
+    {
+        CloseCommand = new ApplicationCommand(async () => await popupNavigation.PopAsync());
+    }
+
     public string? Id { get; set; }
     /// <summary>
-    /// Only derived classes can set this, so it stays null unless they do.
+    /// Only derived classes can replace this.
     /// </summary>
     public ApplicationCommand CloseCommand { get; protected set; }
 }

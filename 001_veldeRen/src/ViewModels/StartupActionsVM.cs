@@ -158,20 +158,20 @@ namespace veldeRen.ViewModels
             bool notificationsGranted = await _notificationsPermissionsService.Value.RequestNotificationsPermissions();
             if (!notificationsGranted)
             {
-                GenericPopupConfiguration configuration = _genericPopupCreator.Value.Create(
-                    action: async () => _deviceSettingsService.Value!.OpenAppSettings(),
-                    buttonName: LocalizationResourceManager.Instance["GoToSettings"].ToString(),
-                    buttonCancelName: LocalizationResourceManager.Instance["Continue"].ToString(),
-                    warningHeader: LocalizationResourceManager.Instance["NotificationsError"].ToString(),
-                    warningText: LocalizationResourceManager.Instance["NotificationsErrorDescription"].ToString(),
-                    warningIconLight: "notifications_error_light",
-                    warningIconDark: "notifications_error_dark"
+                var configuration = _genericPopupCreator.Value.Create(
+                    acceptAction: async () => _deviceSettingsService.Value!.OpenAppSettings(),
+                    acceptText: LocalizationResourceManager.Instance["GoToSettings"].ToString(),
+                    cancelText: LocalizationResourceManager.Instance["Continue"].ToString(),
+                    title: LocalizationResourceManager.Instance["NotificationsError"].ToString(),
+                    description: LocalizationResourceManager.Instance["NotificationsErrorDescription"].ToString(),
+                    icon: "notifications_error_light",
+                    darkThemeIcon: "notifications_error_dark"
                 );
 
                 await _popupNavigation.Value.PushAsync(
                     configuration,
-                    doNotUseAnimations: true,
-                    doNotCloseByTappingOut: true
+                    animate: false,
+                    hideOnAndroidBackButton: false
                 );
             }
         }
@@ -236,25 +236,23 @@ namespace veldeRen.ViewModels
             {
                 if (_pageToBeNavigatedTo == "Authentication")
                 {
-                    await _veldeRenNavigationService.Value.NavigateAsync("Authentication", doNotUseAnimation: true);
+                    await _veldeRenNavigationService.Value.NavigateAsync("Authentication");
                 }
                 else
                 {
                     // Confirmation resumes the ride screen. Cancellation opens the summary with
                     // the sent items and the termination reason.
                     await _rideService.Value.RestoreRideAsync(
-                        onConfirmationAsync: async (_, _) => await _veldeRenNavigationService.Value.NavigateAsync(
+                        completed: async (_, _) => await _veldeRenNavigationService.Value.NavigateAsync(
                             "RideInProgress",
-                            doNotUseAnimation: true,
                             applicationFlow: ApplicationFlow.BasicFlow
                         ),
-                        onCancellationAsync: async (_, reason) => await _veldeRenNavigationService.Value.NavigateAsync(
+                        cannotRestoreEvent: async (_, reason) => await _veldeRenNavigationService.Value.NavigateAsync(
                             "RideSummary",
                             parameters: NavigationParametersHelper.BuildParameters(
                                 NavigationParametersHelper.ValueIs("SentList", _sentListProvider.Value.GetSentItemsFromRideConfiguration()),
                                 NavigationParametersHelper.ValueIs("TerminationReason", reason)
                             ),
-                            doNotUseAnimation: false,
                             applicationFlow: ApplicationFlow.BasicFlow
                         )
                     );
@@ -366,24 +364,23 @@ namespace veldeRen.ViewModels
         }
 
         /// <summary>
-        /// allowGoingBack only switches animation on. The target is always opened as a navigation
-        /// stack, without the loading indicator.
+        /// allowGoingBack asked for animation, which the navigation contract does not offer. The
+        /// target is always opened on a fresh navigation stack, without the loading indicator.
         /// </summary>
         async Task NavigateToAsync(string page, bool allowGoingBack = false)
         {
             await _navigationService.NavigateAsync(
                 page,
-                displayLoading: false,
-                isNavigationStack: true,
-                doNotUseAnimation: !allowGoingBack
+                useLoader: false,
+                clearNavigationStack: true
             );
         }
 
         void ConfigureConnections(bool migration = false)
         {
             // Timestamps carry seven fractional digits and an offset, for example
-            // 2024-01-02T03:04:05.1234567+01:00. Requests time out after 26 seconds.
-            _backendCommunicationHelper.Value.Configure(migration, dateTimeFormat: "yyyy-MM-ddTHH:mm:ss.fffffffzzz", requestTimeoutInSeconds: 26);
+            // 2024-01-02T03:04:05.1234567+01:00. The last fraction digit is at index 26.
+            _backendCommunicationHelper.Value.Configure(migration, dateTimeFormat: "yyyy-MM-ddTHH:mm:ss.fffffffzzz", dateTimeLastDigitIndex: 26);
         }
 
     }

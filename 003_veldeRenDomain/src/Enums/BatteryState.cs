@@ -7,5 +7,7 @@ public enum BatteryState
 {
     Ok = 100,
     Medium = 50,
-    Low = 20
+    Low = 20,
+    /// <summary>Below 20 %; not zero, so the default still matches no member.</summary>
+    Critical = 10
 }

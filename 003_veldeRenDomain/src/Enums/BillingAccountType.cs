@@ -8,4 +8,6 @@ public enum BillingAccountType
     Prepaid,
 
     Postpaid,
+    /// <summary>The backend's name for a postpaid account, read with Enum.TryParse.</summary>
+    BalanceBased = Postpaid,
 }

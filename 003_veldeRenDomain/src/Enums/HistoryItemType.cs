@@ -25,4 +25,16 @@ public enum HistoryItemType
     InternetGood = 0x00000010,
     FakeGpsDetected = 0x00000011,
     Unknown = 0x00000012,
+    VehicleSelected = 0x00000013,
+    BalanceLowInVehicleSelectedOrRideStarted = 0x00000014,
+    BalanceLowInRideStoppingForm = 0x00000015,
+    /// <summary>
+    /// Ride boundaries read by RideHistoryService; SuccessfullySent to SendingFailed is a range.
+    /// </summary>
+    Created = 0x00000016,
+    TransferInStarted = 0x00000017,
+    EndedByCancel = 0x00000018,
+    EndedByTransfer = 0x00000019,
+    SuccessfullySent = 0x0000001A,
+    SendingFailed = 0x0000001B,
 }

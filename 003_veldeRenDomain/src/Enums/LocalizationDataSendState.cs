@@ -8,5 +8,7 @@ public enum LocalizationDataSendState
     Ok,
     Warning,
     Error,
-    Unknown
+    Unknown,
+    /// <summary>Both send queues are empty: everything is sent.</summary>
+    Finished
 }

@@ -7,5 +7,12 @@ public enum NotificationType
 {
     Info,
     Warning,
-    Critical
+    Critical,
+    VehicleAssigned,
+    ConfigurationCompleted,
+    DeviceIdAssociation,
+    Message,
+    Custom,
+    RideTermination,
+    StateError
 }

@@ -7,5 +7,9 @@ public enum RideConfigurationType
 {
     Tolled,
     Sent,
-    Mixed
+    Mixed,
+    /// <summary>Ride-history classification of a group of history events.</summary>
+    Basic,
+    NearbyDetectedOnly,
+    TransferredOnSameRideId
 }

@@ -10,5 +10,7 @@ public enum RideTargetSystems
 
     Sent = 0b_0000_0000_0000_0000_0000_0000_0000_0010,
 
-    TolledLight = 0b_0000_0000_0000_0000_0000_0000_0000_0100
+    TolledLight = 0b_0000_0000_0000_0000_0000_0000_0000_0100,
+    /// <summary>Light mode: tolled and light at once.</summary>
+    Both = Tolled | TolledLight
 }

@@ -9,5 +9,7 @@ public enum VehicleAvailabilityStatus
 
     RecentVehicleChangedToNull,
 
-    VehicleChanged
+    VehicleChanged,
+    /// <summary>No status with a vehicle list could be had.</summary>
+    NotAvailable
 }

@@ -57,9 +57,9 @@ public class UserContext : ContextBase, IUserContext
 
     public AuthenticationType AuthenticationType
     {
-        get => _settings.IsBiometricAuthOn ? AuthenticationType.BiometricAuth : AuthenticationType.Password;
+        get => _settings.IsBiometricAuthOn ? AuthenticationType.Biometrics : AuthenticationType.Pin;
 
-        set => _settings.IsBiometricAuthOn = value == AuthenticationType.BiometricAuth;
+        set => _settings.IsBiometricAuthOn = value == AuthenticationType.Biometrics;
     }
 
     public Language SelectedLanguage
@@ -99,7 +99,7 @@ public class UserContext : ContextBase, IUserContext
         // A fresh salt per call means the same PIN hashes differently each time; the salt must be
         // saved before hashing so checks can repeat it.
         _settings.PinSalt = _randomStringGeneratorService.GetRandomString();
-        _settings.Pin = _hashService.ComputeHash(pinValue, HashType.PBKDF2Sha512, _settings.PinSalt);
+        _settings.Pin = _hashService.ComputeHash(pinValue, HashType.Sha512, _settings.PinSalt);
 
         if (unlockPin)
         {
@@ -116,7 +116,7 @@ public class UserContext : ContextBase, IUserContext
     {
         // The password gets its own salt, separate from the PIN.
         _settings.PasswordSalt = _randomStringGeneratorService.GetRandomString();
-        _settings.Password = _hashService.ComputeHash(passwordValue, HashType.PBKDF2Sha512, _settings.PasswordSalt);
+        _settings.Password = _hashService.ComputeHash(passwordValue, HashType.Sha512, _settings.PasswordSalt);
     }
 
     public async Task<bool> SetBiometricsAsync(bool enableBiometrics = true)
@@ -149,14 +149,14 @@ public class UserContext : ContextBase, IUserContext
 
     public async Task<BillingAccountsDto?> GetBillingAccounts(CancellationToken cancellationToken)
     {
-        // Uses the cached status where possible; null means no status could be had, so no accounts
+        // Fetches the status with accounts updated; null means no status could be had, so no accounts
         // are returned.
         var status = await _backendCommunicationHelper.SetStatusAsync(
             cancellationToken,
-            useCachedStatus: true,
-            isLoading: true,
-            showNotification: false,
-            testRequest: true);
+            resetStatusJob: true,
+            setRecentVehicle: true,
+            ignoreErrors: false,
+            updateAccounts: true);
 
         if (status is null)
         {
@@ -244,5 +244,5 @@ public class UserContext : ContextBase, IUserContext
     /// <summary>
     /// Logout by clearing user authentication status
     /// </summary>
-    public void Logout() => UserAuthenticationStatus = AuthenticationStatus.Unauthenticated;
+    public void Logout() => UserAuthenticationStatus = AuthenticationStatus.NotAuthenticated;
 }

@@ -21,7 +21,7 @@ public class RideConfigurationHelper : IRideConfigurationHelper
     public RideConfiguration CreateTolledConfiguration(bool weightCategoryIncreased, Vehicle? vehicle)
     {
         // The vehicle is optional; without one the declaration carries no vehicle section.
-        var config = CreateConfiguration(type: RideConfigurationType.TolledRide, weightCategoryIncreased: weightCategoryIncreased);
+        var config = CreateConfiguration(type: RideConfigurationType.Tolled, weightCategoryIncreased: weightCategoryIncreased);
 
         if (!(vehicle is null))
         {
@@ -33,7 +33,7 @@ public class RideConfigurationHelper : IRideConfigurationHelper
 
     public RideConfiguration CreateSentConfiguration(IList<GroupedSentListDto> groupedSentList)
     {
-        var config = CreateConfiguration(type: RideConfigurationType.FreightRide);
+        var config = CreateConfiguration(type: RideConfigurationType.Sent);
         config.SENTConfig = CreateSentConfig(groupedSentList);
 
         return config;
@@ -41,7 +41,7 @@ public class RideConfigurationHelper : IRideConfigurationHelper
 
     public RideConfiguration CreateMixedConfiguration(bool weightCategoryIncreased, Vehicle? vehicle, IList<GroupedSentListDto> groupedSentList)
     {
-        var config = CreateConfiguration(type: RideConfigurationType.MixedRide, weightCategoryIncreased: weightCategoryIncreased);
+        var config = CreateConfiguration(type: RideConfigurationType.Mixed, weightCategoryIncreased: weightCategoryIncreased);
 
         if (!(vehicle is null))
         {
@@ -65,7 +65,7 @@ public class RideConfigurationHelper : IRideConfigurationHelper
         ArgumentNullException.ThrowIfNull(config, nameof(config));
         ArgumentNullException.ThrowIfNull(groupedSentList, nameof(groupedSentList));
 
-        if (config.Type == (int)RideConfigurationType.TolledRide)
+        if (config.Type == (int)RideConfigurationType.Tolled)
         {
             throw new InvalidOperationException("Cannot update SENT in a tolled ride configuration.");
         }
@@ -110,7 +110,7 @@ public class RideConfigurationHelper : IRideConfigurationHelper
                     SentItem sentItem = _mapper.Map<SentItem>(dto.SentModel);
 
                     // Each item's selected flag maps to the SENT status stored on the declaration.
-                    sentItem.SentStatus = dto.IsSelected ? (int)SentStatus.Selected : (int)SentStatus.Unselected;
+                    sentItem.SentStatus = dto.IsSelected ? (int)SentStatus.Active : (int)SentStatus.NonActive;
 
                     return sentItem;
                 }).ToList(),

@@ -58,7 +58,7 @@ namespace veldeRen.Infrastructure.Helpers
                 // is not raised.
                 Stop();
                 _timeLeft = TimeSpan.Zero;
-                MilestoneReached?.Invoke(this, TimerMilestone.Finished);
+                MilestoneReached?.Invoke(this, TimerMilestone.Timeout);
             }
             else
             {

@@ -33,7 +33,7 @@ public class LocalizationDataSendJob : IJob
         _remoteSettingsService ??= (IRemoteSettingsService)context.MergedJobDataMap[RemoteSettingsServiceKey];
         _jobsService ??= (IJobsService)context.MergedJobDataMap[QuartzJobServiceKey];
 
-        await _executionWrapper.ExecuteAsync(async () => await SendLocalizationDataAsync(context));
+        await _executionWrapper.ExecuteAsync(() => SendLocalizationDataAsync(context).GetAwaiter().GetResult());
     }
 
     public async Task SendLocalizationDataAsync([NotNull] IJobExecutionContext context)
@@ -51,11 +51,11 @@ public class LocalizationDataSendJob : IJob
         {
             switch (targetSystem)
             {
-                case TargetSystemType.BackendDb when _jobsService != null:
-                    await _jobsService.ResetJobAsync(JobTypes.SendTolledDataToBackendDb);
+                case TargetSystemType.TargetSystemTolledOrLight when _jobsService != null:
+                    await _jobsService.ResetJobAsync(JobTypes.TolledLocalizationDataSending);
                     break;
-                case TargetSystemType.SentDb when _jobsService != null:
-                    await _jobsService.ResetJobAsync(JobTypes.SendTollFreeDataToBackendDb);
+                case TargetSystemType.TargetSystemSent when _jobsService != null:
+                    await _jobsService.ResetJobAsync(JobTypes.SentLocalizationDataSending);
                     break;
             }
         });

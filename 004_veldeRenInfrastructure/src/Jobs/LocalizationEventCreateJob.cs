@@ -44,7 +44,7 @@ public class LocalizationEventCreateJob : IJob
         _gpsProvider ??= (IGpsProvider)context.MergedJobDataMap[GpsProviderKey];
         _loggingService ??= (ILoggingService)context.MergedJobDataMap[LoggingServiceKey];
 
-        await _executionWrapper.ExecuteAsync(async () => await CreateLocalizationEventAsync(context));
+        await _executionWrapper.ExecuteAsync(() => CreateLocalizationEventAsync(context).GetAwaiter().GetResult());
     }
 
     /// <summary>
@@ -55,7 +55,7 @@ public class LocalizationEventCreateJob : IJob
     {
         var targetSystem = (TargetSystemType?)context.MergedJobDataMap[LocalizationEventCreateJobTargetSystemKey];
 
-        if (targetSystem == TargetSystemType.SentDb)
+        if (targetSystem == TargetSystemType.TargetSystemSent)
         {
             // The argument false selects the last location for the sent system, while true selects
             // the tolled one.
@@ -86,7 +86,7 @@ public class LocalizationEventCreateJob : IJob
 
             if (lastKnownTolledLocation != null)
             {
-                await _rideEventsService.CreateLocationEventAsync(lastKnownTolledLocation, TargetSystemType.BackendDb);
+                await _rideEventsService.CreateLocationEventAsync(lastKnownTolledLocation, TargetSystemType.TargetSystemTolledOrLight);
             }
         }
     }

@@ -24,9 +24,9 @@ public class StatusRefreshJob : IJob
         // The status request runs through the network-required wrapper.
         await _executionWrapper.ExecuteWithNetworkRequiredAsync(async () =>
         {
-            // The token is new and never cancelled; the ride configuration is not refreshed on
-            // these periodic runs.
-            await _backendCommunicationHelper.SetStatusAsync(new CancellationToken(), refreshRideConfig: false);
+            // The token is new and never cancelled; these periodic runs do not reset their own
+            // job.
+            await _backendCommunicationHelper.SetStatusAsync(new CancellationToken(), resetStatusJob: false);
         });
     }
 }

@@ -46,11 +46,11 @@ public class AuthenticationService(
         if (!string.IsNullOrWhiteSpace(_settings.PinSalt))
             _pinAuthenticationResult.AuthenticationStatus = _hashService.VerifyHash(pinValue, HashType.Sha512, _settings.Pin) 
                 ? AuthenticationStatus.Authenticated
-                : AuthenticationStatus.Unauthenticated;
+                : AuthenticationStatus.NotAuthenticated;
         else
             _pinAuthenticationResult.AuthenticationStatus = FixedTimeEquals(pinValue, _settings.Pin)
                 ? AuthenticationStatus.Authenticated
-                : AuthenticationStatus.Unauthenticated;
+                : AuthenticationStatus.NotAuthenticated;
 
         return GetAuthenticationResult(_pinAuthenticationResult);
     }
@@ -65,11 +65,11 @@ public class AuthenticationService(
         if (!string.IsNullOrWhiteSpace(_settings.PasswordSalt))
             _passwordAuthenticationResult.AuthenticationStatus = _hashService.VerifyHash(passwordValue, HashType.Sha512, _settings.Password)
                 ? AuthenticationStatus.Authenticated
-                : AuthenticationStatus.Unauthenticated;
+                : AuthenticationStatus.NotAuthenticated;
         else
             _passwordAuthenticationResult.AuthenticationStatus = FixedTimeEquals(passwordValue, _settings.Password)
                 ? AuthenticationStatus.Authenticated
-                : AuthenticationStatus.Unauthenticated;
+                : AuthenticationStatus.NotAuthenticated;
 
         return GetAuthenticationResult(_passwordAuthenticationResult);
     }
@@ -78,7 +78,7 @@ public class AuthenticationService(
     {
         // Success here also clears the PIN lock and counter; the password state is left as it is.
         if (await _biometricsService.AuthenticateAsync() is false)
-            return AuthenticationStatus.Unauthenticated;
+            return AuthenticationStatus.NotAuthenticated;
 
         _pinAuthenticationResult.ErrorsCounter = 0;
         _pinAuthenticationResult.LockDateTime = null;
@@ -145,7 +145,7 @@ public class AuthenticationService(
                 authenticationResult.LockDateTime = DateTime.Now.AddMinutes(3);
             }
             else
-                authenticationResult.AuthenticationStatus = AuthenticationStatus.Unauthenticated;
+                authenticationResult.AuthenticationStatus = AuthenticationStatus.NotAuthenticated;
         }
 
         // Persists both methods' state, not just the one being evaluated.

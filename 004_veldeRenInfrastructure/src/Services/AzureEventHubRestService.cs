@@ -44,8 +44,8 @@ public class AzureEventHubRestService : IEventStoreService
         return response.StatusCode switch
         {
             HttpStatusCode.Created => EventStoreSaveStatus.Success,
-            HttpStatusCode.Unauthorized => EventStoreSaveStatus.Unathorized,
-            _ => EventStoreSaveStatus.CommunicationError
+            HttpStatusCode.Unauthorized => EventStoreSaveStatus.Unauthorized,
+            _ => EventStoreSaveStatus.Failed
         };
     }
 

@@ -80,7 +80,7 @@ public class BackendService : IBackendService
         ArgumentNullException.ThrowIfNull(parameters, nameof(parameters));
         // Authentication uses its own short-lived client with no authenticator, because this is
         // the call that produces the access token.
-        using var client = new RestClient(_baseUrl!, false);
+        using var client = new RestClient(_baseUrl!, useClientFactory: false);
         var request = GetRestRequest("api/authenticate");
         var claims = new List<Claim>
         {
@@ -109,7 +109,7 @@ public class BackendService : IBackendService
         // Only the URL and keys are required here, because the application id comes from this
         // call's result.
         CheckApiKeys();
-        using var client = new RestClient(_baseUrl!, false);
+        using var client = new RestClient(_baseUrl!, useClientFactory: false);
         var request = GetRestRequest("api/register");
         request.AddParameter(RequestBodyParameterType, parameters, ParameterType.RequestBody, true);
         var registerResult = await _restClientService.GetResponseDataForRequest<RegisterResult>(

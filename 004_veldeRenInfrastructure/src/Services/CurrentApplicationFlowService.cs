@@ -15,6 +15,6 @@ public class CurrentApplicationFlowService : ICurrentApplicationFlowService
     /// <summary>
     /// None is the value meaning no flow is active.
     /// </summary>
-    public void Clear() => _currentApplicationFlow = ApplicationFlow.None;
+    public void Clear() => _currentApplicationFlow = ApplicationFlow.Undefined;
     public ApplicationFlow Get() => _currentApplicationFlow;
 }

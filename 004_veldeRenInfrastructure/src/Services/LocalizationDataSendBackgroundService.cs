@@ -43,14 +43,14 @@ public class LocalizationDataSendBackgroundService : ILocalizationDataSendBackgr
         LocalizationDataSendingOptions tolledLocalizationDataSendingOptions = null;
         LocalizationDataSendingOptions sentLocalizationDataSendingOptions = null;
 
-        var anyTolledRideDataExists = await _mediator.Send(new IsAnyRideDataEventPendingQuery(TargetSystemType.Tolled));
+        var anyTolledRideDataExists = await _mediator.Send(new IsAnyRideDataEventPendingQuery(TargetSystemType.TargetSystemTolledOrLight));
         if (anyTolledRideDataExists)
         {
             tolledLocalizationDataSendingOptions =
                 GetLocalizationDataSendingOptions("TolledLocalizationDataSendJob", samplingRate);
         }
 
-        var anySentRideDataExists = await _mediator.Send(new IsAnyRideDataEventPendingQuery(TargetSystemType.Sent));
+        var anySentRideDataExists = await _mediator.Send(new IsAnyRideDataEventPendingQuery(TargetSystemType.TargetSystemSent));
         if (anySentRideDataExists)
         {
             sentLocalizationDataSendingOptions =
@@ -73,12 +73,12 @@ public class LocalizationDataSendBackgroundService : ILocalizationDataSendBackgr
 
         if (tolledLocalizationDataSendingOptions != null)
         {
-            await _jobsService.StartJobsAsync(JobTypes.LocalizationDataSendTolled);
+            await _jobsService.StartJobsAsync(JobTypes.TolledLocalizationDataSending);
         }
 
         if (sentLocalizationDataSendingOptions != null)
         {
-            await _jobsService.StartJobsAsync(JobTypes.LocalizationDataSendSent);
+            await _jobsService.StartJobsAsync(JobTypes.SentLocalizationDataSending);
         }
 
         // Set only after the jobs start, so Stop does nothing until this point.
@@ -90,7 +90,7 @@ public class LocalizationDataSendBackgroundService : ILocalizationDataSendBackgr
     }
 
     private static LocalizationDataSendingOptions GetLocalizationDataSendingOptions(string name, int samplingRate)
-        => new (name, samplingRate: samplingRate);
+        => new (name, localizationSendTimeIntervalInSeconds: samplingRate);
 
     private async Task StartLocalizationDataSendJobsMonitoringAsync()
     {
@@ -98,12 +98,12 @@ public class LocalizationDataSendBackgroundService : ILocalizationDataSendBackgr
         // fires and the jobs stop, which ends the loop after one more delay.
         while (IsSending)
         {
-            var anyTolledRideDataExists = await _mediator.Send(new IsAnyRideDataEventPendingQuery(TargetSystemType.Tolled));
-            var anySentRideDataExists = await _mediator.Send(new IsAnyRideDataEventPendingQuery(TargetSystemType.Sent));
+            var anyTolledRideDataExists = await _mediator.Send(new IsAnyRideDataEventPendingQuery(TargetSystemType.TargetSystemTolledOrLight));
+            var anySentRideDataExists = await _mediator.Send(new IsAnyRideDataEventPendingQuery(TargetSystemType.TargetSystemSent));
             
             if (anyTolledRideDataExists == false && anySentRideDataExists == false)
             {
-                DataSendStatusChangedEvent?.Invoke(this, LocalizationDataSendState.Synchronized);
+                DataSendStatusChangedEvent?.Invoke(this, LocalizationDataSendState.Finished);
                 await StopSendingLocationDataAsync();
             }
 
@@ -117,8 +117,8 @@ public class LocalizationDataSendBackgroundService : ILocalizationDataSendBackgr
 
         // Cleared before stopping the jobs so the monitoring loop exits even if stopping throws.
         IsSending = false;
-        await _jobsService.StopJobsAsync(JobTypes.LocalizationDataSendTolled);
-        await _jobsService.StopJobsAsync(JobTypes.LocalizationDataSendSent);
+        await _jobsService.StopJobsAsync(JobTypes.TolledLocalizationDataSending);
+        await _jobsService.StopJobsAsync(JobTypes.SentLocalizationDataSending);
     }
 
     public async Task RestartSendingLocationDataAsync()
@@ -126,7 +126,7 @@ public class LocalizationDataSendBackgroundService : ILocalizationDataSendBackgr
         // Resets both job types while sending, including one that never started.
         if (!IsSending) return;
 
-        await _jobsService.ResetJobAsync(JobTypes.LocalizationDataSendTolled);
-        await _jobsService.ResetJobAsync(JobTypes.LocalizationDataSendSent);
+        await _jobsService.ResetJobAsync(JobTypes.TolledLocalizationDataSending);
+        await _jobsService.ResetJobAsync(JobTypes.SentLocalizationDataSending);
     }
 }

@@ -79,7 +79,7 @@ namespace veldeRen.Infrastructure.Services
                 Events = locationData.Where(x => x.Payload != null).Select(DeserializePayload).ToList()
             };
 
-            if (_remoteSettingsService.RemoveOutdatedEvents && targetSystemType == TargetSystemType.Toll)
+            if (_remoteSettingsService.RemoveOutdatedEvents && targetSystemType == TargetSystemType.TargetSystemTolledOrLight)
             {
                 // The cutoff is compared with FixTimeEpoch in microseconds, hence milliseconds
                 // times 1000; with DaysSinceTolledEventOutdated = 3 it lies three days before
@@ -144,14 +144,14 @@ namespace veldeRen.Infrastructure.Services
         {
             return location.ServiceType switch
             {
-                ServiceType.Location => location.WithLocation
+                ServiceType.Default => location.WithLocation
                     ? _serializationProvider.Deserialize<Domain.Models.Events.LocationCollect.Types.Location>(location.Payload)
                     : _serializationProvider.Deserialize<LocationWithoutLocation>(location.Payload),
                 ServiceType.ActivateVehicle => _serializationProvider.Deserialize<ActivateVehicle>(location.Payload),
-                ServiceType.TripStart => _serializationProvider.Deserialize<StartSent>(location.Payload),
-                ServiceType.TripStop => _serializationProvider.Deserialize<StopSent>(location.Payload),
-                ServiceType.TripCancel => _serializationProvider.Deserialize<CancelSent>(location.Payload),
-                ServiceType.ChangeTrackingDevice => _serializationProvider.Deserialize<ChangeTrackingDevice>(location.Payload),
+                ServiceType.StartSent => _serializationProvider.Deserialize<StartSent>(location.Payload),
+                ServiceType.StopSent => _serializationProvider.Deserialize<StopSent>(location.Payload),
+                ServiceType.CancelSent => _serializationProvider.Deserialize<CancelSent>(location.Payload),
+                ServiceType.ChangeDevice => _serializationProvider.Deserialize<ChangeTrackingDevice>(location.Payload),
                 ServiceType.ApplicationResume => _serializationProvider.Deserialize<ApplicationResume>(location.Payload),
                 ServiceType.GpsLow => _serializationProvider.Deserialize<GpsLow>(location.Payload),
                 ServiceType.FakeGpsDetected => _serializationProvider.Deserialize<FakeGpsDetected>(location.Payload),

@@ -324,7 +324,7 @@ public class OldAppVersionDataMigrationService : IOldAppVersionDataMigrationServ
 
         try
         {
-            var rideConfigs = oldAppData.RideConfigs.Select(x => new RideConfig(x.LastUsedSpoeJalsanorId, x.Sent));
+            var rideConfigs = oldAppData.RideConfigs.Select(x => new RideConfig(x.LastUsedSpoeKasId, x.Sent));
             foreach (var rideConfig in rideConfigs)
             {
                 await _rideConfigRepository.AddAsync(rideConfig);
@@ -845,19 +845,19 @@ public class OldAppVersionDataMigrationService : IOldAppVersionDataMigrationServ
         {
             0 => MapAndroidRideStartHistoryItem(rideHistoryRealmModel.AdditionalData),
             1 => MapAndroidRideEndHistoryItem(rideHistoryRealmModel.AdditionalData),
-            2 => HistoryItemType.SpecificSentStart,
-            3 => HistoryItemType.SentRideCancel,
-            4 => HistoryItemType.SpecificSentStop,
+            2 => HistoryItemType.SentStart,
+            3 => HistoryItemType.SentCancel,
+            4 => HistoryItemType.SentEnd,
             5 => HistoryItemType.VehicleSelected,
-            6 => HistoryItemType.CategoryIncreased,
-            7 => HistoryItemType.CategoryReverted,
+            6 => HistoryItemType.TrailerWeightExceeded,
+            7 => HistoryItemType.TrailerWeightNotExceeded,
             8 => HistoryItemType.BalanceLowInVehicleSelectedOrRideStarted,
-            9 => HistoryItemType.BatteryLevelQualityLowInRideStarting,
-            10 => HistoryItemType.BatteryLevelQualityGoodInRideStarting,
-            11 => HistoryItemType.GpsQualityLowInRideStarting,
-            12 => HistoryItemType.GpsQualityGoodInRideStarting,
-            13 => HistoryItemType.GpsQualityLowInRideMonitoringBetween,
-            14 => HistoryItemType.GpsQualityGoodInRideRunning,
+            9 => HistoryItemType.BatteryLow,
+            10 => HistoryItemType.BatteryGood,
+            11 => HistoryItemType.GpsLow,
+            12 => HistoryItemType.GpsGood,
+            13 => HistoryItemType.GpsLow,
+            14 => HistoryItemType.GpsGood,
             15 => HistoryItemType.BalanceLowInRideStoppingForm,
             _ => HistoryItemType.Unknown
         };
@@ -867,16 +867,16 @@ public class OldAppVersionDataMigrationService : IOldAppVersionDataMigrationServ
     {
         var basicData = _serializationProvider.Deserialize<AndroidRideHistoryBasicData>(additionalData);
         return basicData.RideType == Sent
-            ? HistoryItemType.SentRideStart
-            : HistoryItemType.TolledRideStart;
+            ? HistoryItemType.RideStartSent
+            : HistoryItemType.RideStartTolled;
     }
 
     private HistoryItemType MapAndroidRideEndHistoryItem(string additionalData)
     {
         var basicData = _serializationProvider.Deserialize<AndroidRideHistoryBasicData>(additionalData);
         return basicData.RideType == Sent
-            ? HistoryItemType.SentRideStop
-            : HistoryItemType.TolledRideStop;
+            ? HistoryItemType.RideEndSent
+            : HistoryItemType.RideEndTolled;
     }
 
     private NotificationType MapAndroidNotificationType(Domain.Entities.OldVersion.Android.NotificationHistoryItemRealmModel notification)
@@ -981,32 +981,32 @@ public class OldAppVersionDataMigrationService : IOldAppVersionDataMigrationServ
         {
             IosRealmAppEventTypeStart => realmAppEvent.Title?.Key switch
             {
-                RideHistoryTollRideHeader => HistoryItemType.TolledRideStart,
-                _ => HistoryItemType.SentRideStart
+                RideHistoryTollRideHeader => HistoryItemType.RideStartTolled,
+                _ => HistoryItemType.RideStartSent
             },
             IosRealmAppEventTypeStop => realmAppEvent.Title?.Key switch
             {
-                RideHistoryTollRideHeader => HistoryItemType.TolledRideStop,
-                _ => HistoryItemType.SentRideStop
+                RideHistoryTollRideHeader => HistoryItemType.RideEndTolled,
+                _ => HistoryItemType.RideEndSent
             },
-            IosRealmAppEventTypeSentStart => HistoryItemType.SpecificSentStart,
-            IosRealmAppEventTypeSentCancel => HistoryItemType.SentRideCancel,
-            IosRealmAppEventTypeSentStop => HistoryItemType.SpecificSentStop,
+            IosRealmAppEventTypeSentStart => HistoryItemType.SentStart,
+            IosRealmAppEventTypeSentCancel => HistoryItemType.SentCancel,
+            IosRealmAppEventTypeSentStop => HistoryItemType.SentEnd,
             6 => HistoryItemType.VehicleSelected,
-            7 => HistoryItemType.CategoryIncreased,
-            8 => HistoryItemType.CategoryReverted,
+            7 => HistoryItemType.TrailerWeightExceeded,
+            8 => HistoryItemType.TrailerWeightNotExceeded,
             9 or 10 => HistoryItemType.BalanceLowInVehicleSelectedOrRideStarted,
             11 => realmAppEvent.Title?.Key switch
             {
-                "ride_history_battery_quality_good_header" => HistoryItemType.BatteryLevelQualityGoodInRideStarting,
-                "ride_history_gps_quality_good_header" => HistoryItemType.GpsQualityGoodInRideStarting,
-                _ => HistoryItemType.GpsQualityGoodInRideRunning
+                "ride_history_battery_quality_good_header" => HistoryItemType.BatteryGood,
+                "ride_history_gps_quality_good_header" => HistoryItemType.GpsGood,
+                _ => HistoryItemType.GpsGood
             },
             12 => realmAppEvent.Title?.Key switch
             {
-                "ride_history_battery_quality_low_header" => HistoryItemType.BatteryLevelQualityLowInRideStarting,
-                "ride_history_gps_quality_low_header" => HistoryItemType.GpsQualityLowInRideStarting,
-                _ => HistoryItemType.GpsQualityLowInRideMonitoringBetween
+                "ride_history_battery_quality_low_header" => HistoryItemType.BatteryLow,
+                "ride_history_gps_quality_low_header" => HistoryItemType.GpsLow,
+                _ => HistoryItemType.GpsLow
             },
             _ => HistoryItemType.Unknown
         };
@@ -1081,8 +1081,8 @@ public class OldAppVersionDataMigrationService : IOldAppVersionDataMigrationServ
         return eventType switch
         {
             "location" => RideDataType.Location,
-            "startjourney" => RideDataType.StartJourney,
-            "endjourney" => RideDataType.EndJourney,
+            "startjourney" => RideDataType.Start,
+            "endjourney" => RideDataType.End,
             "gpsonline" => RideDataType.GpsOnline,
             "gpsoffline" => RideDataType.GpsOffline,
             _ => RideDataType.Location

@@ -153,21 +153,21 @@ namespace veldeRen.Infrastructure.Services {
 		#endregion
 
 		/// <summary>
-		/// Each call handles exactly one job type, and a type whose detail or options are not
-		/// configured is silently skipped.
+		/// Each call handles every job type the flags hold, and a type whose detail or options are
+		/// not configured is silently skipped.
 		/// </summary>
 		public async Task StartJobsAsync(JobTypes jobTypes) {
 			try {
-				if (jobTypes == JobTypes.TolledLocalizationDataSend) {
+				if (jobTypes.HasFlag(JobTypes.TolledLocalizationDataSending)) {
 					await ScheduleTolledLocalizationDataSendJob();
 				}
 
-				if (jobTypes == JobTypes.SentLocalizationDataSend) {
+				if (jobTypes.HasFlag(JobTypes.SentLocalizationDataSending)) {
 					await ScheduleSentLocalizationDataSendJob();
 				}
 
 				//Tolled location event create job
-				if (jobTypes == JobTypes.TolledLocalizationEventCreate &&
+				if (jobTypes.HasFlag(JobTypes.TolledLocalizationEventCreating) &&
 				    _tolledLocationEventCreateJob != null &&
 				    _tolledLocalizationEventCreatingOptions != null &&
 				    !await _scheduler!.CheckExists(_tolledLocationEventCreateJob.Key)) {
@@ -182,7 +182,7 @@ namespace veldeRen.Infrastructure.Services {
 							.WithMisfireHandlingInstructionFireNow())
 						.UsingJobData(new JobDataMap {
 							{ "ExecutionWrapper", _executionWrapper },
-							{ "TargetSystem", TargetSystemType.Tolled},
+							{ "TargetSystem", TargetSystemType.TargetSystemTolledOrLight},
 							{ "RideEventsService", _rideEventsService },
 							{ "SentService", _sentService },
 							{ "LastLocationProvider", _lastLocationProvider },
@@ -195,7 +195,7 @@ namespace veldeRen.Infrastructure.Services {
 				}
 
 				//Sent location event create job
-				if (jobTypes == JobTypes.SentLocalizationEventCreate &&
+				if (jobTypes.HasFlag(JobTypes.SentLocalizationEventCreating) &&
 				    _sentLocationEventCreateJob != null &&
 				    _sentLocalizationEventCreatingOptions != null &&
 				    !await _scheduler!.CheckExists(_sentLocationEventCreateJob.Key)) {
@@ -208,7 +208,7 @@ namespace veldeRen.Infrastructure.Services {
 							.WithMisfireHandlingInstructionFireNow())
 						.UsingJobData(new JobDataMap {
 							{ "ExecutionWrapper", _executionWrapper },
-							{ "TargetSystem", TargetSystemType.Sent},
+							{ "TargetSystem", TargetSystemType.TargetSystemSent},
 							{ "RideEventsService", _rideEventsService },
 							{ "SentService", _sentService },
 							{ "LastLocationProvider", _lastLocationProvider },
@@ -222,7 +222,7 @@ namespace veldeRen.Infrastructure.Services {
 
 
 				//Ride monitor job
-				if (jobTypes == JobTypes.RideMonitor && _rideMonitorJob != null && _rideMonitorJobOptions != null) {
+				if (jobTypes.HasFlag(JobTypes.RideMonitor) && _rideMonitorJob != null && _rideMonitorJobOptions != null) {
 					ITrigger trigger = TriggerBuilder.Create()
 						.WithIdentity(_rideMonitorJobOptions.JobIdentity)
 						.WithSimpleSchedule(x => x
@@ -238,7 +238,7 @@ namespace veldeRen.Infrastructure.Services {
 				}
 
 				//Status refresh job
-				if (jobTypes == JobTypes.StatusRefresh) {
+				if (jobTypes.HasFlag(JobTypes.StatusRefresh)) {
 					await ScheduleStatusRefreshJob(true);
 				}
 			}
@@ -252,7 +252,7 @@ namespace veldeRen.Infrastructure.Services {
 		/// </summary>
 		public async Task StopJobsAsync(JobTypes jobTypes) {
 			//Tolled localization data send job
-			if (jobTypes == JobTypes.TolledLocalizationDataSend &&
+			if (jobTypes.HasFlag(JobTypes.TolledLocalizationDataSending) &&
 			    _tolledLocationDataSendingJob != null &&
 			    await _scheduler!.CheckExists(_tolledLocationDataSendingJob.Key)) {
 
@@ -263,7 +263,7 @@ namespace veldeRen.Infrastructure.Services {
 			}
 
 			//Sent localization data send job
-			if (jobTypes == JobTypes.SentLocalizationDataSend &&
+			if (jobTypes.HasFlag(JobTypes.SentLocalizationDataSending) &&
 			    _sentLocationDataSendingJob != null &&
 			    await _scheduler!.CheckExists(_sentLocationDataSendingJob.Key)) {
 
@@ -272,7 +272,7 @@ namespace veldeRen.Infrastructure.Services {
 			}
 
 			//Tolled location event create job
-			if (jobTypes == JobTypes.TolledLocalizationEventCreate &&
+			if (jobTypes.HasFlag(JobTypes.TolledLocalizationEventCreating) &&
 			    _tolledLocationEventCreateJob != null &&
 			    await _scheduler!.CheckExists(_tolledLocationEventCreateJob.Key)) {
 
@@ -281,7 +281,7 @@ namespace veldeRen.Infrastructure.Services {
 			}
 
 			//Sent location event create job
-			if (jobTypes == JobTypes.SentLocalizationEventCreate &&
+			if (jobTypes.HasFlag(JobTypes.SentLocalizationEventCreating) &&
 			    _sentLocationEventCreateJob != null &&
 			    await _scheduler!.CheckExists(_sentLocationEventCreateJob.Key)) {
 
@@ -290,7 +290,7 @@ namespace veldeRen.Infrastructure.Services {
 			}
 
 			//Ride monitor job
-			if (jobTypes == JobTypes.RideMonitor &&
+			if (jobTypes.HasFlag(JobTypes.RideMonitor) &&
 			    _rideMonitorJob != null &&
 			    await _scheduler!.CheckExists(_rideMonitorJob.Key)) {
 
@@ -304,7 +304,7 @@ namespace veldeRen.Infrastructure.Services {
 		/// </summary>
 		public async Task ResetJobAsync(JobTypes jobType) {
 			//Status refresh
-			if (jobType == JobTypes.StatusRefresh) {
+			if (jobType.HasFlag(JobTypes.StatusRefresh)) {
 				var jobIdentity = _statusRefreshOptions?.JobIdentity;
 				if (jobIdentity != null) {
 					var jobKey = new JobKey(jobIdentity);
@@ -319,7 +319,7 @@ namespace veldeRen.Infrastructure.Services {
 			}
 
 			//Tolled Localization data send
-			if (jobType == JobTypes.TolledLocalizationDataSend
+			if (jobType.HasFlag(JobTypes.TolledLocalizationDataSending)
 			    && _scheduler != null
 			    && _tolledLocalizationDataSendingOptions?.LocalizationSendJobIdentity != null
 			    && _tolledLocationDataSendingJob != null) {
@@ -337,7 +337,7 @@ namespace veldeRen.Infrastructure.Services {
 			}
 
 			//Sent Localization data send
-			if (jobType == JobTypes.SentLocalizationDataSend
+			if (jobType.HasFlag(JobTypes.SentLocalizationDataSending)
 			    && _scheduler != null
 			    && _sentLocalizationDataSendingOptions?.LocalizationSendJobIdentity != null
 			    && _sentLocationDataSendingJob != null) {
@@ -366,10 +366,10 @@ namespace veldeRen.Infrastructure.Services {
 				// holding both would map to the first match.
 				var jobType = jobKey.Name switch {
 					var s when s.Contains("StatusRefreshJob", StringComparison.InvariantCultureIgnoreCase) => JobTypes.StatusRefresh,
-					var s when s.Contains("TolledLocalizationDataSendJob", StringComparison.InvariantCulture) => JobTypes.TolledLocalizationDataSend,
-					var s when s.Contains("SentLocalizationDataSendJob", StringComparison.InvariantCulture) => JobTypes.SentLocalizationDataSend,
-					var s when s.Contains("TolledLocalizationEventCreateJob", StringComparison.InvariantCulture) => JobTypes.TolledLocalizationEventCreate,
-					var s when s.Contains("SentLocalizationEventCreateJob", StringComparison.InvariantCulture) => JobTypes.SentLocalizationEventCreate,
+					var s when s.Contains("TolledLocalizationDataSendJob", StringComparison.InvariantCulture) => JobTypes.TolledLocalizationDataSending,
+					var s when s.Contains("SentLocalizationDataSendJob", StringComparison.InvariantCulture) => JobTypes.SentLocalizationDataSending,
+					var s when s.Contains("TolledLocalizationEventCreateJob", StringComparison.InvariantCulture) => JobTypes.TolledLocalizationEventCreating,
+					var s when s.Contains("SentLocalizationEventCreateJob", StringComparison.InvariantCulture) => JobTypes.SentLocalizationEventCreating,
 					var s when s.Contains("RideMonitorJob", StringComparison.InvariantCulture) => JobTypes.RideMonitor,
 					_ => throw new InvalidOperationException(
 						"Unknown job type. You should add handling "
@@ -441,7 +441,7 @@ namespace veldeRen.Infrastructure.Services {
 					.UsingJobData(new JobDataMap {
 						{ "ExecutionWrapper", _executionWrapper },
 						{ "LocalizationDataSendService", _localizationDataSendService },
-						{ "TargetSystem", TargetSystemType.Tolled},
+						{ "TargetSystem", TargetSystemType.TargetSystemTolledOrLight},
 						{ "RemoteSettingsService", _remoteSettingsService },
 						{ "QuartzJobService", this }
 					})
@@ -466,7 +466,7 @@ namespace veldeRen.Infrastructure.Services {
 					.UsingJobData(new JobDataMap {
 						{ "ExecutionWrapper", _executionWrapper },
 						{ "LocalizationDataSendService", _localizationDataSendService },
-						{ "TargetSystem", TargetSystemType.Sent},
+						{ "TargetSystem", TargetSystemType.TargetSystemSent},
 						{ "RemoteSettingsService", _remoteSettingsService },
 						{ "QuartzJobService", this }
 					})

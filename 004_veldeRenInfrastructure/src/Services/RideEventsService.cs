@@ -62,19 +62,19 @@ namespace veldeRen.Infrastructure.Services
             // For a null location, the merge service decides what is produced. isValidLocation
             // below is true only when the result is a Location.
             var eventStream = eventStreamLocationMergeService.Merge(
-                veldeRenLocation: location, 
+                location: location, 
                 eventType: EventType.StartJourney,
                 rideTargetSystem: rideConfigurationService.LightMode ? RideTargetSystems.Both : RideTargetSystems.Tolled,
                 dataId: await eventDataIdService.GetNextTolledDataIdAsync(), 
-                fixTimeEpoch: eventFixTimeEpoch);
+                timestamp: eventFixTimeEpoch);
             var payload = serializationProvider.Serialize(eventStream);
 
             await mediator.Send(new AddRideDataCommand(
-                rideDataType: RideDataType.StartJourney, 
-                serviceType: ServiceType.Empty,
+                rideDataType: RideDataType.Start, 
+                serviceType: ServiceType.Default,
                 payload: payload,
-                isValidLocation: eventStream is Location,
-                targetSystemType: TargetSystemType.Tolled));
+                withLocation: eventStream is Location,
+                targetSystemType: TargetSystemType.TargetSystemTolledOrLight));
 
             await rideHistoryEventsService.CreateStartJourneyAsync(timestamp: GetCurrentTimeForHistoryEvents());
 
@@ -91,21 +91,21 @@ namespace veldeRen.Infrastructure.Services
         {
             var eventFixTimeEpoch = GetCurrentTimeForEvents(location?.Timestamp);
             var eventStream = eventStreamLocationMergeService.Merge(
-                veldeRenLocation: location,
+                location: location,
                 eventType: EventType.EndJourney, 
                 rideTargetSystem: rideConfigurationService.LightMode ? RideTargetSystems.Both : RideTargetSystems.Tolled,
                 dataId: await eventDataIdService.GetNextTolledDataIdAsync(), 
-                fixTimeEpoch: eventFixTimeEpoch,
+                timestamp: eventFixTimeEpoch,
                 vehicleId: GetVehicleId(),
                 billingAccountId: GetBillingAccountId());
             var payload = serializationProvider.Serialize(eventStream);
 
             await mediator.Send(new AddRideDataCommand(
-                rideDataType: RideDataType.EndJourney,
-                serviceType: ServiceType.Empty,
+                rideDataType: RideDataType.End,
+                serviceType: ServiceType.Default,
                 payload: payload,
-                isValidLocation: eventStream is Location,
-                targetSystemType: TargetSystemType.Tolled));
+                withLocation: eventStream is Location,
+                targetSystemType: TargetSystemType.TargetSystemTolledOrLight));
 
             await rideHistoryEventsService.CreateEndJourneyAsync(timestamp: GetCurrentTimeForHistoryEvents());
 
@@ -136,10 +136,10 @@ namespace veldeRen.Infrastructure.Services
 
             await mediator.Send(new AddRideDataCommand(
                 rideDataType: RideDataType.Location,
-                serviceType: ServiceType.SentStatus,
+                serviceType: ServiceType.StartSent,
                 payload: payload,
-                isValidLocation: location is not null,
-                targetSystemType: TargetSystemType.Sent));
+                withLocation: location is not null,
+                targetSystemType: TargetSystemType.TargetSystemSent));
 
             var rideHistoryTimestamp = GetCurrentTimeForHistoryEvents();
             // An empty or null number uses the overload without a number. The serialized event
@@ -173,10 +173,10 @@ namespace veldeRen.Infrastructure.Services
             // location.
             await mediator.Send(new AddRideDataCommand(
                 rideDataType: RideDataType.Location,
-                serviceType: ServiceType.SentCancel,
+                serviceType: ServiceType.CancelSent,
                 payload: payload,
-                isValidLocation: false,
-                targetSystemType: TargetSystemType.Sent));
+                withLocation: false,
+                targetSystemType: TargetSystemType.TargetSystemSent));
 
             await rideHistoryEventsService.CreateCancelSentAsync(timestamp: GetCurrentTimeForHistoryEvents(), sentNumber: sentNumber);
         }
@@ -200,10 +200,10 @@ namespace veldeRen.Infrastructure.Services
 
             await mediator.Send(new AddRideDataCommand(
                 rideDataType: RideDataType.Location,
-                serviceType: ServiceType.SentComplete,
+                serviceType: ServiceType.StopSent,
                 payload: payload,
-                isValidLocation: location is not null,
-                targetSystemType: TargetSystemType.Sent));
+                withLocation: location is not null,
+                targetSystemType: TargetSystemType.TargetSystemSent));
 
             var rideHistoryTimestamp = GetCurrentTimeForHistoryEvents();
             if (string.IsNullOrEmpty(sentNumber))
@@ -222,7 +222,7 @@ namespace veldeRen.Infrastructure.Services
 
         public async Task CreateLocationEventAsync(VeldeRenLocation location, TargetSystemType targetSystemType)
         {
-            bool tolled = targetSystemType == TargetSystemType.Tolled;
+            bool tolled = targetSystemType == TargetSystemType.TargetSystemTolledOrLight;
 
             // A null location produces no event at all, unlike the journey and Sent methods, which
             // still record an event without coordinates.
@@ -248,24 +248,24 @@ namespace veldeRen.Infrastructure.Services
                 // journey events.
                 var rideTargetSystem = targetSystemType switch 
                 {
-                    TargetSystemType.Sent => RideTargetSystems.Sent,
+                    TargetSystemType.TargetSystemSent => RideTargetSystems.Sent,
                     _ => rideConfigurationService.LightMode ? RideTargetSystems.Both : RideTargetSystems.Tolled 
                 };
 
                 var eventStream = eventStreamLocationMergeService.Merge(
-                    veldeRenLocation: location,
+                    location: location,
                     eventType: EventType.Location,
                     rideTargetSystem: rideTargetSystem,
                     dataId: await GetNextDataIdAsync(targetSystemType),
-                    fixTimeEpoch: GetCurrentTimeForEvents(location.Timestamp));
+                    timestamp: GetCurrentTimeForEvents(location.Timestamp));
 
                 var payload = serializationProvider.Serialize(eventStream);
 
                 await mediator.Send(new AddRideDataCommand(
                     rideDataType: RideDataType.Location,
-                    serviceType: ServiceType.Empty,
+                    serviceType: ServiceType.Default,
                     payload: payload,
-                    isValidLocation: eventStream is Location,
+                    withLocation: eventStream is Location,
                     targetSystemType: targetSystemType));
 
                 startingLocationProvider.SetStartingLocationIfEmpty(location.Latitude, location.Longitude, location.Timestamp);
@@ -290,7 +290,7 @@ namespace veldeRen.Infrastructure.Services
                 rideDataType: RideDataType.Location,
                 serviceType: ServiceType.ApplicationResume,
                 payload: payload,
-                isValidLocation: false,
+                withLocation: false,
                 targetSystemType: GetCurrentTargetSystem()));
         }
 
@@ -303,10 +303,10 @@ namespace veldeRen.Infrastructure.Services
             var payload = serializationProvider.Serialize(gpsLow);
 
             await mediator.Send(new AddRideDataCommand(
-                rideDataType: RideDataType.GpsStatus,
+                rideDataType: RideDataType.GpsLow,
                 serviceType: ServiceType.GpsLow,
                 payload: payload,
-                isValidLocation: false,
+                withLocation: false,
                 targetSystemType: GetCurrentTargetSystem()));
 
             // This history entry takes no timestamp, unlike the journey and Sent entries.
@@ -322,10 +322,10 @@ namespace veldeRen.Infrastructure.Services
             var payload = serializationProvider.Serialize(fakeGpsDetected);
 
             await mediator.Send(new AddRideDataCommand(
-                rideDataType: RideDataType.FakeGpsDetection,
-                serviceType: ServiceType.ProblemDetected,
+                rideDataType: RideDataType.FakeGpsDetected,
+                serviceType: ServiceType.FakeGpsDetected,
                 payload: payload,
-                isValidLocation: false,
+                withLocation: false,
                 targetSystemType: GetCurrentTargetSystem()));
 
             await rideHistoryEventsService.CreateFakeGpsDetectedAsync();
@@ -348,7 +348,7 @@ namespace veldeRen.Infrastructure.Services
                 rideDataType: RideDataType.WeightCategoryIncreaseOn,
                 serviceType: ServiceType.WeightCategoryIncreaseOn,
                 payload: payload,
-                isValidLocation: false,
+                withLocation: false,
                 targetSystemType: GetCurrentTargetSystem()));
 
             await rideHistoryEventsService.CreateTrailerWeightExceededAsync();
@@ -369,7 +369,7 @@ namespace veldeRen.Infrastructure.Services
                 rideDataType: RideDataType.WeightCategoryIncreaseOff,
                 serviceType: ServiceType.WeightCategoryIncreaseOff,
                 payload: payload,
-                isValidLocation: false,
+                withLocation: false,
                 targetSystemType: GetCurrentTargetSystem()));
 
             await rideHistoryEventsService.CreateTrailerWeightNotExceededAsync();
@@ -378,14 +378,14 @@ namespace veldeRen.Infrastructure.Services
         /// <summary>
         /// This is used by events that have no target of their own: resume, GPS and weight events.
         /// </summary>
-        private TargetSystemType GetCurrentTargetSystem() => rideConfigurationService.TargetIsSent ? TargetSystemType.Sent : TargetSystemType.Tolled;
+        private TargetSystemType GetCurrentTargetSystem() => rideConfigurationService.TargetIsSent ? TargetSystemType.TargetSystemSent : TargetSystemType.TargetSystemTolledOrLight;
 
         /// <summary>
         /// Sent and Tolled keep separate data id sequences. Any value other than Sent draws from
         /// the Tolled sequence.
         /// </summary>
         private async Task<long> GetNextDataIdAsync(TargetSystemType targetSystemType)
-            => targetSystemType == TargetSystemType.Sent ? await eventDataIdService.GetNextSentDataIdAsync() : await eventDataIdService.GetNextTolledDataIdAsync();
+            => targetSystemType == TargetSystemType.TargetSystemSent ? await eventDataIdService.GetNextSentDataIdAsync() : await eventDataIdService.GetNextTolledDataIdAsync();
 
         /// <summary>
         /// Event timestamps are in microseconds since the Unix epoch: a fix at 1 second past the

@@ -45,56 +45,56 @@ public class RideHistoryEventsService : IRideHistoryEventsService
 
 
 	public async Task CreateStartJourneyAsync (long timestamp) 
-		=> await CreateTolledRideHistory (timestamp, HistoryItemType.TOLLED_RIDE_STARTED);
+		=> await CreateTolledRideHistory (timestamp, HistoryItemType.RideStartTolled);
 
 	public async Task CreateEndJourneyAsync (long timestamp) 
-		=> await CreateTolledRideHistory (timestamp, HistoryItemType.TOLLED_RIDE_COMPLETED);
+		=> await CreateTolledRideHistory (timestamp, HistoryItemType.RideEndTolled);
 
 	public async Task CreateStartSentAsync (long timestamp) 
-		=> await CreateSentRideHistory (timestamp, HistoryItemType.SENT_TOUR_STARTED);
+		=> await CreateSentRideHistory (timestamp, HistoryItemType.RideStartSent);
 
 	public async Task CreateStopSentAsync (long timestamp) 
-		=> await CreateSentRideHistory (timestamp, HistoryItemType.SENT_TOUR_COMPLETED);
+		=> await CreateSentRideHistory (timestamp, HistoryItemType.RideEndSent);
 
 	public async Task CreateStartSentAsync (long timestamp, string sentNumber) 
-		=> await CreateSentSpecificRideHistory (timestamp, sentNumber, HistoryItemType.SENT_SERVICE_STARTED);
+		=> await CreateSentSpecificRideHistory (timestamp, sentNumber, HistoryItemType.SentStart);
 
 	public async Task CreateCancelSentAsync (long timestamp, string sentNumber) 
-		=> await CreateSentSpecificRideHistory (timestamp, sentNumber, HistoryItemType.SENT_SERVICE_CANCELED_BEFORE_EXECUTION);
+		=> await CreateSentSpecificRideHistory (timestamp, sentNumber, HistoryItemType.SentCancel);
 
 	public async Task CreateStopSentAsync (long timestamp, string sentNumber) 
-		=> await CreateSentSpecificRideHistory (timestamp, sentNumber, HistoryItemType.SENT_SERVICE_COMPLETED);
+		=> await CreateSentSpecificRideHistory (timestamp, sentNumber, HistoryItemType.SentEnd);
 
 	/// <summary>
 	/// Status events take their time from the device clock at the moment of the call and carry no
 	/// extra data, unlike ride events whose timestamp comes from the caller.
 	/// </summary>
 	public async Task CreateTrailerWeightExceededAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.TRAILER_WEIGHT_EXCEEDED));
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.TrailerWeightExceeded, null));
 
 	public async Task CreateTrailerWeightNotExceededAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.TRAILER_WEIGHT_NOT_EXCEEDED));
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.TrailerWeightNotExceeded, null));
 
 	public async Task CreateBatteryLowAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.BATTERY_LOW));
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.BatteryLow, null));
 
 	public async Task CreateBatteryGoodAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.BATTERY_GOOD));
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.BatteryGood, null));
 
 	public async Task CreateGpsLowAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.GPS_SIGNAL_LOW));
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.GpsLow, null));
 
 	public async Task CreateGpsGoodAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.GPS_SIGNAL_GOOD));
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.GpsGood, null));
 
 	public async Task CreateInternetLowAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.INTERNET_CONNECTION_LOW));
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.InternetLow, null));
 
 	public async Task CreateInternetGoodAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.INTERNET_CONNECTION_GOOD));
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.InternetGood, null));
 
 	public async Task CreateFakeGpsDetectedAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.FAKE_GPS_DETECTED));
+		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.FakeGpsDetected, null));
 
 
 	/// <summary>
@@ -128,8 +128,8 @@ public class RideHistoryEventsService : IRideHistoryEventsService
 
 		await mx.Send (new AddRideHistoryCommand (
 			timestamp: timestamp,
-			itemType: historyItemType,
-			extraData: mz.Serialize (rideData)));
+			historyItemType: historyItemType,
+			additionalData: mz.Serialize (rideData)));
 	}
 
 	/// <summary>
@@ -144,8 +144,8 @@ public class RideHistoryEventsService : IRideHistoryEventsService
 
 		await mx.Send (new AddRideHistoryCommand (
 			timestamp: timestamp,
-			itemType: historyItemType,
-			extraData: mz.Serialize (rideData)));
+			historyItemType: historyItemType,
+			additionalData: mz.Serialize (rideData)));
 	}
 
 	async Task CreateSentSpecificRideHistory (long timestamp, string sentNumber, HistoryItemType historyItemType)
@@ -172,8 +172,8 @@ public class RideHistoryEventsService : IRideHistoryEventsService
 
 		await mx.Send (new AddRideHistoryCommand (
 			timestamp: timestamp,
-			itemType: historyItemType,
-			extraData: mz.Serialize (rideData)));
+			historyItemType: historyItemType,
+			additionalData: mz.Serialize (rideData)));
 	}
 
 

@@ -142,14 +142,14 @@ public class RideMonitorService : IRideMonitorService, INotifyPropertyChanged
         // example, Weak at 60 s and Error at 900 s of ride time.
         if (!_settings.LastLocationSetDateTime.HasValue)
         {
-            if (LocalizationCollectionState == LocalizationCollectionState.Good &&
+            if (LocalizationCollectionState == LocalizationCollectionState.Ok &&
                 rideService.RideTimer.SecondsElapsed >= NoLocationDataWarningSeconds)
             {
-                LocalizationCollectionState = LocalizationCollectionState.Weak;
+                LocalizationCollectionState = LocalizationCollectionState.Warning;
                 await _ridePopupsService.ShowCouldNotFetchLocationWarningAsync((_dateTimeService.Now - _monitoringDateTime).Minutes);
                 await _rideNotificationsService.ShowCouldNotFetchLocationNotificationAsync();
             }
-            else if (LocalizationCollectionState == LocalizationCollectionState.Weak &&
+            else if (LocalizationCollectionState == LocalizationCollectionState.Warning &&
                      rideService.RideTimer.SecondsElapsed >= NoLocationDataErrorSeconds)
             {
                 LocalizationCollectionState = LocalizationCollectionState.Error;
@@ -173,17 +173,17 @@ public class RideMonitorService : IRideMonitorService, INotifyPropertyChanged
             // Each degradation step fires its popup and notification once, because the state
             // changes on the same call. Good only moves to Weak, so even 1000 s without a fix
             // reaches Error on a later call.
-            case LocalizationCollectionState.Good when elapsedTimeSinceLastLocationGet.TotalSeconds >= NoLocationDataWarningSeconds:
-                LocalizationCollectionState = LocalizationCollectionState.Weak;
+            case LocalizationCollectionState.Ok when elapsedTimeSinceLastLocationGet.TotalSeconds >= NoLocationDataWarningSeconds:
+                LocalizationCollectionState = LocalizationCollectionState.Warning;
                 await _ridePopupsService.ShowCouldNotFetchLocationWarningAsync(elapsedTimeSinceLastLocationGet.Minutes);
                 await _rideNotificationsService.ShowCouldNotFetchLocationNotificationAsync();
                 break;
             // This case comes before the Weak error case, so a new fix wins over escalation to
             // Error.
-            case LocalizationCollectionState.Weak when lastLocationSetDateTimeChanged:
-                LocalizationCollectionState = LocalizationCollectionState.Good;
+            case LocalizationCollectionState.Warning when lastLocationSetDateTimeChanged:
+                LocalizationCollectionState = LocalizationCollectionState.Ok;
                 break;
-            case LocalizationCollectionState.Weak when elapsedTimeSinceLastLocationGet.TotalSeconds >= NoLocationDataErrorSeconds:
+            case LocalizationCollectionState.Warning when elapsedTimeSinceLastLocationGet.TotalSeconds >= NoLocationDataErrorSeconds:
                 LocalizationCollectionState = LocalizationCollectionState.Error;
                 await _rideEventsService.CreateGpsLowEventAsync(_dateTimeService.UtcNowOffset);
                 await _ridePopupsService.ShowCouldNotFetchLocationErrorAsync();
@@ -192,7 +192,7 @@ public class RideMonitorService : IRideMonitorService, INotifyPropertyChanged
             // Only recovery from Error records a GpsGood history event. Recovery from Weak does
             // not.
             case LocalizationCollectionState.Error when lastLocationSetDateTimeChanged:
-                LocalizationCollectionState = LocalizationCollectionState.Good;
+                LocalizationCollectionState = LocalizationCollectionState.Ok;
                 await _rideHistoryEventsService.CreateGpsGoodAsync();
                 break;
         }
@@ -218,12 +218,12 @@ public class RideMonitorService : IRideMonitorService, INotifyPropertyChanged
             if (IsLocalizationDataSendStateUnknownAndConnectionWasNotEstablished())
                 return;
 
-            if (LocalizationDataSendState != LocalizationDataSendState.Good)
+            if (LocalizationDataSendState != LocalizationDataSendState.Ok)
             {
                 // This runs before the assignment because the helper checks that the current state
                 // is still Error.
                 await CreateInternetGoodEventInCaseStateWasError();
-                LocalizationDataSendState = LocalizationDataSendState.Good;
+                LocalizationDataSendState = LocalizationDataSendState.Ok;
             }
         }
     }
@@ -239,17 +239,17 @@ public class RideMonitorService : IRideMonitorService, INotifyPropertyChanged
                 if (elapsedTimeSinceLocationDataSendFailed.TotalSeconds >= LocationDataSendErrorSeconds)
                     LocalizationDataSendState = LocalizationDataSendState.Error;
                 else if (elapsedTimeSinceLocationDataSendFailed.TotalSeconds >= LocationDataSendWarningSeconds)
-                    LocalizationDataSendState = LocalizationDataSendState.Weak;
+                    LocalizationDataSendState = LocalizationDataSendState.Warning;
             }
         }
-        else if (LocalizationDataSendState == LocalizationDataSendState.Good &&
+        else if (LocalizationDataSendState == LocalizationDataSendState.Ok &&
                  elapsedTimeSinceLocationDataSendFailed.TotalSeconds >= LocationDataSendWarningSeconds)
         {
-            LocalizationDataSendState = LocalizationDataSendState.Weak;
+            LocalizationDataSendState = LocalizationDataSendState.Warning;
             await _ridePopupsService.ShowCouldNotSendEventsWarningAsync(elapsedTimeSinceLocationDataSendFailed.Minutes);
             await _rideNotificationsService.ShowCouldNotSendEventsNotificationAsync();
         }
-        else if (LocalizationDataSendState == LocalizationDataSendState.Weak && elapsedTimeSinceLocationDataSendFailed.TotalSeconds >= LocationDataSendErrorSeconds)
+        else if (LocalizationDataSendState == LocalizationDataSendState.Warning && elapsedTimeSinceLocationDataSendFailed.TotalSeconds >= LocationDataSendErrorSeconds)
         {
             LocalizationDataSendState = LocalizationDataSendState.Error;
             await _rideHistoryEventsService.CreateInternetLowAsync();

@@ -195,7 +195,7 @@ namespace veldeRen.Infrastructure.Services
             if (!await _gpsProvider.CheckIfGpsIsAvailable(false))
             {
                 await FinishRideCausedGpsDisable();
-                cannotRestoreEvent?.Invoke(this, EnvironmentIntegrityBreakType.GpsTurnedOff);
+                cannotRestoreEvent?.Invoke(this, EnvironmentIntegrityBreakType.GpsDisabled);
 
                 return;
             }
@@ -283,7 +283,7 @@ namespace veldeRen.Infrastructure.Services
                 await _backendCommunicationHelper.SetStatusAsync(CancellationToken.None, true, true);
 
                 var statusResult = _statusProvider.GetStatus();
-                if (statusResult?.Transit != null && await _vehicleVerificationService.VerifyVehicleAvailabilityAsync(_rideConfiguration.Vehicle, statusResult) == Domain.Enums.VehicleAvailabilityStatus.Ok)
+                if (statusResult?.Transit != null && await _vehicleVerificationService.VerifyVehicleAvailabilityAsync(_rideConfiguration.Vehicle, statusResult) == Domain.Enums.VehicleAvailabilityStatus.Available)
                 {
                     await _vehicleActivationService.ActivateAsync(async () =>
                         {
@@ -336,7 +336,7 @@ namespace veldeRen.Infrastructure.Services
 
             // The fake-GPS event is created before FinishRideAsync stops the data-send jobs and
             // does the final send.
-            if (terminationReason == EnvironmentIntegrityBreakType.FakeGpsDetected)
+            if (terminationReason == EnvironmentIntegrityBreakType.FakeLocationDetected)
             {
                 await _rideEventsService.CreateFakeGpsDetectedEventAsync(_dateTimeService.UtcNowOffset);
             }
@@ -412,7 +412,7 @@ namespace veldeRen.Infrastructure.Services
             await _jobsService.StopJobsAsync(JobTypes.TolledJourneyGroup);
             await _jobsService.StopJobsAsync(JobTypes.TolledDataSendGroup);
 
-            await _localizationDataSendService.SendLocalizationDataAsync(TargetSystemType.Tolled, _remoteSettingsService.EventHubPackageSize);
+            await _localizationDataSendService.SendLocalizationDataAsync(TargetSystemType.TargetSystemTolledOrLight, _remoteSettingsService.EventHubPackageSize);
 
             _rideConfiguration = _rideConfigurationService.GetRideConfiguration();
             if (_rideConfiguration != null)
@@ -506,7 +506,7 @@ namespace veldeRen.Infrastructure.Services
         private async Task PrepareTolledRide(EventHandler rideConfigurationSuccessHandler, StatusResult statusResult, EventHandler rideConfigurationFailedHandler = null, EventHandler<VehicleAvailabilityStatus> vehicleSetFailedEventHandler = null)
         {
             var vehicleSetStatus = await _vehicleVerificationService.VerifyVehicleAvailabilityAsync(_rideConfiguration.Vehicle, statusResult);
-            if (vehicleSetStatus == Domain.Enums.VehicleAvailabilityStatus.Ok)
+            if (vehicleSetStatus == Domain.Enums.VehicleAvailabilityStatus.Available)
             {
                 await _vehicleActivationService.ActivateAsync(async () =>
                         {
@@ -569,7 +569,7 @@ namespace veldeRen.Infrastructure.Services
             }
 
             var vehicleSetStatus = await _vehicleVerificationService.VerifyVehicleAvailabilityAsync(_rideConfiguration.Vehicle, statusResult);
-            if (vehicleSetStatus == Domain.Enums.VehicleAvailabilityStatus.Ok)
+            if (vehicleSetStatus == Domain.Enums.VehicleAvailabilityStatus.Available)
             {
                 await _vehicleActivationService.ActivateAsync(async () =>
                         {
@@ -657,7 +657,7 @@ namespace veldeRen.Infrastructure.Services
             _rideMonitorService.StartMonitoringRide();
             try
             {
-                await _jobsService.StartJobsAsync(JobTypes.RideMonitoring);
+                await _jobsService.StartJobsAsync(JobTypes.RideMonitor);
             }
             catch (ObjectAlreadyExistsException)
             {
@@ -700,14 +700,14 @@ namespace veldeRen.Infrastructure.Services
             await _jobsService.StopJobsAsync(JobTypes.TolledDataSendGroup);
             await _jobsService.StopJobsAsync(JobTypes.SentDataSendGroup);
             // The final sends run after the jobs are stopped, so whatever is left goes out here.
-            await _localizationDataSendService.SendLocalizationDataAsync(TargetSystemType.Tolled, _remoteSettingsService.EventHubPackageSize);
-            await _localizationDataSendService.SendLocalizationDataAsync(TargetSystemType.Sent, _remoteSettingsService.EventHubPackageSize);
+            await _localizationDataSendService.SendLocalizationDataAsync(TargetSystemType.TargetSystemTolledOrLight, _remoteSettingsService.EventHubPackageSize);
+            await _localizationDataSendService.SendLocalizationDataAsync(TargetSystemType.TargetSystemSent, _remoteSettingsService.EventHubPackageSize);
 
         }
 
         private async Task StopMonitoringRide()
         {
-            await _jobsService.StopJobsAsync(JobTypes.RideMonitoring);
+            await _jobsService.StopJobsAsync(JobTypes.RideMonitor);
             _rideMonitorService.StopMonitoringRide();
 
             // Removes the subscription added in StartMonitoring. Each StartMonitoring adds one
@@ -778,7 +778,7 @@ namespace veldeRen.Infrastructure.Services
         private async Task FinishRideCausedGpsDisable()
         {
             await _jobsService.ConfigureJobsAsync(null);
-            await FinishRideForSecurityReasonAsync(EnvironmentIntegrityBreakType.GpsTurnedOff);
+            await FinishRideForSecurityReasonAsync(EnvironmentIntegrityBreakType.GpsDisabled);
         }
 
         /// <summary>

@@ -74,7 +74,7 @@ public class SentService : ISentService
         {
             foreach (var sentItem in sentItems)
             {
-                SetSelectedSentItemsToActivationStatus(sentItem, plateNumber, SentStatus.Activated);
+                SetSelectedSentItemsToActivationStatus(sentItem, plateNumber, SentStatus.Active);
                 // Activation is applied only to lists whose name equals the plate, but the start
                 // event is created for every item regardless.
                 await _rideEventsService.CreateStartSentEventAsync(_dateTimeService.NowOffset, sentItem.SentNumber, await _gpsProvider.RequestCurrentLocationAsync());
@@ -86,7 +86,7 @@ public class SentService : ISentService
     {
         if (sentItem != null)
         {
-            SetSelectedSentItemsToActivationStatus(sentItem, SentStatus.Deactivated);
+            SetSelectedSentItemsToActivationStatus(sentItem, SentStatus.NonActive);
             await _rideEventsService.CreateStopSentEventAsync(_dateTimeService.NowOffset, sentItem.SentNumber, await _gpsProvider.RequestCurrentLocationAsync());
         }
     }
@@ -97,7 +97,7 @@ public class SentService : ISentService
         {
             // Cancel sets the same Deactivated status as deactivation and only differs in the
             // event it records, which carries no location.
-            SetSelectedSentItemsToActivationStatus(sentItem, SentStatus.Deactivated);
+            SetSelectedSentItemsToActivationStatus(sentItem, SentStatus.NonActive);
             await _rideEventsService.CreateCancelSentEventAsync(_dateTimeService.NowOffset, sentItem.SentNumber);
         }
     }
@@ -114,7 +114,7 @@ public class SentService : ISentService
         else
         {
             // each probe is stored in database as new event
-            await _rideEventsService.CreateLocationEventAsync(location, TargetSystemType.Backend);
+            await _rideEventsService.CreateLocationEventAsync(location, TargetSystemType.TargetSystemSent);
         }
     }
 
@@ -148,7 +148,7 @@ public class SentService : ISentService
             _lastBearing = location.Bearing.Value;
         }
 
-        await _rideEventsService.CreateLocationEventAsync(_lastUsedLocation, TargetSystemType.Backend);
+        await _rideEventsService.CreateLocationEventAsync(_lastUsedLocation, TargetSystemType.TargetSystemSent);
     }
 
     private async Task HandleLastAnalyzedLocationExistsAsync(VeldeRenLocation location)
@@ -191,7 +191,7 @@ public class SentService : ISentService
         if (_isStanding && _timeDiff >= MaxWaitingTimeBetweenEventsInMinutes * 60 * 1_000)
         {
             SetLastUsedLocationAndClearDifferences(location);
-            await _rideEventsService.CreateLocationEventAsync(_lastUsedLocation, TargetSystemType.Backend);
+            await _rideEventsService.CreateLocationEventAsync(_lastUsedLocation, TargetSystemType.TargetSystemSent);
         }
 
         _isStanding = true;
@@ -204,7 +204,7 @@ public class SentService : ISentService
         {
             _isStanding = false;
             SetLastUsedLocationAndClearDifferences(location);
-            await _rideEventsService.CreateLocationEventAsync(_lastUsedLocation, TargetSystemType.Backend);
+            await _rideEventsService.CreateLocationEventAsync(_lastUsedLocation, TargetSystemType.TargetSystemSent);
         }
         else
         {
@@ -212,21 +212,21 @@ public class SentService : ISentService
             if (_timeDiff >= MaxWaitingTimeBetweenEventsInMinutes * 60 * 1_000)
             {
                 SetLastUsedLocationAndClearDifferences(location);
-                await _rideEventsService.CreateLocationEventAsync(_lastUsedLocation, TargetSystemType.Backend);
+                await _rideEventsService.CreateLocationEventAsync(_lastUsedLocation, TargetSystemType.TargetSystemSent);
             }
 
             // FC_C_CCC_018_1
             else if (_timeDiff > MinimumTimeForEventsInSeconds * 1_000 && _distanceDiff >= MinimumDistanceForEventInMeters)
             {
                 SetLastUsedLocationAndClearDifferences(location);
-                await _rideEventsService.CreateLocationEventAsync(_lastUsedLocation, TargetSystemType.Backend);
+                await _rideEventsService.CreateLocationEventAsync(_lastUsedLocation, TargetSystemType.TargetSystemSent);
             }
 
             // FC_C_CCC_020
             else if (_bearingDiff >= MinimumBearingChangeInDegrees || _bearingDiff <= -MinimumBearingChangeInDegrees)
             {
                 SetLastUsedLocationAndClearDifferences(location);
-                await _rideEventsService.CreateLocationEventAsync(_lastUsedLocation, TargetSystemType.Backend);
+                await _rideEventsService.CreateLocationEventAsync(_lastUsedLocation, TargetSystemType.TargetSystemSent);
             }
         }
     }

@@ -41,9 +41,9 @@ namespace veldeRen.Infrastructure.Services
             if (statusResult.Vehicles.Any()) return VehicleAvailabilityStatus.VehicleChanged;
 
             // The account has no vehicles left, so the popup is shown before returning
-            // NotAvailable.
+            // RecentVehicleChangedToNull.
             await _recentVehiclePopupsService.ShowRecentVehicleChangedToNullAsync();
-            return VehicleAvailabilityStatus.NotAvailable;
+            return VehicleAvailabilityStatus.RecentVehicleChangedToNull;
         }
         
     }

@@ -120,7 +120,7 @@ namespace veldeRen.Infrastructure.Wrappers
             await _networkAccessService.PerformNetworkOperationAsync(async () =>
             {
                 exception = await TryPerformNetworkOperation(action, ignoreServerError);
-            }, noNetworkFunc: () =>
+            }, noNetworkCallback: () =>
             {
                 if (ignoreNetworkError)
                 {
@@ -187,7 +187,7 @@ namespace veldeRen.Infrastructure.Wrappers
             }
             catch (RequestGoneException ex)
             {
-                await _environmentIntegrityService.HandleEnvironmentIntegrityBreakAsync(EnvironmentIntegrityBreakType.RequestGone);
+                await _environmentIntegrityService.HandleEnvironmentIntegrityBreakAsync(EnvironmentIntegrityBreakType.DuplicateDetected);
                 exception = ex;
             }
 

@@ -36,7 +36,7 @@ namespace veldeRen.Popups.LanguageConfirmation
 
 		/// <summary>
 		/// The order matters: the language is stored and the culture applied before the popup
-		/// closes, then the page behind it is left without animation. The popup must be popped
+		/// closes, then the page behind it is left. The popup must be popped
 		/// first so GoBackAsync acts on the page, not the popup.
 		/// </summary>
 		private async Task ConfirmLanguageAsync(Language language)
@@ -44,7 +44,12 @@ namespace veldeRen.Popups.LanguageConfirmation
 			_languageService.SelectedLanguage = language;
 			LocalizationResourceManager.Instance.SetCulture(new CultureInfo(language.Code));
 			await _popupNavigation.PopAsync(true);
-			await _veldeRenNavigationService.GoBackAsync(null, animate: false);
+			// At startup the language page is the root of a fresh stack, with nothing to go back
+			// to: startup runs again with the chosen language instead.
+			if (_veldeRenNavigationService.GetNavigationStack().Count > 1)
+				await _veldeRenNavigationService.GoBackAsync(null);
+			else
+				await _veldeRenNavigationService.NavigateAsync("StartupActions", clearNavigationStack: true);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using veldeRen.Customs;
+using veldeRen.Navigation.Interfaces;
 
 namespace veldeRen.Popups.Payments;
 
@@ -9,4 +10,17 @@ public class PaymentCancelledPopupVM : PopupBaseVM
 {
     public ApplicationCommand AbortCancellationCommand { get; }
     public ApplicationCommand StopThePaymentCommand { get; }
+
+    public PaymentCancelledPopupVM(IETollPopupNavigationService popupNavigation, IETollNavigationService navigationService)
+        : base(popupNavigation)
+    {
+        // Aborting the cancellation only closes the popup, so the payment page stays open.
+        AbortCancellationCommand = new ApplicationCommand(async () => await popupNavigation.PopAsync());
+        // Stopping closes the popup and leaves the payment page.
+        StopThePaymentCommand = new ApplicationCommand(async () =>
+        {
+            await popupNavigation.PopAsync();
+            await navigationService.GoBackAsync();
+        });
+    }
 }

@@ -28,6 +28,10 @@ namespace veldeRen.Domain.Enums.Payments
         /// <summary>
         /// Payment status could not be determined.
         /// </summary>
-        Unknown = 4
+        Unknown = 4,
+        /// <summary>
+        /// The connection was lost before the result was known.
+        /// </summary>
+        ConnectionLost = 5
     }
 }

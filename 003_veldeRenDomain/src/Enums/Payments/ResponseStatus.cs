@@ -9,7 +9,7 @@ namespace veldeRen.Domain.Enums.Payments
         Success = 0,
 
         /// <summary>Transaction was declined or the request failed.</summary>
-        Failure,
+        Failed,
 
         /// <summary>Transaction was cancelled.</summary>
         Cancelled,

@@ -10,7 +10,7 @@ namespace veldeRen.Domain.Entities.OldVersion.Android;
 public class RideConfigRealmModel : RealmObject
 {
     [MapTo("lastUsedDraraNexId")]
-    public long LastUsedDraraNexId { get; set; }
+    public long LastUsedSpoeKasId { get; set; }
 
     [MapTo("sent")]
     public bool Sent { get; set; }

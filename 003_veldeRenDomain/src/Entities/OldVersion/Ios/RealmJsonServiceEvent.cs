@@ -1,4 +1,5 @@
 using Realms;
+using MongoDB.Bson.Serialization;
 using Realms.Schema;
 using System;
 using System.Collections.Generic;

@@ -11,13 +11,13 @@ namespace veldeRen.Application.Features.RideConfig.Commands.Add
     [ExcludeFromCodeCoverage]
     public class AddRideConfigCommand : IRequest<RideConfigDto>
     {
-        public AddRideConfigCommand(long lastUsedSpoeJalsanorId, bool sent)
+        public AddRideConfigCommand(long lastUsedSpoeKasId, bool sent)
         {
-            LastUsedSpoeJalsanorId = lastUsedSpoeJalsanorId;
+            LastUsedSpoeKasId = lastUsedSpoeKasId;
             Sent = sent;
         }
 
-        public long LastUsedSpoeJalsanorId { get; set; }
+        public long LastUsedSpoeKasId { get; set; }
         public bool Sent { get; set; }
     }
 

@@ -9,13 +9,13 @@ namespace veldeRen.Application.Features.RideConfig.Commands.Update
 {
     public class UpdateRideConfigCommand : IRequest<RideConfigDto>
     {
-        public UpdateRideConfigCommand(long lastUsedSpoeJalsanorId, bool sent)
+        public UpdateRideConfigCommand(long lastUsedSpoeKasId, bool sent)
         {
-            LastUsedSpoeJalsanorId = lastUsedSpoeJalsanorId;
+            LastUsedSpoeKasId = lastUsedSpoeKasId;
             Sent = sent;
         }
 
-        public long LastUsedSpoeJalsanorId { get; set; }
+        public long LastUsedSpoeKasId { get; set; }
         public bool Sent { get; set; }
     }
 

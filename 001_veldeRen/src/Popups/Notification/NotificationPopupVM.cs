@@ -1,0 +1,36 @@
+using veldeRen.Application.Models.Notifications;
+using veldeRen.Customs;
+using veldeRen.Navigation.Interfaces;
+
+namespace veldeRen.Popups.Notification;
+
+/// <summary>
+/// Backs the message popup; accepting closes it and hands the message to the accept delegate.
+/// </summary>
+public class NotificationPopupVM : PopupBaseVM
+{
+    public string Title { get; }
+
+    public string Description { get; }
+
+    public string Icon { get; }
+
+    public bool IsIconVisible => !string.IsNullOrEmpty(Icon);
+
+    public ApplicationCommand AcceptCommand { get; }
+
+    public NotificationPopupVM(IETollPopupNavigationService popupNavigation, ApplicationMessageDto applicationMessage,
+        Func<ApplicationMessageDto, Task> acceptMessageDelegate, string title, string description, string icon)
+        : base(popupNavigation)
+    {
+        Title = title;
+        Description = description;
+        Icon = icon;
+
+        AcceptCommand = new ApplicationCommand(async () =>
+        {
+            CloseCommand.Execute();
+            await acceptMessageDelegate(applicationMessage);
+        });
+    }
+}

@@ -1,0 +1,12 @@
+namespace veldeRen.Domain.Entities;
+
+/// <summary>
+/// The generated half of the Realm class: the parameterless constructor Realm uses to create the
+/// instances it reads back from the database.
+/// </summary>
+public partial class Log
+{
+    private Log()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace veldeRen.Domain.Models.OldVersion.RideCoordinatorConfiguration;
+
+[ExcludeFromCodeCoverage]
+public class Trailer
+{
+    public string LicensePlateNumber { get; set; }
+}

@@ -1,0 +1,6 @@
+// Stand-in for Prism.Ioc.IContainerExtension (Prism.Core): the container as both registry and provider.
+namespace Prism.Ioc;
+
+public interface IContainerExtension : IContainerProvider, IContainerRegistry
+{
+}
