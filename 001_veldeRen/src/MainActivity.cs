@@ -14,7 +14,7 @@ using veldeRen.Callbacks;
 using veldeRen.Domain.Enums;
 using veldeRen.Observers;
 using veldeRen.Services;
-using Microsoft.Maui.Controls.Compatibility.Platform.Android;
+using Microsoft.Maui.Platform;
 using Plugin.Fingerprint;
 using Plugin.Firebase.CloudMessaging;
 using Prism.Ioc;
@@ -246,10 +246,10 @@ public class MainActivity : MauiAppCompatActivity
                 // Both bars use the resource colours only if both keys exist and hold Color
                 // values; otherwise they keep their current colours.
                 Window!.SetStatusBarColor(currentTheme == AppTheme.Light ?
-                    oledDarkColor.ToAndroid() : darkColor.ToAndroid());
+                    oledDarkColor.ToPlatform() : darkColor.ToPlatform());
 
                 Window!.SetNavigationBarColor(currentTheme == AppTheme.Light ?
-                    oledDarkColor.ToAndroid() : darkColor.ToAndroid());
+                    oledDarkColor.ToPlatform() : darkColor.ToPlatform());
             }
         }
 

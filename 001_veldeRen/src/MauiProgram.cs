@@ -80,6 +80,7 @@ namespace veldeRen;
 public static class MauiProgram
 {
     private const string ValidatorName = "Validator";
+    private const string NetworkProbeUrlKey = "NETWORK_PROBE_URL";
 
     public static MauiApp CreateMauiApp()
     {
@@ -411,7 +412,10 @@ public static class MauiProgram
         // Register FluentValidation validators from the veldeRen assembly
         serviceCollection.AddValidatorsFromAssembly(System.Reflection.Assembly.GetExecutingAssembly());
         
-        ExternalConnector.ExternalConnector.Instance.Build(serviceCollection);
+        // The internet check requests the address the settings give.
+        ExternalConnector.ExternalConnector.Instance
+            .SetNetworkProbeAddress(new Uri(new Services.AppSettingsService().GetConfigValue(NetworkProbeUrlKey)))
+            .Build(serviceCollection);
     }
     
     private static void RegisterFonts(IFontCollection fonts)

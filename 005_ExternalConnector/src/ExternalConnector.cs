@@ -36,6 +36,15 @@ public class ExternalConnector
     }
 
     /// <summary>
+    /// Set the address requested to confirm internet access
+    /// </summary>
+    public ExternalConnector SetNetworkProbeAddress(Uri address)
+    {
+        Settings.NetworkProbeAddress = address;
+        return this;
+    }
+
+    /// <summary>
     /// Build external the connector
     /// </summary>
     public void Build(IServiceCollection services)

@@ -65,8 +65,18 @@ public static class BackendServer
         MapOpen(app, state);
         MapApi(app, state);
         MapEventHubAndGateway(app, state);
+        MapPages(app);
         MapTest(app, state);
         return app;
+    }
+
+    // ---- the web pages the app's settings name (regulations, manual, store, payment return) and its
+    // reachability probe: a plain page naming the path ----
+
+    private static void MapPages(WebApplication app)
+    {
+        app.MapGet("/pages/{**name}", (string name) =>
+            Results.Content($"<html><body><h1>{System.Net.WebUtility.HtmlEncode(name)}</h1></body></html>", "text/html"));
     }
 
     private static void RejectDate(HttpContext context)

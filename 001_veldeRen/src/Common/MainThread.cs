@@ -4,15 +4,15 @@ using veldeRen.Common.Interfaces;
 namespace veldeRen.Common
 {
     /// <summary>
-    /// Runs actions on the UI thread through MAUI's main-thread helper.
+    /// Runs actions on the UI thread through the application's dispatcher.
     /// </summary>
     [ExcludeFromCodeCoverage]
     public class MainThread : IMainThread
     {
-        public Task InvokeAsync(Action action) =>
-            Microsoft.Maui.ApplicationModel.MainThread.InvokeOnMainThreadAsync(action);
+        private static IDispatcher Dispatcher => Microsoft.Maui.Controls.Application.Current!.Dispatcher;
 
-        public void Invoke(Action action) =>
-            Microsoft.Maui.ApplicationModel.MainThread.BeginInvokeOnMainThread(action);
+        public Task InvokeAsync(Action action) => Dispatcher.DispatchAsync(action);
+
+        public void Invoke(Action action) => Dispatcher.Dispatch(action);
     }
 }

@@ -110,25 +110,23 @@ public class AppConfigurator : IAppConfigurator
                 () => { },
                 async () => await _veldeRenNavigationService.PerformErrorNavigation(
                             title: Localization.ServerError,
-                            message: Localization.InternalServerErrorOccurred,
+                            description: Localization.InternalServerErrorOccurred,
                             buttonText: Localization.TryAgain,
                             errorType: ErrorType.Server,
-                            removable: true,
-                            lightModeSource: "vehicle_activation_failed_light",
-                            darkModeSource: "vehicle_activation_failed_dark",
-                            showErrorAndSendLogMessages: true),
+                            backButtonVisible: true,
+                            icon: "vehicle_activation_failed_light",
+                            darkThemeIcon: "vehicle_activation_failed_dark"),
                 async () => await _veldeRenNavigationService.PerformErrorNavigation(
                             LocalizationResourceManager.Instance["NoInternetConnection"].ToString(),
                             LocalizationResourceManager.Instance["YouAreInOfflineMode"].ToString(),
                             LocalizationResourceManager.Instance["TryAgain"].ToString(),
                             ErrorType.GreyError,
-                            removable: true,
-                            lightModeSource: "no_internet_connection_light",
-                            darkModeSource: "no_internet_connection_dark",
-                            showErrorAndSendLogMessages: true
+                            backButtonVisible: true,
+                            icon: "no_internet_connection_light",
+                            darkThemeIcon: "no_internet_connection_dark"
                 ),
                 async () => await HandleTooLowVersion(),
-                () => _snackbarService.ShowSnackbar(Localization.NoInternetConnection, type: SnackbarType.Information, isSwipeSettingsVisible: true));
+                () => _snackbarService.ShowSnackbar(Localization.NoInternetConnection, snackbarType: SnackbarType.Info));
     }
 
     /// <summary>
@@ -179,14 +177,13 @@ public class AppConfigurator : IAppConfigurator
 
             await _veldeRenNavigationService.PerformErrorNavigation(
                         title: Localization.TimeOnDevice,
-                        message: Localization.TimeOnDeviceDescription,
+                        description: Localization.TimeOnDeviceDescription,
                         buttonText: Localization.Understand,
                         errorType: ErrorType.Information,
-                        removable: false,
-                        navigation: async () => await _veldeRenNavigationService.GoBackToAsync(goBackPath),
-                        lightModeSource: "incorrect_system_time_light",
-                        darkModeSource: "incorrect_system_time_dark",
-                        showErrorAndSendLogMessages: true);
+                        backButtonVisible: false,
+                        buttonFunc: async () => await _veldeRenNavigationService.GoBackToAsync(goBackPath),
+                        icon: "incorrect_system_time_light",
+                        darkThemeIcon: "incorrect_system_time_dark");
         }
     }
 

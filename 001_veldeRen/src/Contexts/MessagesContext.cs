@@ -129,7 +129,7 @@ public class MessagesContext : BindableBase, IMessagesContext
             _ => string.Format(Settings.Culture, Localization.RemovedMoreThan5Messages, count)
         };
 
-        _snackbarService.ShowSnackbar(message, type: SnackbarType.Information, isSwipeSettingsVisible: true);
+        _snackbarService.ShowSnackbar(message, snackbarType: SnackbarType.Info);
     }
 
     private static List<MessageGroup> GroupNotifications(IList<Message> notifications)

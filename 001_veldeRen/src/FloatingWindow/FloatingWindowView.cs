@@ -8,7 +8,7 @@ using Color = Microsoft.Maui.Graphics.Color;
 using Colors = Microsoft.Maui.Graphics.Colors;
 using veldeRen.Domain.Enums;
 using veldeRen.Application.Models;
-using Microsoft.Maui.Controls.Compatibility.Platform.Android;
+using Microsoft.Maui.Platform;
 
 namespace veldeRen.FloatingWindow;
 
@@ -211,7 +211,7 @@ public class FloatingWindowView
         // Only gradient backgrounds are recolored; any other background is left as it is.
         if (button.Background is GradientDrawable drawable)
         {
-            drawable.SetColor(newColor.ToAndroid().ToArgb());
+            drawable.SetColor(newColor.ToPlatform().ToArgb());
         }
     }
     

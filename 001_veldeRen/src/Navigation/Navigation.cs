@@ -18,13 +18,8 @@ namespace veldeRen.Navigation
 
         public async Task NavigateAsync(string path, INavigationParameters navigationParameters = null, bool addNavigationPage = false, bool useModalNavigation = false)
         {
-            var parameters = navigationParameters ?? new NavigationParameters();
-            if (useModalNavigation)
-            {
-                parameters.Add(KnownNavigationParameters.UseModalNavigation, true);
-            }
-
-            await _navigationService.NavigateAsync(addNavigationPage ? $"NavigationPage/{path}" : path, parameters);
+            await _navigationService.NavigateAsync(addNavigationPage ? $"NavigationPage/{path}" : path,
+                navigationParameters ?? new NavigationParameters(), useModalNavigation);
         }
 
         public Task<INavigationResult> GoBackAsync(INavigationParameters navigationParameters = null) =>

@@ -63,13 +63,7 @@ namespace veldeRen.Navigation
                 ? $"/NavigationPage/{name}"
                 : addNavigationPage ? $"NavigationPage/{name}" : name;
 
-            var navigationParameters = parameters ?? new NavigationParameters();
-            if (useModalNavigation == true)
-            {
-                navigationParameters.Add(KnownNavigationParameters.UseModalNavigation, true);
-            }
-
-            await PerformAsync(() => NavigationService.NavigateAsync(path, navigationParameters), useLoader);
+            await PerformAsync(() => NavigationService.NavigateAsync(path, parameters ?? new NavigationParameters(), useModalNavigation), useLoader);
         }
 
         public async Task<INavigationResult> GoBackAsync(INavigationParameters parameters = null, bool clearApplicationFlow = false, bool useLoader = false)

@@ -1,4 +1,5 @@
 using Android.Net;
+using veldeRen.Application.Contracts;
 using veldeRen.Application.Contracts.Providers;
 using System;
 using System.Diagnostics.CodeAnalysis;
@@ -9,7 +10,13 @@ namespace veldeRen.Providers;
 [ExcludeFromCodeCoverage]
 public class NetworkConnectivityStatusProvider : INetworkConnectivityStatusProvider
 {
-    private const string GoogleUrl = "https://www.google.pl";
+    private const string NetworkProbeUrlKey = "NETWORK_PROBE_URL";
+    private readonly IAppSettingsService _appSettingsService;
+
+    public NetworkConnectivityStatusProvider(IAppSettingsService appSettingsService)
+    {
+        _appSettingsService = appSettingsService;
+    }
 
     /// <summary>
     /// Blocking: this can issue an HTTP request of up to 15 seconds, so it should not run on the UI
@@ -42,7 +49,7 @@ public class NetworkConnectivityStatusProvider : INetworkConnectivityStatusProvi
         return connectedToInternet && connectedToValidated && isCurrentConnection && CanReachOutsideWorld();
     }
 
-    private static bool CanReachOutsideWorld()
+    private bool CanReachOutsideWorld()
     {
         try
         {
@@ -50,7 +57,7 @@ public class NetworkConnectivityStatusProvider : INetworkConnectivityStatusProvi
             httpClient.Timeout = TimeSpan.FromSeconds(15);
             // .Result blocks; any response, even an error status, counts as reachable, and only
             // exceptions or the timeout mean failure.
-            var result = httpClient.GetAsync(new Uri(GoogleUrl)).Result;
+            var result = httpClient.GetAsync(new Uri(_appSettingsService.GetConfigValue(NetworkProbeUrlKey))).Result;
         }
         catch
         {

@@ -24,8 +24,7 @@ public class WebBrowserService(Wrapper executionWrapper) : IWebBrowserService
                     {
                         await Browser.OpenAsync(url, BrowserLaunchMode.SystemPreferred);
                     }
-                },
-                showSnackBarIfNotConnected: false);
+                });
         }
         catch
         {

@@ -185,8 +185,7 @@ public  class HomeVM : VeldeRenBindableBase
                     async () =>
                         await webBrowserService.OpenPageAsync(
                             appSettingsService.GetConfigValue("ID_ASSOCIATION_URL"), false),
-                    null, "unable_to_start_monitoring_dark", null),
-                    isDraggingDisabled: true, useBrightBlurOverlay: true);
+                    null, "unable_to_start_monitoring_dark", null));
             }
             else
             {

@@ -1,7 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using System.Timers;
-using Android.Views;
-using Android.Widget;
 using veldeRen.Classes.Base;
 using veldeRen.Components;
 using veldeRen.Components.Base;
@@ -13,11 +10,6 @@ namespace veldeRen.Views;
 [ExcludeFromCodeCoverage]
 public partial class Home : VeldeRenPanelPage
 {
-    public Home()
-    {
-        InitializeComponent();
-    }
-
     private static DataTemplate CreateVehicleTemplate()
     {
         return new DataTemplate(() =>

@@ -5,16 +5,13 @@ using veldeRen.Classes.Base;
 using veldeRen.Customs;
 using veldeRen.ViewModels;
 using veldeRen.ViewModels.Sent;
-using ITfoxtec.Identity;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Controls.Xaml;
 using Prism.Navigation;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Input;
 using ApplicationCommand = veldeRen.Customs.ApplicationCommand;
-using NavigationMode = Components.MAUI.NavigationMode;
 using Shadow = Microsoft.Maui.Controls.Shadow;
-using TabbedPage = veldeRen.Views.Base.TabbedPage;
 using Grid = Microsoft.Maui.Controls.Grid;
 
 namespace veldeRen.Views;
@@ -84,12 +81,5 @@ public partial class Home : VeldeRenPanelPage
     /// missing from both throws from the indexer rather than returning null.
     /// </summary>
     private object GetStaticResource(string key) =>
-        Resources.TryGetValue(key, out var value) ? value : Application.Current!.Resources[key];
-
-    /// <summary>
-    /// ProvideValue is given no service provider, so this depends on TranslateExtension building
-    /// its binding from Key alone.
-    /// </summary>
-    private static BindingBase Translate(string key) =>
-        ((IMarkupExtension<BindingBase>)new TranslateExtension { Key = key }).ProvideValue(null!);
+        Resources.TryGetValue(key, out var value) ? value : Microsoft.Maui.Controls.Application.Current!.Resources[key];
 }

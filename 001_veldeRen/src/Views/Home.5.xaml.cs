@@ -2,24 +2,17 @@ using CommunityToolkit.Maui.Views;
 using Components.MAUI;
 using Components.MAUI.Accessibility.Base;
 using Components.MAUI.Extensions;
-using veldeRen.Application.Features.Logs.Commands;
 using veldeRen.Classes.Base;
 using veldeRen.Customs;
-using veldeRen.Customs.Maps;
-using veldeRen.Customs.PopUpPages;
 using veldeRen.Extensions;
-using veldeRen.Interfaces.Connections;
-using veldeRen.Interfaces.Views;
 using veldeRen.ViewModels;
 using veldeRen.ViewModels.Sent;
-using veldeRen.Views.PopUp;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Controls.Xaml.Internals;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Graphics;
-using Plugin.Firebase.CloudMessaging;
 
 namespace veldeRen.Views
 {

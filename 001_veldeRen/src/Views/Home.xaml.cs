@@ -26,7 +26,6 @@ public partial class Home : VeldeRenPanelPage
     /// </summary>
     private void InitializeComponent()
     {
-        ContentPage = this;
         SetValue(VeldeRenPanelPage.NavbarVisibleProperty, false);
         SetValue(VeldeRenPageBase.NoNetworkInfoVisibleProperty, true);
 
@@ -138,6 +137,20 @@ public partial class Home : VeldeRenPanelPage
         footerSwitcher.SetValue(OrientationDataTemplatesSwitcher.LandscapeTemplateProperty, new DataTemplate(LoadFooterLandscapeTemplate));
         SetValue(VeldeRenPanelPage.FooterContentProperty, footerSwitcher);
     }
+
+    private object LoadTilesPortraitTemplate() => CreateHomeTiles();
+
+    private object LoadTilesLandscapeTemplate() => CreateLandscapeTiles();
+
+    private object LoadBottomPortraitTemplate() => CreateVehicleTemplate().CreateContent();
+
+    private object LoadFooterPortraitTemplate() => CreateConfigureRideTile();
+
+    /// <summary>
+    /// In landscape the ride configuration tile is the last of the tiles row, so the footer stays
+    /// empty.
+    /// </summary>
+    private object LoadFooterLandscapeTemplate() => new ContentView();
 
     /// <summary>
     /// Looks in the page's own resources first, then the application's; a key missing from both

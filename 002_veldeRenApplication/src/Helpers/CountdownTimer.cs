@@ -59,7 +59,7 @@ public class CountdownTimer : ICountdownTimer
         // With Start(3), the ticks give 2, 1, 0, then -1 and lower; nothing here stops the timer
         // at zero.
         SecondsLeft = _countdownSeconds - _ticks;
-        CountdownChanged?.Invoke(this, EventArgs.Empty);
+        CountdownChanged?.Invoke(this, System.EventArgs.Empty);
     }
 
     public void Dispose()

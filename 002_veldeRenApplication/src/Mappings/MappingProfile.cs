@@ -67,7 +67,7 @@ public class MappingProfile : Profile
         CreateMap<RideData, RideDataDto>()
            .ForMember(d => d.TargetSystemType, o => o.MapFrom(src => (Domain.Enums.TargetSystemType)src.TargetSystem))
            .ForMember(d => d.RideDataType, o => o.MapFrom(src => (Domain.Enums.RideDataType)src.TypeId))
-           .ForMember(d => d.ServiceType, o => o.MapFrom(src => (Domain.Enums.TargetSystemType)src.ServiceTypeId))
+           .ForMember(d => d.ServiceType, o => o.MapFrom(src => (Domain.Enums.ServiceType)src.ServiceTypeId))
            .ReverseMap();
 
         CreateMap<AddRideDataCommand, RideData>()

@@ -1,6 +1,7 @@
 using AutoMapper;
 using veldeRen.Application.Contracts.Helpers;
 using veldeRen.Application.Models.Sent;
+using veldeRen.Domain.Enums;
 using veldeRen.Domain.Models.Backend.Status;
 using veldeRen.Domain.Models.RideConfiguration;
 using SentItem = veldeRen.Domain.Models.RideConfiguration.SentItem;

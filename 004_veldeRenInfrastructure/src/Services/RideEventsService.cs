@@ -66,7 +66,9 @@ namespace veldeRen.Infrastructure.Services
                 eventType: EventType.StartJourney,
                 rideTargetSystem: rideConfigurationService.LightMode ? RideTargetSystems.Both : RideTargetSystems.Tolled,
                 dataId: await eventDataIdService.GetNextTolledDataIdAsync(), 
-                timestamp: eventFixTimeEpoch);
+                timestamp: eventFixTimeEpoch,
+                vehicleId: null,
+                billingAccountId: null);
             var payload = serializationProvider.Serialize(eventStream);
 
             await mediator.Send(new AddRideDataCommand(
@@ -257,7 +259,9 @@ namespace veldeRen.Infrastructure.Services
                     eventType: EventType.Location,
                     rideTargetSystem: rideTargetSystem,
                     dataId: await GetNextDataIdAsync(targetSystemType),
-                    timestamp: GetCurrentTimeForEvents(location.Timestamp));
+                    timestamp: GetCurrentTimeForEvents(location.Timestamp),
+                    vehicleId: null,
+                    billingAccountId: null);
 
                 var payload = serializationProvider.Serialize(eventStream);
 

@@ -5,7 +5,6 @@ using veldeRen.Application.Contracts.Helpers;
 using veldeRen.Application.Contracts.Infrastructure;
 using veldeRen.Application.Contracts.Providers;
 using veldeRen.Domain.Enums;
-using veldeRen.Domain.Helpers;
 using veldeRen.Domain.Models.Location;
 using veldeRen.Domain.Models.RideConfiguration;
 

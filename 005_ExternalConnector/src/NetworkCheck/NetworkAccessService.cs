@@ -118,7 +118,7 @@ namespace ExternalConnector.NetworkCheck
         }
 
         /// <summary>
-        /// Determines whether the internet can actually be reached by requesting a well-known web page.
+        /// Determines whether the internet can actually be reached by requesting the configured probe address.
         /// </summary>
         /// <returns>
         /// A <see cref="Task{TResult}"/> containing <c>true</c> if the request succeeded; otherwise, <c>false</c>.
@@ -130,7 +130,7 @@ namespace ExternalConnector.NetworkCheck
             {
                 // Any thrown exception, including timeout or DNS failure, is treated as offline
                 // below.
-                var response = await _httpClient.GetAsync(new Uri("https://www.google.com"));
+                var response = await _httpClient.GetAsync(Configuration.Settings.NetworkProbeAddress);
                 return response.IsSuccessStatusCode;
             }
             catch

@@ -7,6 +7,8 @@ using Microsoft.Maui.Platform;
 using AndroidColor = Android.Graphics.Color;
 using View = Android.Views.View;
 
+using Rect = Android.Graphics.Rect;
+
 namespace Components.MAUI.Controls;
 /// <summary>
 /// Android picker whose touch and disposal are routed through PickerManager.

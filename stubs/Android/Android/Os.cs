@@ -51,7 +51,7 @@ namespace Android.Net
         private readonly string _value;
         private Uri(string value) => _value = value;
         public static Uri Parse(string value) => new(value);
-        public static Uri FromFile(string path) => new(new System.Uri(Path.GetFullPath(path)).AbsoluteUri);
+        public static Uri FromFile(string path) => new(new System.Uri(System.IO.Path.GetFullPath(path)).AbsoluteUri);
         public string? Path => System.Uri.TryCreate(_value, UriKind.Absolute, out var uri) && uri.IsFile ? uri.LocalPath : null;
         public override string ToString() => _value;
     }

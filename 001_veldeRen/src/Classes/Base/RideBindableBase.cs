@@ -19,12 +19,11 @@ namespace veldeRen.Classes.Base
         {
             GoToMessagesCommand = new ApplicationCommand(async () =>
             {
-                // The loader wraps navigation so repeated taps during a pending operation navigate
-                // back instead of stacking pages.
+                // The loader is shown while the messages page is being opened.
                 await timeConsumingOperationService.PerformWithLoader(async () =>
                 {
                     await veldeRenNavigationService.NavigateAsync(PageNames.Messages);
-                }, navigateBackIfTimeConsumingOperationInProgress: true);
+                });
             });
         }
 

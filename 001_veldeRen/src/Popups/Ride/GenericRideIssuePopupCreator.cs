@@ -1,7 +1,4 @@
-using veldeRen.Application.Interfaces;
-using veldeRen.Navigation.Base;
 using veldeRen.Navigation.Interfaces;
-using veldeRen.Popups.Base.BaseParameterizedConfigurablePopup_AL;
 using veldeRen.Popups.Interfaces;
 using Prism.Navigation;
 using System.Diagnostics.CodeAnalysis;

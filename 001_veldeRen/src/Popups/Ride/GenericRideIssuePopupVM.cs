@@ -1,4 +1,3 @@
-using veldeRen.Application.Interfaces;
 using veldeRen.Navigation.Interfaces;
 using Prism.Navigation;
 

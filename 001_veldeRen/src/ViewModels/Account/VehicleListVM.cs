@@ -24,6 +24,14 @@ public class VehicleListVM : VeldeRenBindableBase
 
     public ApplicationCommand<BillingAccountVehicleDto> ShowVehicleDetailsCommand { get; set; }
 
+    public VehicleListVM(IETollNavigationService navigationService)
+    {
+        // The details page reads the vehicle under the "BillingAccountVehicleDto" key.
+        ShowVehicleDetailsCommand = new ApplicationCommand<BillingAccountVehicleDto>(async vehicle =>
+            await navigationService.NavigateAsync("VehicleDetails", NavigationParametersHelper.BuildParameters(
+                NavigationParametersHelper.ValueIs("BillingAccountVehicleDto", vehicle))));
+    }
+
     /// <summary>
     /// Reads the account once at initialization; without the parameter the list stays empty and the
     /// base initializer is not called.

@@ -78,7 +78,7 @@ namespace veldeRen.ViewModels.Configuration
             // biometrics nor a PIN.
             SkipConfigurationCommand = new ApplicationCommand(async () =>
             {
-                await backendInitializationHelper.PerformBackendInitializationAsync("ConfigurationComplete");
+                await backendInitializationHelper.PerformBackendInitializationAsync("ConfigurationComplete", CancellationToken.None);
             });
 
             GoToRegulationsCommand = new ApplicationCommand(async () =>

@@ -195,7 +195,7 @@ namespace veldeRen.ViewModels.Configuration
                 default:
                     // In any other flow, setting the password finishes configuration and starts
                     // backend initialization.
-                    await _backendInitializationHelper.PerformBackendInitializationAsync("ConfigurationComplete");
+                    await _backendInitializationHelper.PerformBackendInitializationAsync("ConfigurationComplete", CancellationToken.None);
                     break;
             }
         }

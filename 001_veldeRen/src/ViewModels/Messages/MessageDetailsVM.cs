@@ -48,9 +48,8 @@ public class MessageDetailsVM : VeldeRenBindableBase
             await Delete();
         });
         
-        // Back uses modal navigation only on Android; the delete path below goes back the same
-        // way.
-        GoBackCommand = new ApplicationCommand(async () => { await _navigationService.GoBackAsync(useModalNavigation: DeviceInfo.Platform == DevicePlatform.Android); });
+        // The delete path below goes back the same way.
+        GoBackCommand = new ApplicationCommand(async () => { await _navigationService.GoBackAsync(); });
     }
 
     public override void Initialize([NotNull] INavigationParameters parameters)
@@ -71,7 +70,7 @@ public class MessageDetailsVM : VeldeRenBindableBase
         {
             // The previous page is navigated to with MessageDeleted set to true before the
             // deletion runs. Message.Id is read afterwards from this view model's field.
-            await _navigationService.GoBackAsync(NavigationParametersHelper.BuildParameters(NavigationParametersHelper.ValueIs("MessageDeleted", true)), useModalNavigation: DeviceInfo.Platform == DevicePlatform.Android);
+            await _navigationService.GoBackAsync(NavigationParametersHelper.BuildParameters(NavigationParametersHelper.ValueIs("MessageDeleted", true)));
             await _messagesContext.DeleteMessage(Message.Id);
         }, LocalizationResourceManager.Instance["YesDelete"].ToString(), LocalizationResourceManager.Instance["No"].ToString(), LocalizationResourceManager.Instance["DoYouWantToDeleteMessage"].ToString(), LocalizationResourceManager.Instance["DeleteMessageInfo"].ToString(), nameof(Resources.Styles.AppResources.do_you_want_to_delete_message_light), null, null, null, nameof(Resources.Styles.AppResources.do_you_want_to_delete_message_dark)));
     }

@@ -58,7 +58,7 @@ public class PaymentResultVM : VeldeRenBindableBase
                 // Accounts are fetched at tap time, inside the network-required wrapper, so the
                 // list shows post-payment data.
                 await veldeRenNavigationService.NavigateAsync("BillingAccountList", NavigationParametersHelper.BuildParameters(
-                            NavigationParametersHelper.ValueIs(BillingAccountListVM.BillingAccountsNavigationParameter, await userContext.GetBillingAccounts())),
+                            NavigationParametersHelper.ValueIs(BillingAccountListVM.BillingAccountsNavigationParameter, await userContext.GetBillingAccounts(CancellationToken.None))),
                             false, false, false, true);
             });
         });
@@ -202,9 +202,9 @@ public class PaymentResultVM : VeldeRenBindableBase
         {
             case PaymentStatus.Success:
                 // The status refresh runs before any flag is set, so the result page stays blank
-                // until it returns. It asks for Firebase and wallet info so balances reflect the
+                // until it returns. It asks for the accounts to be updated so balances reflect the
                 // completed top-up.
-                await _executionWrapper.ExecuteWithNetworkRequiredAsync(async () => await _backendCommunicationHelper.SetStatusAsync(includeFirebaseInfo: true, includeWalletsInfo: true),
+                await _executionWrapper.ExecuteWithNetworkRequiredAsync(async () => await _backendCommunicationHelper.SetStatusAsync(CancellationToken.None, updateAccounts: true),
                     true, null, true, true);
                 IsSuccess = true;
                 IsInProgress = false;

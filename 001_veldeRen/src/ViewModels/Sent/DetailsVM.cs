@@ -1,10 +1,8 @@
 using System.Collections.ObjectModel;
 using Prism.Common;
 using Prism.Navigation;
-using Ab.Interfaces;
 using veldeRen.Classes.Base;
 using veldeRen.Customs;
-using veldeRen.Customs.Helpers;
 using veldeRen.Domain.Constants.Common;
 using veldeRen.Domain.Entities.DB.Common;
 using veldeRen.Domain.Enums.Common;
@@ -12,7 +10,6 @@ using veldeRen.Domain.Models.Api.Common.Base;
 using veldeRen.Domain.Models.Backend.SENT;
 using veldeRen.Helpers;
 using veldeRen.Model.Common.Map;
-using veldeRen.Model.Common.Page;
 using veldeRen.Navigation.Interfaces;
 
 namespace veldeRen.ViewModels.Sent

@@ -125,7 +125,7 @@ public class ListOfActiveVM : VeldeRenBindableBase
 
         GoBackCommand = new ApplicationCommand(async () =>
         {
-            await veldeRenNavigationService.GoBackAsync(null, useModalNavigation: false);
+            await veldeRenNavigationService.GoBackAsync(null);
         });
     }
 
@@ -234,18 +234,16 @@ public class ListOfActiveVM : VeldeRenBindableBase
         // The activation itself runs only from the popup's primary button; the secondary button
         // just closes it.
         await _popupNavigation.PushAsync(
-            popup: _genericPopupCreator.Create(
-                primaryAction: async () =>
+            _genericPopupCreator.Create(
+                async () =>
                 {
                     await ActivateSelectedSents();
                 },
-                primaryButtonText: Localization.Confirm,
-                secondaryButtonText: Localization.Revert,
-                popupLabel: Localization.Attention,
-                popupDescription: Localization.DoYouWantToAddSelectedSentToTrip
-            ),
-            addToStack: true,
-            addToSession: true
+                Localization.Confirm,
+                Localization.Revert,
+                Localization.Attention,
+                Localization.DoYouWantToAddSelectedSentToTrip
+            )
         );
     }
 

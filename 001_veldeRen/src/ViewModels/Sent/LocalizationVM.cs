@@ -36,7 +36,7 @@ namespace veldeRen.ViewModels.Sent
                 {
                     // Locator and shipment number are upper-cased with invariant culture before
                     // the request, while the registration number is sent as typed.
-                    var result = await backendCommunicationHelper.GetZslPositionAsync(LocatorId?.ToUpperInvariant(), SentNumber?.ToUpperInvariant(), RegistrationNumber);
+                    var result = await backendCommunicationHelper.GetZslPositionAsync(LocatorId?.ToUpperInvariant(), SentNumber?.ToUpperInvariant(), RegistrationNumber, CancellationToken.None);
 
                     if (result != null && result.ZslLastPosition != null)
                     {

@@ -34,19 +34,19 @@ public class SecurityOptionsVM : VeldeRenBindableBase
         GoBackCommand = new ApplicationCommand(GoBack);
         ChangePinCommand = new ApplicationCommand(async () =>
         {
-            await navigationService.NavigateAsync("ProvidePassword", flowDirection: ApplicationFlow.ChangeAppPin);
+            await navigationService.NavigateAsync("ProvidePassword", applicationFlow: ApplicationFlow.ChangeAppPin);
         });
         ChangePasswordCommand = new ApplicationCommand(async () =>
         {
-            await navigationService.NavigateAsync("ProvidePassword", flowDirection: ApplicationFlow.ChangePassword);
+            await navigationService.NavigateAsync("ProvidePassword", applicationFlow: ApplicationFlow.ChangePassword);
         });
         SetPinCommand = new ApplicationCommand(async () =>
         {
-            await navigationService.NavigateAsync("SetPin", flowDirection: ApplicationFlow.SetPin);
+            await navigationService.NavigateAsync("SetPin", applicationFlow: ApplicationFlow.SetPin);
         });
         RemoveSafeguardsCommand = new ApplicationCommand(async () =>
         {
-            await navigationService.NavigateAsync("ProvidePassword", flowDirection: ApplicationFlow.RemoveSafeguards);
+            await navigationService.NavigateAsync("ProvidePassword", applicationFlow: ApplicationFlow.RemoveSafeguards);
         });
 
         TryEnableBiometricsCommand = new ApplicationCommand(async () =>
@@ -68,7 +68,7 @@ public class SecurityOptionsVM : VeldeRenBindableBase
             // to set a PIN.
             if (BiometricsEnabled && !IsApplicationSecured)
             {
-                await navigationService.NavigateAsync("SetPin", flowDirection: ApplicationFlow.SetPin);
+                await navigationService.NavigateAsync("SetPin", applicationFlow: ApplicationFlow.SetPin);
             }
         });
     }

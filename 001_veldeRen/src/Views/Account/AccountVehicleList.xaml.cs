@@ -7,12 +7,12 @@ namespace veldeRen.Views.Account;
 
 [ExcludeFromCodeCoverage]
 [XamlCompilation(XamlCompilationOptions.Skip)]
-public partial class AccountVehicleList : VeldeRenPage
+public partial class VehicleList : VeldeRenPage
 {
     /// <summary>
     /// The vehicle list is built from XAML parsed at run time, as compilation is skipped.
     /// </summary>
-    public AccountVehicleList()
+    public VehicleList()
     {
         InitializeComponent();
     }

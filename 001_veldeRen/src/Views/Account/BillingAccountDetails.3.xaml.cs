@@ -13,7 +13,6 @@ using Microsoft.Maui.Controls.Xaml.Internals;
 namespace veldeRen.Views.Account
 {
     [ExcludeFromCodeCoverage]
-    [XamlFilePath("Views/Account/BillingAccountDetails.xaml")]
     public partial class BillingAccountDetails : VeldeRenPanelPage
     {
         /// <summary>

@@ -10,9 +10,7 @@ namespace veldeRen.Views.Account {
 
     public partial class BillingAccountDetails : global::veldeRen.Classes.Base.VeldeRenPanelPage {
 
-        private sealed partial class BillingAccountTemplate {
-
-            internal object LoadDataTemplate() {
+            private object CreateBillingAccountLandscapeView() {
                 var content = new VerticalStackLayout();
 
                 var header = new Header();
@@ -87,7 +85,7 @@ namespace veldeRen.Views.Account {
                 // The command lives on the page's view model, not on the item, so the binding
                 // reaches it through the element named "Account"; the parameter below still comes
                 // from the item context.
-                rechargeButton.SetBinding(AccessibleElement.CommandProperty, new Binding("BindingContext.ShowRechargeScreenCommand", source: root.FindByName<object>("Account")));
+                rechargeButton.SetBinding(AccessibleElement.CommandProperty, new Binding("BindingContext.ShowRechargeScreenCommand", source: Account));
                 rechargeButton.SetBinding(AccessibleElement.CommandParameterProperty, "BillingAccount");
                 rechargeButton.SetAppTheme(TileButton.BackgroundColorProperty, FindResource("LightThemeCardBackgroundColor"), FindResource("DarkThemePopupBackgroundColor"));
                 tiles.Children.Add(rechargeButton);
@@ -130,23 +128,14 @@ namespace veldeRen.Views.Account {
             }
 
             /// <summary>
-            /// Builds the same binding the XAML translate markup would produce, so labels follow
-            /// the current language; no service provider is passed.
-            /// </summary>
-            private static BindingBase Translate(string key) {
-                return ((IMarkupExtension<BindingBase>)new TranslateExtension { Key = key }).ProvideValue(null);
-            }
-
-            /// <summary>
             /// Looks in the page resources first, then in the application resources; returns null
             /// when neither holds the key or no application exists yet.
             /// </summary>
             private object FindResource(string key) {
-                if (root.Resources.TryGetValue(key, out var value))
+                if (Resources.TryGetValue(key, out var value))
                     return value;
                 var application = global::Microsoft.Maui.Controls.Application.Current;
                 return application != null && application.Resources.TryGetValue(key, out value) ? value : null;
             }
-        }
     }
 }

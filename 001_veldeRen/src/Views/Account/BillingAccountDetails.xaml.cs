@@ -6,7 +6,6 @@ using CommunityToolkit.Maui.Extensions;
 using veldeRen.Classes;
 using veldeRen.Classes.Base;
 using veldeRen.Helpers;
-using veldeRen.Mobile.Shared.ViewModels;
 using Microsoft.Maui.Controls;
 using System.Diagnostics.CodeAnalysis;
 

@@ -3,7 +3,6 @@ using Components.MAUI.Extensions;
 using veldeRen.Classes.Base;
 using veldeRen.Converters;
 using veldeRen.Extensions.Orientation;
-using veldeRen.Messages.General;
 using veldeRen.ViewModels.Account;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
@@ -62,6 +61,10 @@ public partial class BillingAccountDetails : VeldeRenPanelPage
 
         SetValue(VeldeRenPanelPage.BottomContentProperty, details);
     }
+
+    private object LoadPortraitTemplate() => CreateBillingAccountTemplate().CreateContent();
+
+    private object LoadLandscapeTemplate() => CreateBillingAccountLandscapeView();
 
     private Grid CreateDetailRow(string headerKey, string valuePath)
     {

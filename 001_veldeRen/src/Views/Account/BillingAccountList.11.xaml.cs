@@ -12,13 +12,9 @@ namespace veldeRen.Views.Account;
 #pragma warning disable CA1416 // This call site is reachable on all platforms. 'Microsoft.Maui.Controls.Label.LineBreakMode' is unsupported on: 'ios' 11.0 and later, 'maccatalyst' 11.0 and later
 public partial class BillingAccountList : veldeRen.Classes.Base.VeldeRenPage
 {
-	private sealed partial class eo
-	{
-		internal sealed partial class eq
-		{
-			internal object LoadDataTemplate()
+			private object CreateBillingAccountLandscapeItem()
 			{
-				var accountList = root.FindByName<object>("AccountList");
+				var accountList = AccountList;
 
 				var frame = new AccessibleShadowFrameComponent();
 				// The item's own binding context is the row, so the command is taken from the
@@ -97,15 +93,12 @@ public partial class BillingAccountList : veldeRen.Classes.Base.VeldeRenPage
 
 			private object GetResource(string key)
 			{
-				// Resources are looked up like a static resource: nearest parent first, then the
+				// Resources are looked up like a static resource: the page first, then the
 				// application. A missing key throws, so building the card fails rather than
 				// getting a default style.
-				foreach (var parent in parentValues)
+				if (Resources.TryGetValue(key, out var value))
 				{
-					if (parent is VisualElement element && element.Resources.TryGetValue(key, out var value))
-					{
-						return value;
-					}
+					return value;
 				}
 
 				var application = Microsoft.Maui.Controls.Application.Current;
@@ -116,7 +109,5 @@ public partial class BillingAccountList : veldeRen.Classes.Base.VeldeRenPage
 
 				throw new KeyNotFoundException($"StaticResource not found for key {key}");
 			}
-		}
-	}
 }
 #pragma warning restore CA1416 // This call site is reachable on all platforms. 'Microsoft.Maui.Controls.Label.LineBreakMode' is unsupported on: 'ios' 11.0 and later, 'maccatalyst' 11.0 and later

@@ -20,10 +20,7 @@ namespace veldeRen.Views.Account;
 [ExcludeFromCodeCoverage]
 public partial class BillingAccountList : VeldeRenPage
 {
-    public BillingAccountList()
-    {
-        InitializeComponent();
-    }
+    private BillingAccountList AccountList;
 
     private void InitializeComponent()
     {
@@ -105,8 +102,16 @@ public partial class BillingAccountList : VeldeRenPage
         {
             return value;
         }
-        return Application.Current?.Resources.TryGetValue(key, out value) == true ? value : null;
+        return Microsoft.Maui.Controls.Application.Current?.Resources.TryGetValue(key, out value) == true ? value : null;
     }
+
+    private object LoadEmptyListPortraitTemplate() => CreateEmptyListPortraitView();
+
+    private object LoadEmptyListLandscapeTemplate() => CreateNoBillingAccountsTemplate().CreateContent();
+
+    private object LoadAccountListPortraitTemplate() => CreateAccountGroupList(CreateBillingAccountItem);
+
+    private object LoadAccountListLandscapeTemplate() => CreateAccountGroupList(CreateBillingAccountLandscapeItem);
 
     /// <summary>
     /// Supplies the target object and property that a markup extension reads while it builds its

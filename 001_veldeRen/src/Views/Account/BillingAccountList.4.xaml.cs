@@ -7,15 +7,13 @@ namespace veldeRen.Views.Account;
 
 public partial class BillingAccountList : VeldeRenPage
 {
-	private sealed partial class ej
-	{
 		#region Page Data
 
 		/// <summary>
 		/// Builds a fresh placeholder tree on each call, so each template instance gets its own
 		/// views; returns a VerticalStackLayout as object to match the DataTemplate factory shape.
 		/// </summary>
-		internal object LoadDataTemplate()
+		private object CreateEmptyListPortraitView()
 		{
 			VerticalStackLayout parentStackLayout = new();
 
@@ -59,5 +57,4 @@ public partial class BillingAccountList : VeldeRenPage
 		}
 
 		#endregion
-	}
 }

@@ -12,12 +12,6 @@ namespace veldeRen.Views.Account;
 [ExcludeFromCodeCoverage]
 public partial class BillingAccountList : VeldeRenPage
 {
-    public BillingAccountList()
-    {
-        InitializeComponent();
-		this.BindingContext = new BillingAccountListViewModel();
-    }
-
     private DataTemplate CreateNoBillingAccountsTemplate()
     {
         // The factory runs each time the template is instantiated, so every use gets its own grid

@@ -15,7 +15,7 @@ public partial class BillingAccountList : VeldeRenPage
     /// <summary>
     /// Builds the grouped list of accounts, with a header per account group and a row per account.
     /// </summary>
-    private CollectionView CreateAccountGroupList()
+    private CollectionView CreateAccountGroupList(Func<object> createAccountItem)
     {
         // Scroll bars are hidden in both directions.
         var accountGroupList = new CollectionView
@@ -24,8 +24,8 @@ public partial class BillingAccountList : VeldeRenPage
             VerticalScrollBarVisibility = ScrollBarVisibility.Never,
             HorizontalScrollBarVisibility = ScrollBarVisibility.Never,
             Margin = GetStandardBottomMargin(),
-            GroupHeaderTemplate = new DataTemplate(CreateAccountGroupHeader),
-            ItemTemplate = new DataTemplate(CreateAccountItem),
+            GroupHeaderTemplate = CreateAccountGroupHeaderTemplate(),
+            ItemTemplate = new DataTemplate(createAccountItem),
         };
 
         // Binds by path against the page's BindingContext, so the groups appear only once it is a
@@ -46,7 +46,7 @@ public partial class BillingAccountList : VeldeRenPage
             return pageThickness;
         }
 
-        if (Application.Current?.Resources.TryGetValue(key, out var appMargin) == true && appMargin is Thickness appThickness)
+        if (Microsoft.Maui.Controls.Application.Current?.Resources.TryGetValue(key, out var appMargin) == true && appMargin is Thickness appThickness)
         {
             return appThickness;
         }

@@ -28,7 +28,7 @@ public partial class BillingAccountList : VeldeRenPage
         // Page resources win over application resources; a style missing from both, or not a
         // Style, yields null.
         if (Resources.TryGetValue(key, out var value)
-            || Application.Current?.Resources.TryGetValue(key, out value) == true)
+            || Microsoft.Maui.Controls.Application.Current?.Resources.TryGetValue(key, out value) == true)
         {
             return value as Style;
         }

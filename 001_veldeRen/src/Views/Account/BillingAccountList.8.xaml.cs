@@ -111,16 +111,4 @@ public partial class BillingAccountList : VeldeRenPage
         frame.SetValue(ComponentBase.ComponentContentProperty, content);
         return frame;
     }
-
-    /// <summary>
-    /// Looks up a resource on this page first, then in the application resources; returns null when
-    /// neither has the key, so the casts at the call sites throw for a missing key.
-    /// </summary>
-    private object FindResource(string key)
-    {
-        if (Resources.TryGetValue(key, out var value))
-            return value;
-
-        return Application.Current?.Resources.TryGetValue(key, out value) == true ? value : null;
-    }
 }

@@ -4,7 +4,6 @@ using Components.MAUI.Extensions;
 using veldeRen.Classes.Base;
 using veldeRen.Extensions.Orientation;
 using veldeRen.ViewModels.Ride;
-using veldeRen.Views.Reusables;
 using Microsoft.Maui.Controls.Internals;
 using Microsoft.Maui.Controls.Maps;
 using Microsoft.Maui.Controls.Xaml;
@@ -16,6 +15,9 @@ namespace veldeRen.Views.Ride;
 
 public partial class OngoingRideMap : VeldeRenPage
 {
+    private Map MapP;
+    private Map MapL;
+
     /// <summary>
     /// Generate is not awaited, so the constructor returns before the data loads. The maps are
     /// filled in later, on the continuations.
@@ -62,7 +64,7 @@ public partial class OngoingRideMap : VeldeRenPage
                 AnchorPosition = new Point(0.5,0.0),
                 ImageSource = "ride_start"
             };
-            await MapP.Pins.Add(pin1, false);
+            MapP.Pins.Add(pin1);
         }
 
         // This is skipped when Rides is null or empty, so no position pin is added.
@@ -75,12 +77,12 @@ public partial class OngoingRideMap : VeldeRenPage
                 Label = vm.StartingLocationDateTime,
                 Address = vm.StartingLocationName,
                 Type = PinType.Place,
-                Location = vm.Rides.First().LocationPin,
+                Location = vm.Rides.First().Location,
                 Anchor = new Point(0.5, 1.0),
                 AnchorPosition = new Point(0.5,0.0),
                 ImageSource = "location_on_map"
             };
-            await MapP.Pins.Add(pin2, false);
+            MapP.Pins.Add(pin2);
         }
 
         #endregion
@@ -102,7 +104,7 @@ public partial class OngoingRideMap : VeldeRenPage
         var vm = (OngoingRideMapVM)BindingContext;
         // This changes the shared MapRegion's latitude before the landscape map moves to it. The
         // portrait map has already moved by this point, so it is not affected.
-        vm.MapRegion.LatitudeDegrees = vm.ActualMapCenter;
+        vm.MapRegion = new MapSpan(vm.MapRegion.Center, vm.ActualMapCenter, vm.MapRegion.LongitudeDegrees);
         
         #region Generate Pins
         
@@ -118,7 +120,7 @@ public partial class OngoingRideMap : VeldeRenPage
                 AnchorPosition = new Point(0.5,0.0),
                 ImageSource = "ride_start"
             };
-            await MapL.Pins.Add(pin1, false);
+            MapL.Pins.Add(pin1);
         }
 
         if (vm.Rides != null && vm.Rides.Count > 0)
@@ -128,12 +130,12 @@ public partial class OngoingRideMap : VeldeRenPage
                 Label = vm.StartingLocationDateTime,
                 Address = vm.StartingLocationName,
                 Type = PinType.Place,
-                Location = vm.Rides.First().LocationPin,
+                Location = vm.Rides.First().Location,
                 Anchor = new Point(0.5, 1.0),
                 AnchorPosition = new Point(0.5,0.0),
                 ImageSource = "location_on_map"
             };
-            await MapL.Pins.Add(pin2, false);
+            MapL.Pins.Add(pin2);
         }
 
         #endregion
@@ -228,11 +230,8 @@ public partial class OngoingRideMap : VeldeRenPage
         MapP.HeightRequest = 300;
         MapP.SetBinding(Map.ItemsSourceProperty, new Binding(nameof(OngoingRideMapVM.Pins)));
 
-        // Here parentValues lists the template, map, layout grid, switcher and page.
-        var portraitPins = new cx { root = this };
-        var portraitPinTemplate = new DataTemplate(portraitPins.LoadDataTemplate);
-        portraitPins.parentValues = new object[] { portraitPinTemplate, MapP, portrait, switcher, this };
-        MapP.ItemTemplate = portraitPinTemplate;
+        // Each item of Pins is a labelled position shown as a pin.
+        MapP.ItemTemplate = new DataTemplate(CreatePinTemplate);
         portrait.Children.Add(MapP);
 
         var details = new Grid
@@ -330,13 +329,18 @@ public partial class OngoingRideMap : VeldeRenPage
         MapL.SetValue(View.MarginProperty, (Thickness)FindResource("StandardBottomMargin"));
         MapL.SetBinding(Map.ItemsSourceProperty, new Binding(nameof(OngoingRideMapVM.Pins)));
 
-        var landscapePins = new cy { root = this };
-        var landscapePinTemplate = new DataTemplate(landscapePins.LoadDataTemplate);
-        landscapePins.parentValues = new object[] { landscapePinTemplate, MapL, landscape, switcher, this };
-        MapL.ItemTemplate = landscapePinTemplate;
+        MapL.ItemTemplate = new DataTemplate(CreatePinTemplate);
         landscape.Children.Add(MapL);
 
         return landscape;
+    }
+
+    private static object CreatePinTemplate()
+    {
+        var pin = new Pin { Type = PinType.Place };
+        pin.SetBinding(Pin.LocationProperty, new Binding(nameof(Model.Common.Map.MapLocation.Location)));
+        pin.SetBinding(Pin.LabelProperty, new Binding(nameof(Model.Common.Map.MapLocation.Label)));
+        return pin;
     }
 
     private Header CreateHeader()

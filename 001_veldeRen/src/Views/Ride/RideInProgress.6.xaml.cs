@@ -1,18 +1,11 @@
 using CommunityToolkit.Maui.Converters;
-using CommunityToolkit.Mvvm.Messaging;
 using Components.MAUI;
 using Components.MAUI.Extensions;
 using veldeRen.Classes.Base;
-using veldeRen.Classes.Messaging.DataBaseSyncCommon;
 using veldeRen.Components;
 using veldeRen.Components.Base;
-using veldeRen.Helpers.DevicePlatformEnviroment.Essentials;
-using veldeRen.Services.SensorListener.Accelerometer;
 using veldeRen.ViewModels.Ride;
 using Microsoft.Maui.Controls.Xaml;
-#if ANDROID
-using veldeRen.Services.Screen.SecureScreen;
-#endif
 
 namespace veldeRen.Views.Ride;
 
@@ -205,7 +198,7 @@ public partial class RideInProgress : VeldeRenPanelPage
     private T GetResource<T>(string key)
     {
         if (Resources.TryGetValue(key, out var value)
-            || (Application.Current?.Resources.TryGetValue(key, out value) ?? false))
+            || (Microsoft.Maui.Controls.Application.Current?.Resources.TryGetValue(key, out value) ?? false))
         {
             return value is T typed ? typed : default;
         }

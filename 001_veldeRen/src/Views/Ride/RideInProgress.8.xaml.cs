@@ -6,9 +6,10 @@ namespace veldeRen.Views.Ride;
 
 public partial class RideInProgress : veldeRen.Classes.Base.VeldeRenPanelPage
 {
-	private sealed partial class df
-	{
-		internal object LoadDataTemplate()
+	/// <summary>
+	/// Footer under the ride details: system state, the ride timer and the finish button.
+	/// </summary>
+		private View CreateFooter()
 		{
 			var verticalstacklayout = new VerticalStackLayout();
 			verticalstacklayout.Margin = (Thickness)FindResource("LargerTopMargin");
@@ -59,10 +60,9 @@ public partial class RideInProgress : veldeRen.Classes.Base.VeldeRenPanelPage
 		/// </summary>
 		private object FindResource(string key)
 		{
-			if (root.Resources.TryGetValue(key, out var value))
+			if (Resources.TryGetValue(key, out var value))
 				return value;
 			global::Microsoft.Maui.Controls.Application.Current.Resources.TryGetValue(key, out value);
 			return value;
 		}
-	}
 }

@@ -13,6 +13,8 @@ public partial class RideInProgress : VeldeRenPanelPage
 		NavigationPage.SetBackButtonTitle(this, string.Empty); // Optional, clears back button text
 
         InitializeComponent();
+        RideDetailsSwitcher.LandscapeTemplate = CreateRideDetailsTemplate();
+        FooterContent = CreateFooter();
 	}
 
 }

@@ -11,5 +11,6 @@ public partial class List : VeldeRenPage
 	{
 		// Builds the XAML tree; its compiled bindings expect a ListVM context.
 		this.InitializeComponent();
+		EmptyListSwitcher.LandscapeTemplate = new DataTemplate(CreateEmptySentListView);
 	}
 }

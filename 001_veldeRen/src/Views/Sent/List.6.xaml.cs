@@ -2,7 +2,6 @@ using CommunityToolkit.Maui.Behaviors;
 using Components.MAUI;
 using Components.MAUI.Extensions;
 using veldeRen.Classes.Base;
-using veldeRen.Classes.Helpers;
 using veldeRen.Customs;
 using veldeRen.Model.Sent;
 using veldeRen.ViewModels.Sent;
@@ -18,11 +17,6 @@ namespace veldeRen.Views.Sent;
 
 public partial class List : VeldeRenPage
 {
-	public List()
-	{
-		InitializeComponent();
-	}
-
 	private Grid CreateEmptySentListView()
 	{
 		var emptyGrid = new Grid
@@ -95,7 +89,7 @@ public partial class List : VeldeRenPage
 		// Page resources win over application resources because the lookup short-circuits. A
 		// missing key returns default: null for styles and converters, a zero Thickness for
 		// margins. A value of another type throws InvalidCastException.
-		if (Resources.TryGetValue(key, out var value) || Application.Current?.Resources.TryGetValue(key, out value) == true)
+		if (Resources.TryGetValue(key, out var value) || Microsoft.Maui.Controls.Application.Current?.Resources.TryGetValue(key, out value) == true)
 			return (T)value;
 		return default;
 	}

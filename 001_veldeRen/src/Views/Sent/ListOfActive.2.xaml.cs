@@ -1,13 +1,5 @@
-using veldeRen.Domain.Models;
-using veldeRen.Domain.Models.Common;
 using veldeRen.Domain.Models.RideConfiguration;
-using veldeRen.Core.Configs;
-using veldeRen.Core.Enums;
-using veldeRen.Core.Extensions;
-using veldeRen.Core.Services;
-using veldeRen.Services;
 using veldeRen.ViewModels.Sent;
-using veldeRen.Views.Notifications;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
@@ -22,6 +14,8 @@ public partial class ListOfActive : VeldeRenPage
     public ListOfActive()
         {
             InitializeComponent();
+            SentListsSwitcher.PortraitTemplate = new DataTemplate(CreateSentListsView);
+            SentListsSwitcher.LandscapeTemplate = new DataTemplate(CreateSentListsView);
         }
 
     private DataTemplate CreateSentListTemplate()
@@ -61,17 +55,18 @@ public partial class ListOfActive : VeldeRenPage
     }
 
     /// <summary>
-    /// Looks up the page's own resources first, then the application's. Returns null when neither
-    /// has the key, so the casts at the call sites give a null converter or style rather than
-    /// failing.
+    /// One SENT application of an active group; the "more" button opens its actions.
     /// </summary>
-    private object FindResource(string key)
+    private static DataTemplate CreateSentItemTemplate()
     {
-        if (Resources.TryGetValue(key, out var value))
-            return value;
-
-        // The out variable is reused, and "== true" treats a missing Application.Current the same
-        // as a missing key.
-        return Application.Current?.Resources.TryGetValue(key, out value) == true ? value : null;
+        return new DataTemplate(() =>
+        {
+            var sentInfo = new Components.SentInfoComponent { Margin = new Thickness(0d, 0d, 0d, 8d) };
+            sentInfo.SetBinding(Components.SentInfoComponent.SentItemProperty, new Binding("."));
+            sentInfo.SetBinding(Components.SentInfoComponent.MoreCommandProperty,
+                new Binding(nameof(ListOfActiveVM.OpenSentDetailsCommand), source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(ListOfActiveVM))));
+            sentInfo.SetBinding(Components.SentInfoComponent.MoreCommandParameterProperty, new Binding("."));
+            return sentInfo;
+        });
     }
 }

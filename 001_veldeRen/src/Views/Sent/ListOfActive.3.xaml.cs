@@ -126,6 +126,27 @@ public partial class ListOfActive : VeldeRenPage
         };
     }
 
+    private object CreateActiveSentItemView() => CreateSentListTemplate().CreateContent();
+
+    private object CreateAvailableGroupHeaderView()
+    {
+        var header = new Label
+        {
+            Style = (Style)FindResource("DefaultBoldText"),
+            Margin = (Thickness)FindResource("StandardBottomMargin")
+        };
+        header.SetBinding(Label.TextProperty, new Binding(nameof(Model.Sent.SelectableSentListItemGroup.Name), converter: (IValueConverter)FindResource("VehiclePlateNumberConverter")));
+        return header;
+    }
+
+    private static object CreateAvailableSentItemView()
+    {
+        var sentInfo = new Components.SentInfoComponent { Margin = new Thickness(0d, 0d, 0d, 8d) };
+        sentInfo.SetBinding(Components.SentInfoComponent.SentModelProperty, new Binding(nameof(Model.Sent.SelectableSentModel.SentModel)));
+        sentInfo.SetBinding(Components.SentInfoComponent.IsSentSelectedProperty, new Binding(nameof(Model.Sent.SelectableSentModel.IsSelected)));
+        return sentInfo;
+    }
+
     /// <summary>
     /// Looks in the page resources first and falls back to the application resources. A key found
     /// in neither throws from the application dictionary indexer.

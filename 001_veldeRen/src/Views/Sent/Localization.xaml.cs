@@ -25,7 +25,7 @@ public partial class Localization
         // leak.
         _pinAddEventToken = _eventAggregator.GetEvent<PinAddEvent>().Subscribe(coordinates =>
         {
-            CreatePin(coordinates.Latitude, coordinates.Longitude, coordinates.Label);
+            CreatePin(coordinates.latitude, coordinates.longitude, coordinates.type);
         });
         
         base.OnAppearing();

@@ -67,7 +67,7 @@ public interface IBackendCommunicationHelper
     Task<SentResult> GetSentAsync(SentGroupType? sentGroupType = null, CancellationToken cancellationToken = default);
 
     Task<GetZslPositionResult> GetZslPositionAsync(string businessId, string sentNumber, string truckNumber,
-        CancellationToken cancellationToken);
+        CancellationToken cancellationToken = default);
 
     Task<GetLastPositionResult> GetLastPositionsAsync(string businessId, string sentNumber, string truckNumber,
         CancellationToken cancellationToken);

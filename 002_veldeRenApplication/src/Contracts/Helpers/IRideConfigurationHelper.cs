@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using veldeRen.Application.Models.Sent;
 using veldeRen.Domain.Models.Backend.Status;
 using veldeRen.Domain.Models.RideConfiguration;
+using Vehicle = veldeRen.Domain.Models.Backend.Status.Vehicle;
 
 namespace veldeRen.Application.Contracts.Helpers;
 

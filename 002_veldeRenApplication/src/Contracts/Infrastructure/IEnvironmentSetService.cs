@@ -1,4 +1,4 @@
-using veldeRen.Domain.Models.Common;
+using Environment = veldeRen.Domain.Models.Common.Environment;
 
 namespace veldeRen.Application.Contracts.Infrastructure;
 

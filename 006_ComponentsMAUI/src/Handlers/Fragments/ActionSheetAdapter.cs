@@ -9,6 +9,9 @@ using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Platform;
 using _Microsoft.Android.Resource.Designer;
 
+using View = Android.Views.View;
+using Button = Android.Widget.Button;
+
 namespace Components.MAUI.Handlers.Fragments;
 
 /// <summary>

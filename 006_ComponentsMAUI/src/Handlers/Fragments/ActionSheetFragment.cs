@@ -13,6 +13,8 @@ using Microsoft.Maui.Platform;
 using _Microsoft.Android.Resource.Designer;
 using Color = Microsoft.Maui.Graphics.Color;
 
+using View = Android.Views.View;
+
 namespace Components.MAUI.Handlers.Fragments;
 public partial class ActionSheetFragment : BottomSheetDialogFragment
 {

@@ -15,6 +15,8 @@ using Android.Views.Animations;
 using Android.Content.Res;
 using Microsoft.Maui.Controls.Shapes;
 
+using View = Android.Views.View;
+
 namespace Components.MAUI.Handlers.Fragments;
 
 /// <inheritdoc />

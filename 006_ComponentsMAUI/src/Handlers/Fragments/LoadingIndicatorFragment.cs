@@ -14,6 +14,8 @@ using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls.Shapes;
 using Microsoft.Maui.Graphics;
 
+using View = Android.Views.View;
+
 namespace Components.MAUI.Handlers.Fragments;
 
 /// <inheritdoc />

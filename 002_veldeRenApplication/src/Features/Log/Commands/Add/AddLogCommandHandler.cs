@@ -15,13 +15,11 @@ internal sealed class AddLogCommandHandler : IRequestHandler<AddLogCommand>
         _logRepository = logRepository;
     }
 
-    public async Task<Unit> Handle(AddLogCommand request, CancellationToken cancellationToken)
+    public async Task Handle(AddLogCommand request, CancellationToken cancellationToken)
     {
         // AutoMapper throws at runtime unless a map from AddLogCommand to Log is configured.
         var log = _mapper.Map<Domain.Entities.Log>(request);
 
         await _logRepository.AddAsync(log);
-
-        return Unit.Value;
     }
 }

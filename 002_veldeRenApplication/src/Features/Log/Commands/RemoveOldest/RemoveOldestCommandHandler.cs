@@ -12,12 +12,10 @@ internal sealed class RemoveOldestCommandHandler : IRequestHandler<RemoveOldestC
         _logRepository = logRepository;
     }
 
-    public async Task<Unit> Handle(RemoveOldestCommand request, CancellationToken cancellationToken)
+    public async Task Handle(RemoveOldestCommand request, CancellationToken cancellationToken)
     {
         // Count goes to the repository as is, and the repository decides how zero or negative
         // values behave.
         await _logRepository.DeleteOldestAsync(request.Count);
-
-        return Unit.Value;
     }
 }

@@ -11,7 +11,7 @@ namespace veldeRen.Application.Features.NotificationHistory.Commands.Add;
 public class AddNotificationHistoryCommand : IRequest<long>
 {
     public AddNotificationHistoryCommand(NotificationType notificationType, string titleResource,
-        string subtitleResource, string messageJson, string additionalContentJson, string apiMessageId, bool confirmed)
+        string subtitleResource, string messageJson, string additionalContentJson = "", string apiMessageId = "", bool confirmed = false)
     {
         // Type holds the enum's numeric value, so renumbering NotificationType members changes the
         // value sent for the same member.

@@ -12,11 +12,10 @@ public class ConfirmNotificationHistoryCommandHandler : IRequestHandler<ConfirmN
         _notificationHistoryRepository = notificationHistoryRepository;
     }
 
-    public async Task<Unit> Handle(ConfirmNotificationHistoryCommand request, CancellationToken cancellationToken)
+    public async Task Handle(ConfirmNotificationHistoryCommand request, CancellationToken cancellationToken)
     {
         // A null request passes a null id to ConfirmAsync instead of throwing here, and the
         // repository decides what a null id means.
         await _notificationHistoryRepository.ConfirmAsync(request?.ApiMessageId);
-        return Unit.Value;
     }
 }

@@ -12,7 +12,7 @@ internal sealed class RemoveNotificationHistoryCommandHandler : IRequestHandler<
         _notificationHistoryRepository = notificationHistoryRepository;
     }
 
-    public async Task<Unit> Handle(RemoveNotificationHistoryCommand request, CancellationToken cancellationToken)
+    public async Task Handle(RemoveNotificationHistoryCommand request, CancellationToken cancellationToken)
     {
         // Id wins over Ids, and when neither is set nothing is removed. A single Id is wrapped in
         // a one-element collection so both cases use the same bulk removal.
@@ -24,7 +24,5 @@ internal sealed class RemoveNotificationHistoryCommandHandler : IRequestHandler<
         {
             await _notificationHistoryRepository.RemoveDataByIdsAsync(request.Ids);
         }
-
-        return Unit.Value;
     }
 }

@@ -44,11 +44,10 @@ namespace veldeRen.Application.Features.RideHistory.Commands.Add
         /// The returned value is only a completion signal; the stored entity is not handed back to
         /// the caller.
         /// </summary>
-        public async Task<Unit> Handle(AddRideHistoryCommand request, CancellationToken cancellationToken)
+        public async Task Handle(AddRideHistoryCommand request, CancellationToken cancellationToken)
         {
             var entity = _mapper.Map<Domain.Entities.RideHistory>(request);
             await _rideHistoryRepository.AddAsync(entity);
-            return Unit.Value;
         }
     }
 }

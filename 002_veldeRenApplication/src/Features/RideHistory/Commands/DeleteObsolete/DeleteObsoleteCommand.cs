@@ -25,10 +25,10 @@ namespace veldeRen.Application.Features.RideHistory.Commands.DeleteObsolete
         /// <summary>
         /// The delete runs synchronously before the completed task is returned.
         /// </summary>
-        public Task<Unit> Handle(DeleteObsoleteCommand request, CancellationToken cancellationToken)
+        public Task Handle(DeleteObsoleteCommand request, CancellationToken cancellationToken)
         {
             _rideHistoryRepository.DeleteObsolete(3);
-            return Unit.Task;
+            return Task.CompletedTask;
         }
     }
 }

@@ -1,0 +1,389 @@
+// Stand-in for Android.Views (+ .Accessibility, .Animations, .InputMethods) (Mono.Android): views keep what is set
+// on them; an inflated layout hands out a child view for each id asked for.
+using Android.Content;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+
+namespace Android.Views
+{
+    public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
+
+    public enum ImportantForAccessibility { Auto = 0, Yes = 1, No = 2, NoHideDescendants = 4 }
+
+    public enum TextAlignment { Inherit = 0, Gravity = 1, TextStart = 2, TextEnd = 3, Center = 4, ViewStart = 5, ViewEnd = 6 }
+
+    public enum FocusSearchDirection { Backward = 1, Forward = 2, Left = 17, Up = 33, Right = 66, Down = 130 }
+
+    [Flags]
+    public enum GravityFlags { NoGravity = 0, Top = 48, Bottom = 80, Left = 3, Right = 5, Center = 17 }
+
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4 }
+
+    public interface IViewParent
+    {
+        void RequestDisallowInterceptTouchEvent(bool disallowIntercept);
+    }
+
+    public class View : Java.Lang.Object
+    {
+        public const int NoId = -1;
+
+        public View(Context? context) => Context = context;
+
+        public Context? Context { get; }
+        public int Id { get; set; } = NoId;
+        public IViewParent? Parent { get; internal set; }
+        public virtual View RootView => Parent is View parent ? parent.RootView : this;
+        public Android.OS.IBinder? WindowToken { get; } = new Android.OS.Binder();
+
+        public bool Focusable { get; set; }
+        public bool FocusableInTouchMode { get; set; }
+        public bool IsFocused { get; private set; }
+        public bool Enabled { get; set; } = true;
+        public bool Clickable { get; set; }
+        public ViewStates Visibility { get; set; } = ViewStates.Visible;
+        public string? ContentDescription { get; set; }
+        public ImportantForAccessibility ImportantForAccessibility { get; set; }
+        public TextAlignment TextAlignment { get; set; }
+        public Drawable? Background { get; set; }
+        public Android.Content.Res.ColorStateList? BackgroundTintList { get; set; }
+        public ViewGroup.LayoutParams? LayoutParameters { get; set; }
+        public (int Left, int Top, int Right, int Bottom) Padding { get; private set; }
+        public int Width { get; set; }
+        public int Height { get; set; }
+        public int ScrollX { get; private set; }
+        public int ScrollY { get; private set; }
+        public float TranslationX { get; set; }
+        public float TranslationY { get; set; }
+        public int Left { get; set; }
+        public int Top { get; set; }
+        public AccessibilityDelegate? AccessibilityDelegateCompat { get; private set; }
+        public Android.Views.Animations.Animation? Animation { get; private set; }
+        public List<Android.Views.Accessibility.EventTypes> SentAccessibilityEvents { get; } = new();
+
+        public event EventHandler? Click;
+        public event EventHandler<FocusChangeEventArgs>? FocusChange;
+
+        private IOnTouchListener? _touchListener;
+
+        public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
+        public void SetBackground(Drawable? background) => Background = background;
+        public void SetBackgroundDrawable(Drawable? background) => Background = background;
+        public void SetPadding(int left, int top, int right, int bottom) => Padding = (left, top, right, bottom);
+        public void SetLayoutParams(ViewGroup.LayoutParams? layoutParams) => LayoutParameters = layoutParams;
+        public void SetAccessibilityDelegate(AccessibilityDelegate? accessibilityDelegate) => AccessibilityDelegateCompat = accessibilityDelegate;
+        public void SetOnTouchListener(IOnTouchListener? listener) => _touchListener = listener;
+        public void StartAnimation(Android.Views.Animations.Animation animation) => Animation = animation;
+        public void ClearAnimation() => Animation = null;
+
+        public void SendAccessibilityEvent(Android.Views.Accessibility.EventTypes eventType) => SentAccessibilityEvents.Add(eventType);
+
+        public float GetX() => Left + TranslationX;
+        public float GetY() => Top + TranslationY;
+
+        public void GetLocationOnScreen(int[] location)
+        {
+            var (x, y) = (0, 0);
+            for (View? v = this; v != null; v = v.Parent as View)
+            {
+                x += v.Left - v.ScrollX;
+                y += v.Top - v.ScrollY;
+            }
+            location[0] = x;
+            location[1] = y;
+        }
+
+        public void GetDrawingRect(Rect outRect)
+        {
+            outRect.Left = ScrollX;
+            outRect.Top = ScrollY;
+            outRect.Right = ScrollX + Width;
+            outRect.Bottom = ScrollY + Height;
+        }
+
+        public void ScrollTo(int x, int y) => (ScrollX, ScrollY) = (x, y);
+
+        public bool PerformClick()
+        {
+            Click?.Invoke(this, EventArgs.Empty);
+            return Click != null;
+        }
+
+        public bool CallOnClick() => PerformClick();
+
+        public virtual bool OnTouchEvent(MotionEvent? e)
+        {
+            if (e?.Action == MotionEventActions.Up && Clickable)
+                return PerformClick();
+            return false;
+        }
+
+        public bool RequestFocus()
+        {
+            if (IsFocused) return true;
+            IsFocused = true;
+            OnFocusChanged(true, FocusSearchDirection.Down, null);
+            FocusChange?.Invoke(this, new FocusChangeEventArgs(true));
+            return true;
+        }
+
+        public void ClearFocus()
+        {
+            if (!IsFocused) return;
+            IsFocused = false;
+            OnFocusChanged(false, FocusSearchDirection.Down, null);
+            FocusChange?.Invoke(this, new FocusChangeEventArgs(false));
+        }
+
+        protected virtual void OnFocusChanged(bool gainFocus, FocusSearchDirection direction, Rect? previouslyFocusedRect) { }
+
+        public View? FindViewById(int id) => FindViewTraversal(id, typeof(View));
+
+        public T? FindViewById<T>(int id) where T : View => FindViewTraversal(id, typeof(T)) as T;
+
+        protected internal virtual View? FindViewTraversal(int id, Type wanted) => id == Id ? this : null;
+
+        public class FocusChangeEventArgs : EventArgs
+        {
+            public FocusChangeEventArgs(bool hasFocus) => HasFocus = hasFocus;
+            public bool HasFocus { get; }
+        }
+
+        public interface IOnTouchListener
+        {
+            bool OnTouch(View? v, MotionEvent? e);
+        }
+
+        /// <summary>View.AccessibilityDelegate: base of the app's accessibility delegates.</summary>
+        public class AccessibilityDelegate : Java.Lang.Object
+        {
+            public virtual void OnInitializeAccessibilityNodeInfo(View? host, Android.Views.Accessibility.AccessibilityNodeInfo? info) { }
+        }
+    }
+
+    public class ViewGroup : View, IViewParent
+    {
+        private readonly List<View> _children = new();
+
+        public ViewGroup(Context? context) : base(context) { }
+
+        public IReadOnlyList<View> Children => _children;
+        public int ChildCount => _children.Count;
+        public bool DisallowInterceptTouchEvent { get; private set; }
+
+        public View? GetChildAt(int index) => index >= 0 && index < _children.Count ? _children[index] : null;
+
+        public void AddView(View child) => AddView(child, _children.Count);
+
+        public void AddView(View child, int index)
+        {
+            (child.Parent as ViewGroup)?.RemoveView(child);
+            _children.Insert(System.Math.Clamp(index, 0, _children.Count), child);
+            child.Parent = this;
+        }
+
+        public void RemoveView(View child)
+        {
+            if (_children.Remove(child))
+                child.Parent = null;
+        }
+
+        public void RequestDisallowInterceptTouchEvent(bool disallowIntercept) => DisallowInterceptTouchEvent = disallowIntercept;
+
+        /// <summary>Moves the rect from the descendant's coordinates into this group's.</summary>
+        public void OffsetDescendantRectToMyCoords(View descendant, Rect rect)
+        {
+            for (View? v = descendant; v != null && v != this; v = v.Parent as View)
+                rect.Offset(v.Left - v.ScrollX, v.Top - v.ScrollY);
+        }
+
+        protected internal override View? FindViewTraversal(int id, Type wanted)
+        {
+            if (id == Id) return this;
+            foreach (var child in _children)
+                if (child.FindViewTraversal(id, wanted) is { } found)
+                    return found;
+            return null;
+        }
+
+        public class LayoutParams : Java.Lang.Object
+        {
+            public const int MatchParent = -1;
+            public const int WrapContent = -2;
+            public LayoutParams(int width, int height) => (Width, Height) = (width, height);
+            public int Width { get; set; }
+            public int Height { get; set; }
+        }
+
+        public class MarginLayoutParams : LayoutParams
+        {
+            public MarginLayoutParams(int width, int height) : base(width, height) { }
+            public int LeftMargin { get; set; }
+            public int TopMargin { get; set; }
+            public int RightMargin { get; set; }
+            public int BottomMargin { get; set; }
+            public void SetMargins(int left, int top, int right, int bottom) =>
+                (LeftMargin, TopMargin, RightMargin, BottomMargin) = (left, top, right, bottom);
+        }
+    }
+
+    /// <summary>
+    /// The view tree of an inflated layout resource. The layout's views are made the first time their id is
+    /// looked up, as the type the caller asks for, and then kept: what is set on them stays.
+    /// </summary>
+    public sealed class InflatedLayout : ViewGroup
+    {
+        public InflatedLayout(Context? context, int layoutResId) : base(context) => LayoutResId = layoutResId;
+
+        public int LayoutResId { get; }
+
+        protected internal override View? FindViewTraversal(int id, Type wanted)
+        {
+            if (base.FindViewTraversal(id, wanted) is { } existing)
+                return existing;
+            if (id == NoId || wanted.IsAbstract)
+                return null;
+            var view = (View)Activator.CreateInstance(wanted, Context)!;
+            view.Id = id;
+            AddView(view);
+            return view;
+        }
+    }
+
+    public sealed class LayoutInflater : Java.Lang.Object
+    {
+        private readonly Context? _context;
+        private LayoutInflater(Context? context) => _context = context;
+
+        public static LayoutInflater From(Context? context) => new(context);
+
+        public View Inflate(int resource, ViewGroup? root) => Inflate(resource, root, root != null);
+
+        public View Inflate(int resource, ViewGroup? root, bool attachToRoot)
+        {
+            var layout = new InflatedLayout(_context ?? root?.Context, resource);
+            if (attachToRoot)
+                root!.AddView(layout);
+            return layout;
+        }
+    }
+
+    public sealed class MotionEvent : Java.Lang.Object
+    {
+        public MotionEvent(MotionEventActions action, float x, float y) => (Action, _x, _y) = (action, x, y);
+        private readonly float _x;
+        private readonly float _y;
+        public MotionEventActions Action { get; }
+        public MotionEventActions ActionMasked => Action;
+        public float GetX() => _x;
+        public float GetY() => _y;
+        public float RawX => _x;
+        public float RawY => _y;
+    }
+
+    public class GestureDetector : Java.Lang.Object
+    {
+        public class SimpleOnGestureListener : Java.Lang.Object
+        {
+            public virtual bool OnFling(MotionEvent? e1, MotionEvent? e2, float velocityX, float velocityY) => false;
+        }
+    }
+
+    public interface IMenu { }
+
+    public interface IMenuItem { }
+
+    public abstract class ActionMode : Java.Lang.Object
+    {
+        public interface ICallback
+        {
+            bool OnCreateActionMode(ActionMode? mode, IMenu? menu);
+            bool OnPrepareActionMode(ActionMode? mode, IMenu? menu);
+            bool OnActionItemClicked(ActionMode? mode, IMenuItem? item);
+            void OnDestroyActionMode(ActionMode? mode);
+        }
+    }
+
+    /// <summary>A window: its decor view holds the content view (android.R.id.content).</summary>
+    public class Window : Java.Lang.Object
+    {
+        public Window(Context? context)
+        {
+            DecorView = new ViewGroup(context);
+            var content = new ViewGroup(context) { Id = Android.Resource.Id.Content };
+            ((ViewGroup)DecorView).AddView(content);
+        }
+
+        public View DecorView { get; }
+        public (int Width, int Height) Layout { get; private set; }
+        public int WindowAnimations { get; private set; }
+
+        public void SetLayout(int width, int height) => Layout = (width, height);
+        public void SetWindowAnimations(int resId) => WindowAnimations = resId;
+    }
+}
+
+namespace Android.Views.Accessibility
+{
+    public enum EventTypes { ViewClicked = 1, ViewFocused = 8, ViewHoverEnter = 128 }
+
+    public class AccessibilityNodeInfo : Java.Lang.Object
+    {
+        public string? ClassName { get; set; }
+        public string? ContentDescription { get; set; }
+        public bool Focusable { get; set; }
+        public bool Checkable { get; set; }
+        public bool Checked { get; set; }
+        public bool Enabled { get; set; } = true;
+        public bool Heading { get; set; }
+    }
+}
+
+namespace Android.Views.Animations
+{
+    public enum Dimension { Absolute = 0, RelativeToSelf = 1, RelativeToParent = 2 }
+
+    public interface IInterpolator { }
+
+    public class LinearInterpolator : Java.Lang.Object, IInterpolator { }
+
+    public abstract class Animation : Java.Lang.Object
+    {
+        public long Duration { get; set; }
+        public int RepeatCount { get; set; }
+        public IInterpolator? Interpolator { get; set; }
+    }
+
+    public class RotateAnimation : Animation
+    {
+        public RotateAnimation(float fromDegrees, float toDegrees, Dimension pivotXType, float pivotXValue, Dimension pivotYType, float pivotYValue) =>
+            (FromDegrees, ToDegrees) = (fromDegrees, toDegrees);
+        public float FromDegrees { get; }
+        public float ToDegrees { get; }
+    }
+}
+
+namespace Android.Views.InputMethods
+{
+    public enum HideSoftInputFlags { None = 0, ImplicitOnly = 1, NotAlways = 2 }
+
+    public enum ImeAction { Unspecified = 0, None = 1, Go = 2, Search = 3, Send = 4, Next = 5, Done = 6 }
+
+    /// <summary>The soft keyboard: records whether it is shown.</summary>
+    public class InputMethodManager : Java.Lang.Object
+    {
+        public bool IsKeyboardShown { get; private set; }
+
+        public bool ShowSoftInput(View? view, int flags) => IsKeyboardShown = true;
+
+        public bool HideSoftInputFromWindow(Android.OS.IBinder? windowToken, HideSoftInputFlags flags)
+        {
+            var wasShown = IsKeyboardShown;
+            IsKeyboardShown = false;
+            return wasShown;
+        }
+
+        public bool HideSoftInputFromWindow(Android.OS.IBinder? windowToken, int flags) =>
+            HideSoftInputFromWindow(windowToken, (HideSoftInputFlags)flags);
+    }
+}
