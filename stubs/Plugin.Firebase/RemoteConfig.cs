@@ -101,7 +101,7 @@ internal sealed class FirebaseRemoteConfigImplementation : IFirebaseRemoteConfig
             throw new InvalidOperationException($"Remote config fetch failed: no console file at '{path}'.");
         }
 
-        var root = JsonNode.Parse(await File.ReadAllTextAsync(path)) as JsonObject
+        var root = JsonNode.Parse(await File.ReadAllTextAsync(path), documentOptions: new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip }) as JsonObject
                    ?? throw new InvalidOperationException($"Remote config fetch failed: '{path}' holds no JSON object.");
 
         return root.ToDictionary(

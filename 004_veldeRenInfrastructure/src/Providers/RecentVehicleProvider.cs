@@ -14,6 +14,14 @@ public class RecentVehicleProvider : IRecentVehicleProvider
     private readonly ISettings _settings;
     private readonly ISerializationProvider _serializationProvider;
     private readonly IRecentVehiclePopupsService _recentVehiclePopupsService;
+
+    public RecentVehicleProvider(ISettings settings, ISerializationProvider serializationProvider, IRecentVehiclePopupsService recentVehiclePopupsService)
+    {
+        _settings = settings;
+        _serializationProvider = serializationProvider;
+        _recentVehiclePopupsService = recentVehiclePopupsService;
+    }
+
     public EventHandler<RecentVehicleChangedEventArgs> RecentVehicleChanged { get; set; }
     /// <summary>
     /// Hold the result of the last popup shown; TryNotifyUserOfRecentVehicleChangedAsync shows the

@@ -2,6 +2,7 @@
 // Microsoft.Extensions.DependencyInjection, so the app's IServiceCollection registrations and
 // Prism's own registrations resolve from one provider.
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.DependencyInjection.Extensions;
 using Prism.Navigation;
 
 namespace Prism.Ioc;
@@ -43,10 +44,11 @@ internal sealed class ServiceCollectionContainer : IContainerExtension
         return this;
     }
 
+    /// <summary>A new instance on each resolve, unless the type was registered already (that registration stays).</summary>
     internal void RegisterTransient(Type type)
     {
         EnsureOpen();
-        _services.AddTransient(type);
+        _services.TryAddTransient(type);
     }
 
     public object Resolve(Type type)

@@ -31,7 +31,7 @@ public sealed class InfrastructureHost : IDisposable
         var platformTypes = method.GetGenericArguments()
             .Select(a => Generator.ProxyBuilder.CreateInterfaceProxyTypeWithoutTarget(a.GetGenericParameterConstraints().Single(), Type.EmptyTypes, ProxyGenerationOptions.Default))
             .ToArray();
-        method.MakeGenericMethod(platformTypes).Invoke(null, new object?[] { services, null, null });
+        method.MakeGenericMethod(platformTypes).Invoke(null, new object?[] { services, new NoEncryption(), null });
         foreach (var descriptor in services.Where(d => platformTypes.Contains(d.ImplementationType)).ToList())
         {
             services.Remove(descriptor);
@@ -97,6 +97,11 @@ public sealed class InfrastructureHost : IDisposable
             return new RsaKeyPair { PublicKey = publicKey, PrivateKey = rsa.ExportPkcs8PrivateKeyPem(), PublicKeyBase64Encoded = Convert.ToBase64String(Encoding.UTF8.GetBytes(publicKey)) };
         }
         public RsaKeyPair MigrateRsaKeyPair(string apiKeys) => throw new NotSupportedException();
+    }
+
+    private sealed class NoEncryption : IRepositoryEncryptionService
+    {
+        public byte[] GetEncryptionKey() => null;
     }
 
     private sealed class FakeMessaging : ICloudMessagingService
