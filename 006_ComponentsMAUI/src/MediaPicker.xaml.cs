@@ -1,4 +1,3 @@
-using Components.MAUI.Resources.Localization;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Input;

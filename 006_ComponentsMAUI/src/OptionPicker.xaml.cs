@@ -3,7 +3,6 @@ using Components.MAUI.Constants;
 using Components.MAUI.Enums.Common;
 using Components.MAUI.Extensions;
 using Components.MAUI.Helpers;
-using Components.MAUI.Helpers.AdaptiveBindableProperty;
 using Components.MAUI.Providers;
 using Components.MAUI.Settings;
 using System.Collections;

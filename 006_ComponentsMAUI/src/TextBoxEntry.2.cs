@@ -4,7 +4,6 @@ using System.ComponentModel;
 using Microsoft.Maui.Controls.Shapes;
 using Shape = Microsoft.Maui.Controls.Shapes.Shape;
 using Microsoft.Maui.Controls.Platform;
-using Components.MAUI.Material;
 using Components.MAUI.Accessibility;
 using Components.MAUI.Localization;
 

@@ -421,6 +421,10 @@ public static class BackendServer
             return Results.Json(tx);
         });
 
+        // The test's own switch: invalidates every issued bearer token, so the next bearer call gets 401.
+        // The answer counts the tokens issued since the last expiry.
+        app.MapPost("/_test/tokens/expire", () => Results.Json(new { expired = state.ExpireTokens() }));
+
         // Moves the server's clock by offsetSeconds, to exercise the date checks.
         app.MapPost("/_test/clock", (double offsetSeconds) =>
         {

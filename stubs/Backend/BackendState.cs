@@ -141,6 +141,17 @@ public sealed class BackendState
         }
     }
 
+    /// <summary>Invalidates every issued bearer token (a test's own switch); returns how many there were.</summary>
+    public int ExpireTokens()
+    {
+        lock (Gate)
+        {
+            var count = _tokens.Count;
+            _tokens.Clear();
+            return count;
+        }
+    }
+
     public IEnumerable<Device> Devices()
     {
         lock (Gate) return _devices.Values.ToList();

@@ -13,5 +13,8 @@ public enum BackendInitializationStatus
 
     FirebaseIdSet,
 
-    StatusSet
+    StatusSet,
+
+    // Connected to the API: the last step of initialization is done.
+    ApiConnected = StatusSet
 }

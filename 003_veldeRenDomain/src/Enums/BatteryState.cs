@@ -9,5 +9,10 @@ public enum BatteryState
     Medium = 50,
     Low = 20,
     /// <summary>Below 20 %; not zero, so the default still matches no member.</summary>
-    Critical = 10
+    Critical = 10,
+
+    // Names the floating window uses (same values).
+    PhoneMaximumLevel = Ok,
+    BatteryControlLevel = Medium,
+    BatteryMinimalLevel = Low
 }

@@ -10,4 +10,6 @@ public enum BillingAccountType
     Postpaid,
     /// <summary>The backend's name for a postpaid account, read with Enum.TryParse.</summary>
     BalanceBased = Postpaid,
+    Card,
+    Deposit,
 }

@@ -11,5 +11,23 @@ public enum EnvironmentIntegrityBreakType
     InvalidTimeDetected = 3,
     ConfiguredVehicleDeleted = 4,
     AirplaneModeEnabled = 5,
-    BackgroundFetchDisabled = 6
+    BackgroundFetchDisabled = 6,
+
+    // Names the app's code uses for the breaks above (same values).
+    AirplaneMode = AirplaneModeEnabled,
+    AirplaneModeIsOn = AirplaneModeEnabled,
+    AirplaneModeOn = AirplaneModeEnabled,
+    FakeLocation = FakeLocationDetected,
+    MockedLocationApp = FakeLocationDetected,
+    LocationProviderTurned = GpsDisabled,
+    LocationAccessHasBeenRevoked = GpsDisabled,
+    ApplicationDuplicated = DuplicateDetected,
+    AppIntegrityInvalidated = DuplicateDetected,
+    DateForbidden = InvalidTimeDetected,
+    DatetimeTimezoneChanged = InvalidTimeDetected,
+    VehicleRemoved = ConfiguredVehicleDeleted,
+    ApplicationRemovedFromBackgroundActivities = BackgroundFetchDisabled,
+
+    // A break of its own.
+    DuplicateEventDetected = 7
 }

@@ -9,5 +9,15 @@ public enum ErrorType
 
     Server,
 
-    Other
+    Other,
+
+    // Names the app's screens use: the offline page, the general error (same values).
+    GreyError = Network,
+    GENERAL_ERROR = Other,
+
+    // Error pages of their own.
+    Information,
+    RetryExecution,
+    ProceduresAndVerifications,
+    RootedDevice
 };

@@ -37,4 +37,24 @@ public enum HistoryItemType
     EndedByTransfer = 0x00000019,
     SuccessfullySent = 0x0000001A,
     SendingFailed = 0x0000001B,
+
+    // Names the app's ride history screen uses for the items above (same values).
+    TollStartedEvent = RideStartTolled,
+    TollCompletedEvent = RideEndTolled,
+    TollStartedRequestSentEvent = RideStartSent,
+    TollCompletedRequestSentEvent = RideEndSent,
+    SentApplicationStartEvent = SentStart,
+    SentApplicationCompletionEvent = SentEnd,
+    SentApplicationCancelEvent = SentCancel,
+    TrailerWeightExceededProblem = TrailerWeightExceeded,
+    BatteryStatusWarningEvent = BatteryLow,
+    BatteryStatusNormalEvent = BatteryGood,
+    GPSStatusProblemEvent = GpsLow,
+    GPSStatusNormalEvent = GpsGood,
+    InternetStatusProblemEvent = InternetLow,
+    InternetStatusNormalEvent = InternetGood,
+    FakeGPSDetectedEvent = FakeGpsDetected,
+
+    // An item of its own.
+    UserHasWLCCard = 0x0000001C,
 }

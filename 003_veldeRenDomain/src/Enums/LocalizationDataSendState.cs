@@ -10,5 +10,10 @@ public enum LocalizationDataSendState
     Error,
     Unknown,
     /// <summary>Both send queues are empty: everything is sent.</summary>
-    Finished
+    Finished,
+
+    // Names the floating window uses (same values).
+    Active = Ok,
+    Interrupted = Warning,
+    Inactive = Error
 }

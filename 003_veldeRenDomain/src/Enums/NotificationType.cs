@@ -14,5 +14,8 @@ public enum NotificationType
     Message,
     Custom,
     RideTermination,
-    StateError
+    StateError,
+
+    // Name the app's code uses for Info (same value).
+    Information = Info
 }

@@ -5,5 +5,8 @@ namespace veldeRen.Domain.Enums;
 /// </summary>
 public enum SentGroupType
 {
-    VehicleLicensePlateNumber
+    VehicleLicensePlateNumber,
+
+    // No grouping: every SENT item.
+    All
 }

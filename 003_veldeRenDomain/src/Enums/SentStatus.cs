@@ -7,5 +7,8 @@ public enum SentStatus
 {
     NonActive,
 
-    Active
+    Active,
+
+    // Can be chosen for a ride.
+    Available
 }

@@ -8,5 +8,8 @@ namespace veldeRen.Domain.Enums;
 public enum SettingAccessibilityType
 {
     AfterStartupAfterFirstUnlockThisDeviceOnly,
-    BeforeStartupWhenUnlocked
+    BeforeStartupWhenUnlocked,
+
+    // The setting names no accessibility.
+    None
 }

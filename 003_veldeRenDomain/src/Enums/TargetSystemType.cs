@@ -6,5 +6,9 @@ namespace veldeRen.Domain.Enums;
 public enum TargetSystemType
 {
     TargetSystemTolledOrLight = 0b_0000_0000_0000_0000_0000_0000_0000_0001,
-    TargetSystemSent = 0b_0000_0000_0000_0000_0000_0000_0000_0010
+    TargetSystemSent = 0b_0000_0000_0000_0000_0000_0000_0000_0010,
+
+    // Names the app's screens use: the toll system and the public (SENT) system (same values).
+    Velderen = TargetSystemTolledOrLight,
+    PublicTransport = TargetSystemSent
 }

@@ -6,5 +6,8 @@ namespace veldeRen.Domain.Enums;
 public enum TimerMilestone
 {
     Halfway,
-    Timeout
+    Timeout,
+
+    // Name the payment screen waits for: the halfway warning (same value).
+    WarningTime = Halfway
 }

@@ -1,7 +1,6 @@
 using Android.Graphics;
 using Android.Runtime;
 using Android.Views;
-using Microsoft.Maui.Controls.Handlers.Compatibility;
 using Button = Microsoft.Maui.Controls.Button;
 using View = Android.Views.View;
 

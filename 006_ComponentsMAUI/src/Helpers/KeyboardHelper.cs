@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Views;
 using Android.Views.InputMethods;
 using Microsoft.Maui.Controls;
-using Microsoft.Maui.Controls.Handlers.Compatibility;
 using Microsoft.Maui.Devices;
 
 namespace Components.MAUI.Helpers;

@@ -116,18 +116,29 @@ namespace Android.Content.Res
         public static ColorStateList ValueOf(Android.Graphics.Color color) => new(color);
     }
 
-    /// <summary>The app's resources: drawables and other resources are looked up by name.</summary>
+    /// <summary>
+    /// The app's resources. An id is found by name in the resource classes the Android build generates for the
+    /// app and its libraries (_Microsoft.Android.Resource.Designer.Resource with nested Drawable, Id, Layout...).
+    /// </summary>
     public class Resources : Java.Lang.Object
     {
-        private readonly Dictionary<string, int> _identifiers = new();
-
         public Android.Util.DisplayMetrics? DisplayMetrics { get; } = new();
 
-        /// <summary>Registers a resource id under its type and name (what the Android build does for the app's resources).</summary>
-        public void AddIdentifier(string name, string defType, int id) => _identifiers[$"{defType}/{name}"] = id;
-
         /// <summary>The id of the named resource, or 0 when there is none.</summary>
-        public int GetIdentifier(string? name, string? defType, string? defPackage) =>
-            _identifiers.TryGetValue($"{defType}/{name}", out var id) ? id : 0;
+        public int GetIdentifier(string? name, string? defType, string? defPackage)
+        {
+            if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(defType))
+                return 0;
+            var typeName = char.ToUpperInvariant(defType[0]) + defType[1..];
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                var resource = assembly.GetType("_Microsoft.Android.Resource.Designer.Resource", false);
+                var field = resource?.GetNestedType(typeName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
+                    ?.GetField(name, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static);
+                if (field?.GetValue(null) is int id)
+                    return id;
+            }
+            return 0;
+        }
     }
 }

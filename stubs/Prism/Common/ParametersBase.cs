@@ -25,10 +25,6 @@ public abstract class ParametersBase : IEnumerable<KeyValuePair<string, object>>
         }
     }
 
-    public int Count => _entries.Count;
-
-    public IEnumerable<string> Keys => _entries.Select(x => x.Key);
-
     public void Add(string key, object value) => _entries.Add(new KeyValuePair<string, object>(key, value));
 
     public bool ContainsKey(string key) => _entries.Any(x => string.Equals(x.Key, key, StringComparison.Ordinal));

@@ -6,10 +6,6 @@ public interface INavigationParameters : IEnumerable<KeyValuePair<string, object
     /// <summary>The value under the key, or null when the key is absent.</summary>
     object this[string key] { get; }
 
-    int Count { get; }
-
-    IEnumerable<string> Keys { get; }
-
     void Add(string key, object value);
 
     bool ContainsKey(string key);

@@ -36,6 +36,22 @@ public class InfrastructureTests
     }
 
     [Fact]
+    public async Task A_401_makes_the_client_authenticate_again_once()
+    {
+        var (host, helper) = await ConnectAsync();
+        using var _ = host;
+        using var http = new HttpClient();
+        async Task<int> ExpireTokensAsync() => (int)System.Text.Json.Nodes.JsonNode.Parse(
+            await (await http.PostAsync(host.BackendUrl + "_test/tokens/expire", null)).Content.ReadAsStringAsync())!["expired"]!;
+        await ExpireTokensAsync();
+
+        var status = await helper.GetRefreshedStatusAsync(CancellationToken.None);
+
+        Assert.Equal(host.Services.GetRequiredService<ISettings>().BusinessNumber, status.ApplicationId);
+        Assert.Equal(1, await ExpireTokensAsync());
+    }
+
+    [Fact]
     public void A_pin_set_through_the_user_context_verifies_and_a_wrong_one_counts_towards_the_lock()
     {
         using var host = new InfrastructureHost();

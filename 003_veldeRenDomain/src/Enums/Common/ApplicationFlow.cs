@@ -63,6 +63,29 @@ namespace veldeRen.Domain.Enums.Common
         /// <summary>
         /// Represents the flow configuring the ZSL OBU device before initiating a ride.
         /// </summary>
-        ZslObuRideConfiguration
+        ZslObuRideConfiguration,
+
+        // Names the app's screens use for the flows above (same values).
+        SetPin = PinSet,
+        SET_PIN = PinSet,
+        CHANGE_PIN = PinChange,
+        ChangeAppPin = PinChange,
+        FORGOT_PIN = PinReset,
+        CHANGE_PASSWORD = PasswordChange,
+        ChangePassword = PasswordChange,
+        RemoveSafeguards = SafeguardRemoval,
+        MonitoringConfiguration = ZslObuRideConfiguration,
+        MonitoringInProgress = ZslObuRide,
+        ZslObu = ZslObuRide,
+        RideStart = RideConfiguration,
+        InitiateRide = RideConfiguration,
+        RideAssistant = Ride,
+
+        // Flows of their own.
+        START = ZslObuRideConfiguration + 1,
+        BasicFlow,
+        SelectVehicle,
+        AddVehicleToActiveIncident,
+        BillingAccountRechargeViaLimitExceeded
     }
 }

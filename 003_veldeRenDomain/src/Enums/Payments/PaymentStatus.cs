@@ -32,6 +32,10 @@ namespace veldeRen.Domain.Enums.Payments
         /// <summary>
         /// The connection was lost before the result was known.
         /// </summary>
-        ConnectionLost = 5
+        ConnectionLost = 5,
+
+        // Names the payment screens use (same values).
+        Error = Failure,
+        Pending = InProgress
     }
 }

@@ -29,7 +29,6 @@ using Components.MAUI.Platforms.Android.Abstact;
 using Components.MAUI.Platforms.Android.Extensions;
 using Components.MAUI.Providers;
 using Java.Util;
-using ViewExtensions = Microsoft.Maui.Controls.Platform.ViewExtensions;
 using Color = Microsoft.Maui.Graphics.Color;
 using ResourceDesigner = _Microsoft.Android.Resource.Designer.Resource;
 

@@ -1,6 +1,5 @@
 namespace Components.MAUI.Platforms.Android.Extensions
 {
-	using Microsoft.Maui.Controls.Compatibility.Platform.Android;
 	using Microsoft.Maui.Graphics;
 	using Microsoft.Maui.Platform;
 
@@ -17,7 +16,7 @@ namespace Components.MAUI.Platforms.Android.Extensions
 				return;
 			}
 
-			picker.BackgroundTintList = global::Android.Content.Res.ColorStateList.ValueOf(Colors.Transparent.ToAndroid());
+			picker.BackgroundTintList = global::Android.Content.Res.ColorStateList.ValueOf(Colors.Transparent.ToPlatform());
 		}
 
 		public static void ApplyEllipsizeEnd(this MauiPicker picker)

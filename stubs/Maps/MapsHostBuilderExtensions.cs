@@ -4,7 +4,7 @@ using Microsoft.Maui.Maps.Handlers;
 
 namespace Microsoft.Maui.Controls.Hosting;
 
-public static class AppHostBuilderExtensions
+public static class MapsHostBuilderExtensions
 {
     public static MauiAppBuilder UseMauiMaps(this MauiAppBuilder builder)
     {
