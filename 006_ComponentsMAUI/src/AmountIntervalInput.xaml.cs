@@ -1,5 +1,4 @@
 using Microsoft.Maui.Devices;
-using Components.MAUI.Components;
 using Components.MAUI.Helpers;
 using Components.MAUI.Providers;
 using Color = Microsoft.Maui.Graphics.Color;

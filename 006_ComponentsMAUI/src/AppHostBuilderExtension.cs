@@ -65,12 +65,17 @@ public static class AppHostBuilderExtension
         // registered afterwards is added alongside this default.
         builder.Services.TryAddSingleton<ILoggerFactoryProvider, DefaultLoggerFactoryProvider>();
 
+        // Lines under __ANDROID__ register handlers/effects that exist only in an Android build of MAUI (their
+        // files stay out of this build: see the project file); elsewhere MAUI's own handlers serve these controls.
         builder.ConfigureMauiHandlers(handlers =>
             {
                 // Controls
+#if __ANDROID__
                 handlers.AddHandler(typeof(NoUnderlineDatePicker), typeof(NoUnderlineDatePickerHandler));
                 handlers.AddHandler(typeof(PrimaryButton), typeof(PrimaryButtonHandler));
+#endif
                 handlers.AddHandler(typeof(SecondaryButton), typeof(SecondaryButtonHandler));
+#if __ANDROID__
                 handlers.AddHandler(typeof(NoUnderlineEntryNumeric), typeof(NoUnderlineEntryNumericHandler));
                 handlers.AddHandler(typeof(NoUnderlinePicker), typeof(NoUnderlinePickerHandler));
                 handlers.AddHandler(typeof(FixedSwipeView), typeof(FixedSwipeViewHandler));
@@ -80,32 +85,41 @@ public static class AppHostBuilderExtension
                 handlers.AddHandler(typeof(SideContextMenu.BaseContextMenuView), typeof(ContextMenuViewHandler));
                 handlers.AddHandler(typeof(AutoSizeLabel), typeof(AutoSizeLabelHandler));
                 handlers.AddHandler(typeof(ExtendedPopup), typeof(ExtendedPopupHandler));
+#endif
                 handlers.AddHandler(typeof(TextFittingLabel), typeof(TextFittingLabelHandler));
 
                 // These handlers are registered only when the app opts in to keyboard
                 // accessibility support.
                 if (useKeyboardAccessibilitySupportControls)
                 {
+#if __ANDROID__
                     handlers.AddHandler(typeof(AccessibilityButton), typeof(AccessibilityButtonHandler));
                     handlers.AddHandler(typeof(AccessibilityImageButton), typeof(AccessibilityImageButtonHandler));
                     handlers.AddHandler(typeof(AccessibleContentView), typeof(AccessibilityContentViewHandler));
+#endif
                 }
 
                 if (useCollectionViewHandler)
                 {
                     // Only when requested, because this replaces the handler for every
                     // CollectionView in the app.
+#if __ANDROID__
                     handlers.AddHandler(typeof(CollectionView), typeof(ComponentsCollectionViewHandler));
+#endif
                 }
 
                 if (useNativeLifecycleEvents)
                 {
                     // Replaces the handler for every ContentPage, so it is opt-in like the
                     // collection view handler.
+#if __ANDROID__
                     handlers.AddHandler(typeof(ContentPage), typeof(CustomContentPageHandler));
+#endif
                 }
 
+#if __ANDROID__
                 handlers.AddHandler(typeof(Controls.FixedEditor), typeof(FixedEditorHandler));
+#endif
             })
             .UseSwitch()
             .ConfigureFonts(fonts =>
@@ -118,7 +132,9 @@ public static class AppHostBuilderExtension
             })
             .ConfigureEffects(effects =>
             {
+#if __ANDROID__
                 effects.Add<ControlTouchEffect, TouchPlatformEffect>();
+#endif
             });
 
 
@@ -132,7 +148,7 @@ public static class AppHostBuilderExtension
         LabelHandler.Mapper.AppendToMapping("LineBreakMode",
             (handler, view) =>
             {
-                AppCompatTextView platformView = handler.PlatformView;
+                AppCompatTextView platformView = (AppCompatTextView)handler.PlatformView;
 
                 // Only Microsoft.Maui.Controls.Label carries MaxLines; other views using
                 // LabelHandler are left as MAUI set them.

@@ -192,6 +192,6 @@ public partial class InputLabel
 
         // For example, LabelText "Email" with IsRequired true reads as "Email, " followed by the
         // localized required text.
-        SetValue(SemanticProperties.DescriptionProperty, IsRequired ? $"{LabelText}, {LocalizationResourceManager.Instance[nameof(Resources.Localization.Accessibility_TextBoxEntry_RequiredText)]}" : LabelText);
+        SetValue(SemanticProperties.DescriptionProperty, IsRequired ? $"{LabelText}, {LocalizationResourceManager.Instance[nameof(Localization.Localization.Accessibility_TextBoxEntry_RequiredText)]}" : LabelText);
     }
 }

@@ -2,9 +2,9 @@ namespace Components.MAUI;
 
 public class MediaFile
 {
-    public required string Name { get; set; }
+    public string Name { get; set; }
 
-    public required string Base64Content { get; set; }
+    public string Base64Content { get; set; }
 
     /// <summary>
     /// Null-forgiving default: may still be null if never assigned.
@@ -14,4 +14,10 @@ public class MediaFile
     public bool IsVideo { get; set; }
 
     public string FullPath { get; set; } = null!;
+
+    public System.Windows.Input.ICommand SelectMediaCommand { get; set; } = null!;
+
+    public Command<MediaFile> MediaItemTapCommand { get; set; } = null!;
+
+    public MediaFile MediaItemTapCommandParameter { get; set; } = null!;
 }

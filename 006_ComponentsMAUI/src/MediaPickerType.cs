@@ -7,4 +7,5 @@ public enum MediaPickerType
 {
     Photo,
     Video,
+    File,
 }

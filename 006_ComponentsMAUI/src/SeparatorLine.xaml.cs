@@ -3,7 +3,6 @@ using Microsoft.Maui.Controls.Xaml;
 
 namespace Components.MAUI;
 
-[XamlFilePath( "SeparatorLine.xaml" )]
 public partial class SeparatorLine : BoxView
 {
     /// <summary>

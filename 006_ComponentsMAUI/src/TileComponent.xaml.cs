@@ -5,7 +5,6 @@ using Microsoft.Maui.Controls.Xaml;
 /// The TileComponent class represents a tile element in a user interface,
 /// allowing for customization of background color and accessibility semantics.
 /// </summary>
-[XamlFilePath ("TileComponent.xaml")]
 public partial class TileComponent
 {
     /// <summary>

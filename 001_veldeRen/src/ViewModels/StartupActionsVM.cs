@@ -8,7 +8,6 @@ using veldeRen.Application.Contracts.Infrastructure;
 using veldeRen.Application.Contracts.Notifications;
 using veldeRen.Classes.Base;
 using veldeRen.Configurators.Interfaces;
-using veldeRen.Configurators.Models;
 using veldeRen.Domain.Enums;
 using veldeRen.Domain.Enums.Common;
 using veldeRen.Domain.Models.Common;

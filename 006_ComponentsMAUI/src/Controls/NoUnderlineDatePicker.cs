@@ -27,7 +27,7 @@ public class NoUnderlineDatePicker : DatePicker, IDatePickerMessage<DateTime>
     /// The per-instance Guid keeps keys distinct when several pickers are on screen.
     /// </summary>
     public string Key => $"OK{_guid}";
-    public DateTime Message => Date;
+    public DateTime Message => Date.GetValueOrDefault();
 
     private readonly Guid _guid = Guid.NewGuid();
 

@@ -37,7 +37,7 @@ public class TextFittingLabelHandler : LabelHandler
         }
 
         // Returns default (0, null) when width or items are missing; the text is then set to null.
-        var (takenItems, result) = SetFittingItems(source, PlatformView);
+        var (takenItems, result) = SetFittingItems(source, (AppCompatTextView)PlatformView);
 
         view.Text = result;
         (VirtualView as Controls.TextFittingLabel)?.OnItemsSourceChanged?.Invoke(takenItems);

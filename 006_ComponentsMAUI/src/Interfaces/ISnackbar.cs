@@ -94,6 +94,7 @@ namespace Components.MAUI.Interfaces
         protected bool HasIcon { get; set; }
         protected bool HasCloseButton { get; set; }
         protected long? ReadingDelay { get; set; }
+        public bool UsePlatformAccessibility => ReadingDelay.HasValue;
         protected string IconResourceName { get; set; }
         protected string ActionButtonTitle { get; set; }
         protected EventHandler ActionButtonAction { get; set; }

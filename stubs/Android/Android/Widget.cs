@@ -1,5 +1,5 @@
-// Stand-in for Android.Widget (Mono.Android): text views that run typed text through their key listener and
-// input filters, buttons, images, adapters and filters.
+// Stand-in for Android.Widget (Mono.Android): text views, buttons and images that keep what is set on them,
+// array adapters and filters.
 using Android.Content;
 using Android.Graphics;
 using Android.Text;

@@ -4,7 +4,7 @@ using System.Reflection;
 
 namespace AndroidX.Lifecycle
 {
-    public interface ILifecycleObserver { }
+    public interface ILifecycleObserver : IDisposable { }
 
     public interface ILifecycleEventObserver : ILifecycleObserver
     {

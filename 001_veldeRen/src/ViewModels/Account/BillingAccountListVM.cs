@@ -6,10 +6,7 @@ using veldeRen.Classes.Base;
 using veldeRen.Customs;
 using veldeRen.Extensions;
 using veldeRen.Helpers;
-using veldeRen.Model.Account.BillingAccountRecharge;
 using veldeRen.Navigation.Interfaces;
-using veldeRen.Navigation.Pages.Billing;
-using veldeRen.Navigation.Pages.BillingServices.Account;
 using Prism.Navigation;
 
 namespace veldeRen.ViewModels.Account;

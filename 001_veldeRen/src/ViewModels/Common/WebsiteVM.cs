@@ -4,7 +4,6 @@ using veldeRen.Application.Contracts.Wrappers;
 using veldeRen.Classes.Base;
 using veldeRen.Customs;
 using veldeRen.Domain;
-using veldeRen.Exceptions;
 using veldeRen.Extensions;
 using veldeRen.Resources.Localization;
 using Microsoft.Maui.Controls;

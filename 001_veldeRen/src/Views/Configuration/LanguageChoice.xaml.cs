@@ -1,6 +1,5 @@
 using Components.MAUI.Extensions;
 using veldeRen.Domain.Models.Common;
-using veldeRen.ViewModels.Exceptions;
 using System.Diagnostics.CodeAnalysis;
 
 namespace veldeRen.Views.Configuration;

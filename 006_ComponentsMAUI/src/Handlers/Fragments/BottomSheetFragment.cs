@@ -17,6 +17,9 @@ using Microsoft.Maui.Controls.Shapes;
 
 using View = Android.Views.View;
 
+using Application = Android.App.Application;
+using ImageButton = Android.Widget.ImageButton;
+
 namespace Components.MAUI.Handlers.Fragments;
 
 /// <inheritdoc />

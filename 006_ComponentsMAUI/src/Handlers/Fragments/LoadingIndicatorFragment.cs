@@ -16,6 +16,8 @@ using Microsoft.Maui.Graphics;
 
 using View = Android.Views.View;
 
+using Application = Android.App.Application;
+
 namespace Components.MAUI.Handlers.Fragments;
 
 /// <inheritdoc />

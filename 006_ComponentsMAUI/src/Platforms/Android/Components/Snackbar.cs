@@ -32,6 +32,8 @@ using Java.Util;
 using Color = Microsoft.Maui.Graphics.Color;
 using ResourceDesigner = _Microsoft.Android.Resource.Designer.Resource;
 
+using ImageButton = Android.Widget.ImageButton;
+
 namespace Components.MAUI.Platforms.Android.Components;
 
 /// <summary>

@@ -1,8 +1,8 @@
 namespace Components.MAUI.Platforms.Android.Services
 {
-    using Components.MAUI.Accessibility;
-    using Components.MAUI.Others;
-    using Components.MAUI.Services.Interfaces;
+    using global::Components.MAUI.Accessibility;
+    using global::Components.MAUI.Others;
+    using global::Components.MAUI.Services.Interfaces;
     using AView = global::Android.Views.View;
 
     /// <summary>Tells Android's accessibility services what an element is: a button, an image, or nothing to read.</summary>
