@@ -7,7 +7,7 @@ using Prism.Ioc;
 namespace veldeRen;
 
 [ExcludeFromCodeCoverage]
-[Application]
+[global::Android.App.Application]
 public class MainApplication(nint handle, JniHandleOwnership ownership) : MauiApplication(handle, ownership)
 {
     /// <summary>

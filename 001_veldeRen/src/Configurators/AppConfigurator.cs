@@ -199,7 +199,8 @@ public class AppConfigurator : IAppConfigurator
         // Keys are passed here instead of localized text.
         await _notificationsService.SaveMessageAsync(
                 "NewVersionExists",
-                "ByDownloadingLatestVersionYouGetLatestFunctionalitiesImprovementsAndFixes");
+                "ByDownloadingLatestVersionYouGetLatestFunctionalitiesImprovementsAndFixes",
+                NotificationType.StateError);
 
         var configuration = _rideConfigurationService.GetRideConfiguration();
 

@@ -1,9 +1,10 @@
+using View = Android.Views.View;
+using Point = Android.Graphics.Point;
 using System.Diagnostics.CodeAnalysis;
 using Android.App;
 using Android.Graphics;
 using Android.Views;
 using Java.Lang;
-using Java.Lang.Reflect;
 using Exception = System.Exception;
 using Math = Java.Lang.Math;
 using Timer = System.Timers.Timer;
@@ -35,7 +36,7 @@ public sealed class DraggableTouchListener : Java.Lang.Object, View.IOnTouchList
             
         // Movement within this distance still counts as a tap, so a shaky finger does not start a
         // drag.
-        _touchSlop = ViewConfiguration.Get(Application.Context)!.ScaledTouchSlop;
+        _touchSlop = ViewConfiguration.Get(global::Android.App.Application.Context)!.ScaledTouchSlop;
         _longClickInterval = ViewConfiguration.LongPressTimeout;
 
         // Registers itself, so building the listener is enough to attach it to the view.

@@ -1,3 +1,6 @@
+using View = Android.Views.View;
+using ImageButton = Android.Widget.ImageButton;
+using BatteryState = veldeRen.Domain.Enums.BatteryState;
 using System.Diagnostics.CodeAnalysis;
 using Android.Content;
 using Android.Graphics.Drawables;

@@ -90,7 +90,7 @@ public class DeviceInfoProvider : IDeviceInfoProvider
         var output = process.StandardOutput.ReadToEnd();
         process.WaitForExit();
         // Builds signed with test-keys are treated as rooted or custom.
-        return output.Contains("test-keys", Components.MAUI.Settings.Settings.StringComparisonType);
+        return output.Contains("test-keys", global::Components.MAUI.Settings.Settings.StringComparisonType);
     }
 
     private bool IsAnyRootPackagePresent()
@@ -118,7 +118,7 @@ public class DeviceInfoProvider : IDeviceInfoProvider
         var output = process.StandardOutput.ReadToEnd();
         process.WaitForExit();
         // This is a substring match, so a package whose name contains the given one also counts.
-        return output.Contains(packageName, Components.MAUI.Settings.Settings.StringComparisonType);
+        return output.Contains(packageName, global::Components.MAUI.Settings.Settings.StringComparisonType);
     }
 
     private bool AreRootFilesPresent()

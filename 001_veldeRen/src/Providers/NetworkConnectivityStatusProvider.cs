@@ -57,7 +57,7 @@ public class NetworkConnectivityStatusProvider : INetworkConnectivityStatusProvi
             httpClient.Timeout = TimeSpan.FromSeconds(15);
             // .Result blocks; any response, even an error status, counts as reachable, and only
             // exceptions or the timeout mean failure.
-            var result = httpClient.GetAsync(new Uri(_appSettingsService.GetConfigValue(NetworkProbeUrlKey))).Result;
+            var result = httpClient.GetAsync(new System.Uri(_appSettingsService.GetConfigValue(NetworkProbeUrlKey))).Result;
         }
         catch
         {

@@ -43,12 +43,12 @@ public class ReadableDateProvider : IReadableDateProvider
         }
         else if (passedTime < now.Hour * 60 + now.Minute)
         {
-            readableDate = dateToUse.ToLocalTime().ToString("HH:mm", Components.MAUI.Settings.Settings.Culture);
+            readableDate = dateToUse.ToLocalTime().ToString("HH:mm", global::Components.MAUI.Settings.Settings.Culture);
         }
         else
         {
             readableDate = dateToUse.ToLocalTime()
-                .ToString("dd.MM.yyyy, HH:mm", Components.MAUI.Settings.Settings.Culture);
+                .ToString("dd.MM.yyyy, HH:mm", global::Components.MAUI.Settings.Settings.Culture);
         }
 
         return readableDate;

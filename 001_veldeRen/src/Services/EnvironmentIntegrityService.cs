@@ -1,3 +1,11 @@
+using System.Diagnostics;
+using veldeRen.Builders;
+using veldeRen.Application.Contracts;
+using veldeRen.Application.Contracts.Infrastructure;
+using veldeRen.Application.Contracts.Providers;
+using veldeRen.Domain.Enums;
+using veldeRen.Navigation.Interfaces;
+using veldeRen.Popups.Interfaces;
 namespace veldeRen.Services;
 
 /// <summary>
@@ -69,9 +77,9 @@ public class EnvironmentIntegrityService : IEnvironmentIntegrityService
         if (_deviceInfoProvider.IsApplicationEnvironmentUnsafe())
         {
             await _veldeRenNavigationService.PerformErrorNavigation(
-                Components.MAUI.Localization.LocalizationResourceManager.GetLocalizedString("ErrorOccured"),
-                Components.MAUI.Localization.LocalizationResourceManager.GetLocalizedString("JailbreakOrRootDetected"),
-                Components.MAUI.Localization.LocalizationResourceManager.GetLocalizedString("AdditionalInformation"),
+                global::Components.MAUI.Localization.LocalizationResourceManager.GetLocalizedString("ErrorOccured"),
+                global::Components.MAUI.Localization.LocalizationResourceManager.GetLocalizedString("JailbreakOrRootDetected"),
+                global::Components.MAUI.Localization.LocalizationResourceManager.GetLocalizedString("AdditionalInformation"),
                 ErrorType.RootedDevice);
 
             return true;

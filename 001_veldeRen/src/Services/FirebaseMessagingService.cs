@@ -1,3 +1,4 @@
+using veldeRen.Application.Contracts;
 namespace veldeRen.Services;
 
 [ExcludeFromCodeCoverage]

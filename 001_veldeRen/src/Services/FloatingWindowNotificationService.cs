@@ -1,3 +1,8 @@
+using Android.Content;
+using Newtonsoft.Json;
+using veldeRen.FloatingWindow;
+using veldeRen.Application.Contracts;
+using veldeRen.Application.Models;
 namespace veldeRen.Services;
 
 [ExcludeFromCodeCoverage]
@@ -9,8 +14,8 @@ public class FloatingWindowNotificationService : IFloatingWindowNotificationServ
     /// </summary>
     public void NotifyFloatingWindow(RideStatusDto rideStatusDto)
     {
-        using var intent = new Intent(Constants.RideMonitorEvent);
-        intent.PutExtra(Constants.RideMonitorEvent, JsonConvert.SerializeObject(rideStatusDto));
+        using var intent = new Intent(FloatingWindow.Constants.RideMonitorEvent);
+        intent.PutExtra(FloatingWindow.Constants.RideMonitorEvent, JsonConvert.SerializeObject(rideStatusDto));
         Android.App.Application.Context.SendBroadcast(intent);
     }
 }

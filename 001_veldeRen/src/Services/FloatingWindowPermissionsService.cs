@@ -1,3 +1,7 @@
+using Android.Content;
+using veldeRen.FloatingWindow;
+using veldeRen.FloatingWindow.Permissions;
+using veldeRen.Application.Contracts;
 namespace veldeRen.Services;
 
 [ExcludeFromCodeCoverage]
@@ -27,7 +31,7 @@ public sealed class FloatingWindowPermissionsService : IFloatingWindowPermission
                     Android.App.Application.Context.UnregisterReceiver(_receiver);
                 }
             });
-        using IntentFilter filter = new(Constants.DrawOverlayPermission);
+        using IntentFilter filter = new(FloatingWindow.Constants.DrawOverlayPermission);
         Android.App.Application.Context.RegisterReceiver(_receiver, filter, ReceiverFlags.Exported);
 
         RequestOverlayPermission();

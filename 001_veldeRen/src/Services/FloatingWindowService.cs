@@ -1,3 +1,10 @@
+using Android.Content;
+using Newtonsoft.Json;
+using veldeRen.FloatingWindow;
+using veldeRen.Application.Models;
+using veldeRen.Application.Contracts;
+using veldeRen.Application.Contracts.Infrastructure;
+using veldeRen.Application.Contracts.Providers;
 namespace veldeRen.Services;
 
 [ExcludeFromCodeCoverage]
@@ -22,7 +29,7 @@ public class FloatingWindowService : IFloatingWindowService
     {
         // Starts only when no window is shown and overlay permission is granted, so repeated calls
         // do not stack windows.
-        if (!FloatingWindowForegroundService.IsShown && Settings.CanDrawOverlays(Android.App.Application.Context))
+        if (!FloatingWindowForegroundService.IsShown && Android.Provider.Settings.CanDrawOverlays(Android.App.Application.Context))
         {
             // Without a ride configuration there is no status to show, so nothing starts.
             if (_rideService.Value.RideConfigurationType != null)
@@ -35,7 +42,7 @@ public class FloatingWindowService : IFloatingWindowService
                 };
 
                 using var intent = new Intent(Android.App.Application.Context, typeof(FloatingWindowForegroundService));
-                intent.PutExtra(Constants.RideMonitorEvent, JsonConvert.SerializeObject(rideStatus));
+                intent.PutExtra(FloatingWindow.Constants.RideMonitorEvent, JsonConvert.SerializeObject(rideStatus));
                 Android.App.Application.Context.StartService(intent);
             }
         }
@@ -45,7 +52,7 @@ public class FloatingWindowService : IFloatingWindowService
     {
         // Stops only under the same conditions as StartService, including a set ride
         // configuration.
-        if (FloatingWindowForegroundService.IsShown && Settings.CanDrawOverlays(Android.App.Application.Context))
+        if (FloatingWindowForegroundService.IsShown && Android.Provider.Settings.CanDrawOverlays(Android.App.Application.Context))
         {
             if (_rideService.Value.RideConfigurationType != null)
             {

@@ -1,3 +1,7 @@
+using Android.App;
+using Android.Views.InputMethods;
+using Android.Content;
+using veldeRen.Services.Interfaces;
 namespace veldeRen.Services;
 
 [ExcludeFromCodeCoverage]

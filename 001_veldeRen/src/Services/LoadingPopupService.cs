@@ -1,3 +1,8 @@
+using veldeRen.Application.Contracts;
+using veldeRen.Application.Models;
+using veldeRen.Navigation.Interfaces;
+using veldeRen.Popups.Interfaces;
+using veldeRen.Popups.Loading;
 namespace veldeRen.Services;
 
 /// <summary>

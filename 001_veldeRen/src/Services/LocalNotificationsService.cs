@@ -1,3 +1,8 @@
+using veldeRen.Application.Contracts.Infrastructure;
+using veldeRen.Application.Contracts.Notifications;
+using veldeRen.Application.Contracts.Providers;
+using veldeRen.Application.Models.Notifications;
+using veldeRen.Domain.Models.Notifications;
 using veldeRen.Application.Contracts.Helpers;
 
 namespace veldeRen.Services;

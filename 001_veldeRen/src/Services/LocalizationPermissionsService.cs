@@ -1,3 +1,5 @@
+using veldeRen.Application.Contracts;
+using veldeRen.Services.Interfaces;
 namespace veldeRen.Services;
 
 [ExcludeFromCodeCoverage]

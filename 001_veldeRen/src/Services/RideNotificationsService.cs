@@ -1,3 +1,5 @@
+using veldeRen.Constants;
+using veldeRen.Application.Contracts;
 using veldeRen.Application.Contracts.Helpers;
 using veldeRen.Application.Contracts.Notifications;
 using veldeRen.Application.Contracts.Providers;

@@ -1,3 +1,8 @@
+using Components.MAUI.Services;
+using veldeRen.Application.Contracts;
+using veldeRen.Helpers.Interfaces;
+using veldeRen.Navigation.Interfaces;
+using veldeRen.Services.Interfaces;
 namespace veldeRen.Services;
 
 /// <summary>

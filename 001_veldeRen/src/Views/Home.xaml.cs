@@ -13,7 +13,6 @@ using Microsoft.Maui.Controls.Xaml;
 
 namespace veldeRen.Views;
 
-[ExcludeFromCodeCoverage]
 public partial class Home : VeldeRenPanelPage
 {
     public Home()

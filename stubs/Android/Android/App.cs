@@ -17,7 +17,30 @@ namespace Android.App
 
         public void RunOnUiThread(Action action) => action();
 
+        /// <summary>The intent that started the activity (the latest given to OnNewIntent after that).</summary>
+        public Intent? Intent { get; set; }
+
+        /// <summary>The intents launched for a result and not yet answered (the host answers them).</summary>
+        public List<(Intent Intent, int RequestCode)> PendingActivityResults { get; } = new();
+
+        public void StartActivityForResult(Intent intent, int requestCode) => PendingActivityResults.Add((intent, requestCode));
+
+        protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent? data) { }
+        protected virtual void OnRestart() { }
+        protected virtual void OnNewIntent(Intent? intent) { }
+
+        internal void PerformActivityResult(int requestCode, Result resultCode, Intent? data) => OnActivityResult(requestCode, resultCode, data);
+        internal void PerformRestart() => OnRestart();
+        internal void PerformNewIntent(Intent? intent)
+        {
+            Intent = intent;
+            OnNewIntent(intent);
+        }
+
         public virtual void Finish() => IsFinishing = true;
+
+        /// <summary>The system's back press: without other handling it closes the activity.</summary>
+        public virtual void OnBackPressed() => Finish();
 
         protected virtual void OnCreate(Bundle? savedInstanceState) { }
         protected virtual void OnStart() { }
@@ -43,6 +66,10 @@ namespace Android.App
         public void CallActivityOnPause(Activity activity) => activity.PerformPause();
         public void CallActivityOnStop(Activity activity) => activity.PerformStop();
         public void CallActivityOnDestroy(Activity activity) => activity.PerformDestroy();
+        public void CallActivityOnRestart(Activity activity) => activity.PerformRestart();
+        public void CallActivityOnNewIntent(Activity activity, Intent? intent) => activity.PerformNewIntent(intent);
+        public void CallActivityOnActivityResult(Activity activity, int requestCode, Result resultCode, Intent? data) =>
+            activity.PerformActivityResult(requestCode, resultCode, data);
     }
 
     public class Application : Context
@@ -57,6 +84,9 @@ namespace Android.App
         }
 
         public Application() => _context ??= this;
+
+        /// <summary>Called once when the app's process starts, before any activity.</summary>
+        public virtual void OnCreate() { }
     }
 
     /// <summary>A dialog window: records whether it is shown; the shown ones are listed in <see cref="ShowingDialogs"/>.</summary>

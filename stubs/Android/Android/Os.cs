@@ -45,6 +45,42 @@ namespace Android.OS
 
 namespace Android.Net
 {
+    public enum NetCapability
+    {
+        Internet = 12,
+        Validated = 16,
+    }
+
+    public sealed class Network : Java.Lang.Object { }
+
+    public sealed class NetworkCapabilities : Java.Lang.Object
+    {
+        private readonly HashSet<NetCapability> _capabilities;
+        internal NetworkCapabilities(params NetCapability[] capabilities) => _capabilities = new(capabilities);
+        public bool HasCapability(NetCapability capability) => _capabilities.Contains(capability);
+    }
+
+    public sealed class NetworkInfo : Java.Lang.Object
+    {
+        public bool IsConnectedOrConnecting => true;
+    }
+
+    /// <summary>The connectivity service: the phone is online unless the host switches it off (or airplane mode is on).</summary>
+    public class ConnectivityManager : Java.Lang.Object
+    {
+        public static bool Online { get; set; } = true;
+
+        private static bool Connected =>
+            Online && Android.Provider.Settings.Global.GetInt(null, Android.Provider.Settings.Global.AirplaneModeOn, 0) == 0;
+
+        public Network? ActiveNetwork => Connected ? new Network() : null;
+
+        public NetworkInfo? ActiveNetworkInfo => Connected ? new NetworkInfo() : null;
+
+        public NetworkCapabilities? GetNetworkCapabilities(Network? network) =>
+            network == null ? null : new NetworkCapabilities(NetCapability.Internet, NetCapability.Validated);
+    }
+
     /// <summary>android.net.Uri: here a parsed string; a file or tree uri names a local path.</summary>
     public class Uri : Java.Lang.Object
     {
@@ -78,5 +114,28 @@ namespace Android.Animation
 namespace Android.Media
 {
     /// <summary>android.media.MediaDrm (DRM device id source).</summary>
-    public class MediaDrm : Java.Lang.Object { }
+    public sealed class AudioAttributes : Java.Lang.Object { }
+
+    /// <summary>The DRM framework of the phone: its device-unique id is made once per install and then kept.</summary>
+    public class MediaDrm : Java.Lang.Object
+    {
+        public MediaDrm() { }
+
+        public MediaDrm(Java.Util.UUID uuid) => SchemeId = uuid;
+
+        public Java.Util.UUID? SchemeId { get; }
+
+        public byte[] GetPropertyByteArray(string propertyName)
+        {
+            if (propertyName != "deviceUniqueId")
+                throw new ArgumentException(propertyName, nameof(propertyName));
+            var stored = Android.Content.FileSharedPreferences.For("media_drm");
+            if (stored.GetString(propertyName, null) is not { } id)
+            {
+                id = Convert.ToHexString(System.Security.Cryptography.RandomNumberGenerator.GetBytes(32));
+                stored.Edit().PutString(propertyName, id).Apply();
+            }
+            return Convert.FromHexString(id);
+        }
+    }
 }

@@ -42,6 +42,7 @@ namespace Android.Views
         public bool Enabled { get; set; } = true;
         public bool Clickable { get; set; }
         public ViewStates Visibility { get; set; } = ViewStates.Visible;
+        public SystemUiFlags SystemUiFlags { get; set; }
         public string? ContentDescription { get; set; }
         public ImportantForAccessibility ImportantForAccessibility { get; set; }
         public TextAlignment TextAlignment { get; set; }
@@ -140,6 +141,9 @@ namespace Android.Views
         public View? FindViewById(int id) => FindViewTraversal(id, typeof(View));
 
         public T? FindViewById<T>(int id) where T : View => FindViewTraversal(id, typeof(T)) as T;
+
+        /// <summary>Runs the action on the main thread's message loop.</summary>
+        public bool Post(Action action) => new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(action);
 
         protected internal virtual View? FindViewTraversal(int id, Type wanted) => id == Id ? this : null;
 
@@ -320,6 +324,96 @@ namespace Android.Views
 
         public void SetLayout(int width, int height) => Layout = (width, height);
         public void SetWindowAnimations(int resId) => WindowAnimations = resId;
+
+        public Android.Graphics.Drawables.Drawable? BackgroundDrawable { get; private set; }
+        public Android.Graphics.Color StatusBarColor { get; private set; }
+        public Android.Graphics.Color NavigationBarColor { get; private set; }
+        public IWindowInsetsController? InsetsController { get; } = new WindowInsetsController();
+
+        public void SetBackgroundDrawable(Android.Graphics.Drawables.Drawable? drawable) => BackgroundDrawable = drawable;
+        public void SetStatusBarColor(Android.Graphics.Color color) => StatusBarColor = color;
+        public void SetNavigationBarColor(Android.Graphics.Color color) => NavigationBarColor = color;
+    }
+
+    public interface IWindowInsetsController
+    {
+        int SystemBarsAppearance { get; }
+        void SetSystemBarsAppearance(int appearance, int mask);
+    }
+
+    internal sealed class WindowInsetsController : Java.Lang.Object, IWindowInsetsController
+    {
+        public int SystemBarsAppearance { get; private set; }
+        public void SetSystemBarsAppearance(int appearance, int mask) => SystemBarsAppearance = (SystemBarsAppearance & ~mask) | (appearance & mask);
+    }
+
+    [Flags]
+    public enum SystemUiFlags
+    {
+        Visible = 0,
+        LightStatusBar = 8192,
+        LightNavigationBar = 16,
+    }
+
+    public sealed class ViewConfiguration : Java.Lang.Object
+    {
+        public static int LongPressTimeout => 400;
+        public int ScaledTouchSlop => 24;
+        public static ViewConfiguration? Get(Context? context) => new();
+    }
+
+    public enum WindowManagerTypes
+    {
+        ApplicationOverlay = 2038,
+    }
+
+    [Flags]
+    public enum WindowManagerFlags
+    {
+        NotFocusable = 8,
+        NotTouchModal = 32,
+        WatchOutsideTouch = 262144,
+    }
+
+    public class WindowManagerLayoutParams : ViewGroup.LayoutParams
+    {
+        public WindowManagerLayoutParams(int w, int h, WindowManagerTypes type, WindowManagerFlags flags, Android.Graphics.Format format)
+            : base(w, h) => (Type, Flags, Format) = (type, flags, format);
+
+        public WindowManagerTypes Type { get; }
+        public WindowManagerFlags Flags { get; }
+        public Android.Graphics.Format Format { get; }
+        public GravityFlags Gravity { get; set; }
+        public int X { get; set; }
+        public int Y { get; set; }
+    }
+
+    public interface IWindowManager : IDisposable
+    {
+        void AddView(View? view, ViewGroup.LayoutParams? @params);
+        void RemoveView(View? view);
+        void UpdateViewLayout(View? view, ViewGroup.LayoutParams? @params);
+    }
+
+    /// <summary>The window manager: keeps the views added over other apps with their layout.</summary>
+    public sealed class WindowManager : Java.Lang.Object, IWindowManager
+    {
+        private readonly Dictionary<View, ViewGroup.LayoutParams?> _views = new();
+
+        public IReadOnlyDictionary<View, ViewGroup.LayoutParams?> Views
+        {
+            get { lock (_views) return new Dictionary<View, ViewGroup.LayoutParams?>(_views); }
+        }
+
+        public void AddView(View? view, ViewGroup.LayoutParams? @params) { lock (_views) _views[view!] = @params; }
+        public void RemoveView(View? view) { lock (_views) _views.Remove(view!); }
+        public void UpdateViewLayout(View? view, ViewGroup.LayoutParams? @params)
+        {
+            lock (_views)
+            {
+                if (_views.ContainsKey(view!)) _views[view!] = @params;
+            }
+        }
     }
 }
 

@@ -21,6 +21,9 @@ namespace AndroidX.Activity
 
         public void AddCallback(OnBackPressedCallback onBackPressedCallback) => _callbacks.Add(onBackPressedCallback);
 
+        /// <summary>Adds the callback for the owner's lifetime (here: for good).</summary>
+        public void AddCallback(AndroidX.Lifecycle.ILifecycleOwner owner, OnBackPressedCallback onBackPressedCallback) => AddCallback(onBackPressedCallback);
+
         /// <summary>The last added enabled, undisposed callback handles the press; with none, the fallback does.</summary>
         public void OnBackPressed()
         {
@@ -64,7 +67,7 @@ namespace AndroidX.Activity
         /// <summary>The intents launched for a result and not yet answered.</summary>
         public List<(Intent Intent, Result.IActivityResultCallback Callback)> PendingResults { get; } = new();
 
-        public virtual void OnBackPressed() => OnBackPressedDispatcher.OnBackPressed();
+        public override void OnBackPressed() => OnBackPressedDispatcher.OnBackPressed();
 
         public Result.ActivityResultLauncher RegisterForActivityResult(Result.Contract.ActivityResultContract contract, Result.IActivityResultCallback callback)
         {

@@ -77,6 +77,15 @@ namespace Java.Util
     {
         private readonly Guid _value;
         private UUID(Guid value) => _value = value;
+
+        /// <summary>A UUID from its most and least significant 64 bits.</summary>
+        public UUID(long mostSigBits, long leastSigBits)
+        {
+            Span<byte> bytes = stackalloc byte[16];
+            System.Buffers.Binary.BinaryPrimitives.WriteInt64BigEndian(bytes, mostSigBits);
+            System.Buffers.Binary.BinaryPrimitives.WriteInt64BigEndian(bytes[8..], leastSigBits);
+            _value = new Guid(bytes, bigEndian: true);
+        }
         public static UUID RandomUUID() => new(Guid.NewGuid());
         public override string ToString() => _value.ToString();
     }

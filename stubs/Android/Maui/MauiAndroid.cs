@@ -5,6 +5,8 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Microsoft.Maui.ApplicationModel;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Maui.LifecycleEvents;
 
 namespace Microsoft.Maui.ApplicationModel
 {
@@ -30,6 +32,15 @@ namespace Microsoft.Maui
         {
             Microsoft.Maui.ApplicationModel.Platform.Init(this, savedInstanceState);
             base.OnCreate(savedInstanceState);
+
+            // As MAUI does: raise the Android OnCreate lifecycle events, then ask the app for its window.
+            if (MauiApplication.Current is { Services: { } services, Application: { } application })
+            {
+                services.GetService<Microsoft.Maui.LifecycleEvents.ILifecycleEventService>()?
+                    .InvokeEvents<Microsoft.Maui.LifecycleEvents.AndroidLifecycle.OnCreate>(
+                        nameof(Microsoft.Maui.LifecycleEvents.AndroidLifecycle.OnCreate), del => del(this, savedInstanceState));
+                application.CreateWindow(new ActivationState(new MauiContext(services)));
+            }
         }
 
         protected override void OnResume()

@@ -26,7 +26,7 @@ namespace veldeRen.Classes.Base
                 BackgroundColor = Color.FromArgb("#80000000"),
                 Children =
                 {
-                    new Components.MAUI.ActivityIndicator
+                    new global::Components.MAUI.ActivityIndicator
                     {
                         HorizontalOptions = LayoutOptions.Center,
                         VerticalOptions = LayoutOptions.Center,

@@ -1,4 +1,3 @@
-using veldeRen.Application.Common.Enums;
 using veldeRen.Application.Models;
 using veldeRen.Model.Messages;
 using System.Text.Json;

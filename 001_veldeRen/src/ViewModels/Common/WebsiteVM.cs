@@ -58,23 +58,23 @@ public class WebsiteVM : VeldeRenBindableBase
         {
             Parameters = parameters;
 
-            if (parameters.ContainsKey(Constants.Parameters.Url))
+            if (parameters.ContainsKey(Constants.CommonConstants.Url))
             {
                 // Retry is bound to the same loader that runs now, so a retry repeats the first
                 // attempt exactly.
                 RetryCommand = new ApplicationCommand(TryLoadUrl);
                 TryLoadUrl();
             }
-            else if(parameters.ContainsKey(Constants.Parameters.UrlAsyncFunction))
+            else if(parameters.ContainsKey(Constants.CommonConstants.UrlAsyncFunction))
             {
                 RetryCommand = new ApplicationCommand(TryExecuteFunctionToLoadUrl);
                 TryExecuteFunctionToLoadUrl();
             }
-            else if (parameters.ContainsKey(Constants.Parameters.Html))
+            else if (parameters.ContainsKey(Constants.CommonConstants.Html))
             {
                 // The Html value is a file name appended to the bundled HTML folder path. This
                 // branch needs no network, so no retry command is created.
-                Source = new HtmlWebViewSource { Html = _manifestResourceProvider.GetResource(File.Html.GetPath() + parameters.GetValue<string>(Constants.Parameters.Html)) };
+                Source = new HtmlWebViewSource { Html = _manifestResourceProvider.GetResource(File.Html.GetPath() + parameters.GetValue<string>(Constants.CommonConstants.Html)) };
             }
         }
 
@@ -87,7 +87,7 @@ public class WebsiteVM : VeldeRenBindableBase
         // failures are not seen here.
         _executionWrapper.ExecuteWithNetworkRequiredAsync(() =>
         {
-            Source = Parameters.GetValue<string>(Constants.Parameters.Url);
+            Source = Parameters.GetValue<string>(Constants.CommonConstants.Url);
             // Cleared on success so a retry hides the offline state shown after an earlier
             // failure.
             NoInternetAccess = false;
@@ -104,7 +104,7 @@ public class WebsiteVM : VeldeRenBindableBase
         {
             // The function runs again on each retry, so a URL it builds per call is rebuilt every
             // time.
-            Source = await Parameters.GetValue<Func<Task<string>>>(Constants.Parameters.UrlAsyncFunction)();
+            Source = await Parameters.GetValue<Func<Task<string>>>(Constants.CommonConstants.UrlAsyncFunction)();
             NoInternetAccess = false;
         }, onNoNetworkAction: () =>
         {

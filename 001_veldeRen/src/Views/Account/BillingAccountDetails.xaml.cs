@@ -9,7 +9,6 @@ using veldeRen.Helpers;
 using Microsoft.Maui.Controls;
 using System.Diagnostics.CodeAnalysis;
 
-[ExcludeFromCodeCoverage]
 public partial class BillingAccountDetails : VeldeRenPanelPage
 {
 	public BillingAccountDetails()

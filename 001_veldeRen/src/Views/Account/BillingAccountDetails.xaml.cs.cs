@@ -14,7 +14,6 @@ namespace veldeRen.Views.Account;
 /// Billing Account Details Page
 /// </summary>
 
-[ExcludeFromCodeCoverage]
 public partial class BillingAccountDetails : VeldeRenPanelPage
 {
     private BillingAccountDetails Account;

@@ -9,7 +9,6 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace veldeRen.Views.Account;
 
-[ExcludeFromCodeCoverage]
 public partial class BillingAccountList : VeldeRenPage
 {
     private DataTemplate CreateNoBillingAccountsTemplate()

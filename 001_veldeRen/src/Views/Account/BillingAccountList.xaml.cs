@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace veldeRen.Views.Account;
 
-[ExcludeFromCodeCoverage]
 public partial class BillingAccountList : VeldeRenPage
 {
     public BillingAccountList()

@@ -8,7 +8,6 @@ using Components.MAUI;
 namespace veldeRen.Views.Configuration;
 
 [ExcludeFromCodeCoverage]
-[XamlFilePath("Views/Configuration/SetPassword.xaml")]
 public partial class SetPassword : VeldeRenPage
 {
     public SetPassword()

@@ -6,7 +6,6 @@ using Microsoft.Maui.Controls;
 
 namespace veldeRen.Views.Ride;
 
-[System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
 public partial class RideConfiguration : VeldeRenPage
 {
 	private static DataTemplate CreateVehicleTemplate()

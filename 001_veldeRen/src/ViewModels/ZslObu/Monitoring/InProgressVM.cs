@@ -1,3 +1,16 @@
+using AutoMapper;
+using RideConfiguration = veldeRen.Domain.Models.RideConfiguration.RideConfiguration;
+using veldeRen.Application.Contracts;
+using veldeRen.Application.Contracts.Helpers;
+using veldeRen.Application.Contracts.Infrastructure;
+using veldeRen.Application.Contracts.Providers;
+using veldeRen.Application.Contracts.Wrappers;
+using veldeRen.Classes.Base;
+using veldeRen.Customs;
+using veldeRen.Navigation.Interfaces;
+using veldeRen.Popups.Interfaces;
+using veldeRen.Popups.Ride;
+using veldeRen.Services.Interfaces;
 namespace veldeRen.ViewModels.ZslObu.Monitoring;
 
 /// <summary>
