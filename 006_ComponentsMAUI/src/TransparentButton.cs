@@ -12,4 +12,14 @@ public class TransparentButton : Button
         TextColor = Settings.Settings.DarkModeEnabled ? ColorsConstants.DarkThemeFocusColor : ColorsConstants.FocusColor;
         FontFamily = "MontserratBold";
     }
+
+    public static readonly BindableProperty NormalTextColorProperty = BindableProperty.Create(nameof(NormalTextColor), typeof(Color), typeof(TransparentButton),
+        propertyChanged: (b, _, n) => ((TransparentButton)b).TextColor = n as Color);
+
+    /// <summary>The text colour when the button is not pressed.</summary>
+    public Color NormalTextColor
+    {
+        get => (Color)GetValue(NormalTextColorProperty);
+        set => SetValue(NormalTextColorProperty, value);
+    }
 }

@@ -3,6 +3,15 @@ namespace Microsoft.Maui.Controls.Maps;
 
 public abstract class MapElement : Element
 {
+    public static readonly BindableProperty StrokeWidthProperty =
+        BindableProperty.Create(nameof(StrokeWidth), typeof(float), typeof(MapElement), 5f);
+
+    /// <summary>The width of the element's outline.</summary>
+    public float StrokeWidth
+    {
+        get => (float)GetValue(StrokeWidthProperty);
+        set => SetValue(StrokeWidthProperty, value);
+    }
 }
 
 public class Polyline : MapElement

@@ -179,9 +179,9 @@ public class EnvironmentIntegrityService : IEnvironmentIntegrityService
             Resources.Localization.Localization.Continue,
             Resources.Localization.Localization.LackOfLocalizationPermission,
             description: Resources.Localization.Localization.LocalizationErrorDescription,
-            lightImage: "issue_with_fetching_location_light",
-            darkImage: "issue_with_fetching_location_dark",
-            descriptions: NumericListBuilder.Build([
+            icon: "issue_with_fetching_location_light",
+            darkThemeIcon: "issue_with_fetching_location_dark",
+            descriptionNumericListItems: NumericListBuilder.Build([
                 Resources.Localization.Localization.MakeSureGpsIsEnabled,
                 Resources.Localization.Localization.OpenDeviceSettings,
                 Resources.Localization.Localization.FindVelderenApp,
@@ -199,6 +199,6 @@ public class EnvironmentIntegrityService : IEnvironmentIntegrityService
             Resources.Localization.Localization.BackgroundFetch,
             Resources.Localization.Localization.NotificationBackgroundFetchDisabled,
             "vehicle_activation_error_light",
-            darkImage: "vehicle_activation_error_dark"));
+            darkThemeIcon: "vehicle_activation_error_dark"));
     }
 }

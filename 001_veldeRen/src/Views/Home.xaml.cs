@@ -98,7 +98,7 @@ public partial class Home : VeldeRenPanelPage
         {
             ColumnDefinitions = { new ColumnDefinition(GridLength.Auto), new ColumnDefinition(GridLength.Star) }
         };
-        sentGrid.SetValue(Layout.PaddingProperty, (Thickness)FindResource("ApplicationContainerMargin"));
+        sentGrid.SetValue(Microsoft.Maui.Controls.Layout.PaddingProperty, (Thickness)FindResource("ApplicationContainerMargin"));
 
         var sentLabel = new Label
         {

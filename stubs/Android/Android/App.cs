@@ -17,6 +17,9 @@ namespace Android.App
 
         public void RunOnUiThread(Action action) => action();
 
+        /// <summary>The orientation the activity asks the system for.</summary>
+        public Android.Content.PM.ScreenOrientation RequestedOrientation { get; set; } = Android.Content.PM.ScreenOrientation.Unspecified;
+
         /// <summary>The intent that started the activity (the latest given to OnNewIntent after that).</summary>
         public Intent? Intent { get; set; }
 

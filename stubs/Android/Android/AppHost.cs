@@ -313,6 +313,13 @@ namespace Android.Content
 
 namespace Android.Content.PM
 {
+    public enum ScreenOrientation
+    {
+        Unspecified = -1,
+        Landscape = 0,
+        Portrait = 1,
+    }
+
     public enum LaunchMode
     {
         SingleTask = 2,

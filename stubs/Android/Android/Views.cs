@@ -112,6 +112,22 @@ namespace Android.Views
 
         public bool CallOnClick() => PerformClick();
 
+        public event EventHandler<LongClickEventArgs>? LongClick;
+
+        /// <summary>The long press: tells the LongClick handlers; true when one handled it.</summary>
+        public bool PerformLongClick()
+        {
+            var args = new LongClickEventArgs(true);
+            LongClick?.Invoke(this, args);
+            return LongClick != null && args.Handled;
+        }
+
+        public class LongClickEventArgs : EventArgs
+        {
+            public LongClickEventArgs(bool handled) => Handled = handled;
+            public bool Handled { get; set; }
+        }
+
         public virtual bool OnTouchEvent(MotionEvent? e)
         {
             if (e?.Action == MotionEventActions.Up && Clickable)

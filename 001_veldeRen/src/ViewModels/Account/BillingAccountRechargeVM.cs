@@ -212,7 +212,7 @@ public class BillingAccountRechargeVM : VeldeRenBindableBase
         // 19.99 fails.
         if (amount < BillingAccount.Recharge.MinAmount || amount > BillingAccount.Recharge.MaxAmount)
         {
-            ErrorText = string.Format(Settings.Culture,
+            ErrorText = string.Format(global::Components.MAUI.Settings.Settings.Culture,
                               LocalizationResourceManager.Instance["InputAmountThresholdExceededError"].ToString(),
                               BillingAccount.Recharge.MinAmount,
                               BillingAccount.Recharge.MaxAmount);
@@ -239,7 +239,7 @@ public class BillingAccountRechargeVM : VeldeRenBindableBase
 
         return double.TryParse(InputAmount, NumberStyles.Any, new NumberFormatInfo 
         { 
-            NumberDecimalSeparator = InputAmount.Contains('.', Settings.StringComparisonType)
+            NumberDecimalSeparator = InputAmount.Contains('.', global::Components.MAUI.Settings.Settings.StringComparisonType)
                                      ? "." : "," 
         }, out parsedAmount);
     }

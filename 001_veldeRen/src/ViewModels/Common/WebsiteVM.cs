@@ -1,3 +1,4 @@
+using veldeRen.Classes;
 using Components.MAUI.Localization;
 using veldeRen.Application.Contracts.Providers;
 using veldeRen.Application.Contracts.Wrappers;
@@ -92,7 +93,7 @@ public class WebsiteVM : VeldeRenBindableBase
             // failure.
             NoInternetAccess = false;
             return Task.CompletedTask;
-        }, onNoNetworkAction: () =>
+        }, noNetworkAction: () =>
         {
             NoInternetAccess = true;
         });
@@ -106,7 +107,7 @@ public class WebsiteVM : VeldeRenBindableBase
             // time.
             Source = await Parameters.GetValue<Func<Task<string>>>(Constants.CommonConstants.UrlAsyncFunction)();
             NoInternetAccess = false;
-        }, onNoNetworkAction: () =>
+        }, noNetworkAction: () =>
         {
             NoInternetAccess = true;
         });

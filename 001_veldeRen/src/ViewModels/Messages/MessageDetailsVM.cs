@@ -72,6 +72,6 @@ public class MessageDetailsVM : VeldeRenBindableBase
             // deletion runs. Message.Id is read afterwards from this view model's field.
             await _navigationService.GoBackAsync(NavigationParametersHelper.BuildParameters(NavigationParametersHelper.ValueIs("MessageDeleted", true)));
             await _messagesContext.DeleteMessage(Message.Id);
-        }, LocalizationResourceManager.Instance["YesDelete"].ToString(), LocalizationResourceManager.Instance["No"].ToString(), LocalizationResourceManager.Instance["DoYouWantToDeleteMessage"].ToString(), LocalizationResourceManager.Instance["DeleteMessageInfo"].ToString(), nameof(Resources.Styles.AppResources.do_you_want_to_delete_message_light), null, null, null, nameof(Resources.Styles.AppResources.do_you_want_to_delete_message_dark)));
+        }, LocalizationResourceManager.Instance["YesDelete"].ToString(), LocalizationResourceManager.Instance["No"].ToString(), LocalizationResourceManager.Instance["DoYouWantToDeleteMessage"].ToString(), LocalizationResourceManager.Instance["DeleteMessageInfo"].ToString(), "do_you_want_to_delete_message_light", null, null, null, "do_you_want_to_delete_message_dark"));
     }
 }

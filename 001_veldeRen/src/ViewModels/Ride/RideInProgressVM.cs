@@ -211,7 +211,7 @@ public class RideInProgressVM : RideBindableBase
         // The vehicle chooser, opened when the tolled part is switched on, returns here.
         if (parameters.ContainsKey("SelectedVehicle"))
         {
-            var vehicle = _mapper.Map<RideVehicle>(parameters.GetValue<StatusVehicle>("SelectedVehicle"));
+            var vehicle = parameters.GetValue<StatusVehicle>("SelectedVehicle");
             await RideService.StartTolledInMixedRideAsync(vehicle,
                 () => SetState(_rideConfigurationService.GetRideConfiguration()),
                 () => IsTolled = false);

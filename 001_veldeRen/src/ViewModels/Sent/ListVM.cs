@@ -99,7 +99,7 @@ public class ListVM : VeldeRenBindableBase
             // The target page comes from configuration; a missing key is handled by the settings
             // and browser services.
             await webBrowserService.OpenPageAsync(
-                uri: appSettingsService.GetConfigValue("SENT_ID_ASSOCIATION_URL")
+                url: appSettingsService.GetConfigValue("SENT_ID_ASSOCIATION_URL")
             );
         });
     }

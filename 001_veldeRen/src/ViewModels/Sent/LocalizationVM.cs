@@ -48,7 +48,7 @@ namespace veldeRen.ViewModels.Sent
                     {
                         // Both a null result and a result without a last position show the same
                         // not-found or incorrect-data warning.
-                        await popupNavigation.PushAsync(genericPopupCreator.Create(null, Localization.Ok, null, Localization.Error, Localization.ApplicationWithGivenDataDoesNotExistsOrIncorrectData, "warn_light", titleColorKey: "warn_dark"));
+                        await popupNavigation.PushAsync(genericPopupCreator.Create(null, Localization.Ok, null, Localization.Error, Localization.ApplicationWithGivenDataDoesNotExistsOrIncorrectData, "warn_light", darkThemeIcon: "warn_dark"));
                     }
                 }, true, null, false, false, true, false);
             }, () => !string.IsNullOrWhiteSpace(LocatorId)

@@ -80,7 +80,7 @@ public class FloatingWindowOptionsVM : VeldeRenBindableBase
     {
         var warningPopup = _genericPopupCreator.Create(
             async () => await RequestForSystemPermissionAsync(),
-            doOnCancel: () =>
+            cancelAction: () =>
             {
                 // Cancel puts the switch back to off by setting the field directly and raising the
                 // change, so the setter is not run.
@@ -91,12 +91,12 @@ public class FloatingWindowOptionsVM : VeldeRenBindableBase
 
                 return Task.CompletedTask;
             },
-            confirmButtonText: global::Components.MAUI.Localization.LocalizationResourceManager.Instance["GoToSettings"].ToString(),
-            cancelButtonText: global::Components.MAUI.Localization.LocalizationResourceManager.Instance["Cancel"].ToString(),
-            titleText: global::Components.MAUI.Localization.LocalizationResourceManager.Instance["Attention"].ToString(),
-            descriptionText: global::Components.MAUI.Localization.LocalizationResourceManager.Instance["FloatingWindowSettingsPopupDescription"].ToString(),
-            backgroundLightImageKey: "vehicle_and_billing_account_light",
-            backgroundDarkImageKey: "vehicle_and_billing_account_dark");
+            acceptText: global::Components.MAUI.Localization.LocalizationResourceManager.Instance["GoToSettings"].ToString(),
+            cancelText: global::Components.MAUI.Localization.LocalizationResourceManager.Instance["Cancel"].ToString(),
+            title: global::Components.MAUI.Localization.LocalizationResourceManager.Instance["Attention"].ToString(),
+            description: global::Components.MAUI.Localization.LocalizationResourceManager.Instance["FloatingWindowSettingsPopupDescription"].ToString(),
+            icon: "vehicle_and_billing_account_light",
+            darkThemeIcon: "vehicle_and_billing_account_dark");
 
         await _popupNavigation.PushAsync(warningPopup);
     }

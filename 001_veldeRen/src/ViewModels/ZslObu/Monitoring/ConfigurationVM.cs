@@ -197,9 +197,9 @@ namespace veldeRen.ViewModels.ZslObu.Monitoring
             ShowVehicleAndBillingAccountInformationCommand = new ApplicationCommand(async () =>
             {
                 await popupNavigation.PushAsync(genericPopupCreator.Create(null, Localization.Close,
-                    neutralAction: null, $"{Localization.Attention}!",
+                    cancelText: null, $"{Localization.Attention}!",
                     Localization.SelectedVehicleWillOnlyBeUsedToMonitorZslObu, "vehicle_and_billing_account_light",
-                    iconFilePathDark: "vehicle_and_billing_account_dark"));
+                    darkThemeIcon: "vehicle_and_billing_account_dark"));
             });
             ChooseVehicleCommand = new ApplicationCommand(async () => await timeConsumingOperationService.PerformWithLoader(async () =>
             {
@@ -217,8 +217,8 @@ namespace veldeRen.ViewModels.ZslObu.Monitoring
             });
             ShowLocatorInformationCommand = new ApplicationCommand(async () =>
             {
-                await popupNavigation.PushAsync(genericPopupCreator.Create(null, Localization.Close, neutralAction: null, Localization.Locator,
-                    Localization.WhatIsLocatorAndHowToUseIt, "location_pin", iconFilePathDark: "location_pin_dark"));
+                await popupNavigation.PushAsync(genericPopupCreator.Create(null, Localization.Close, cancelText: null, Localization.Locator,
+                    Localization.WhatIsLocatorAndHowToUseIt, "location_pin", darkThemeIcon: "location_pin_dark"));
             });
             GoBackCommand = new ApplicationCommand(async () => await GoBackAsync());
             StartMonitoringCommand = new ApplicationCommand(async () => await TryBeginMonitoringAsync());
@@ -285,7 +285,7 @@ namespace veldeRen.ViewModels.ZslObu.Monitoring
                 {
                     await _veldeRenNavigationService.GoBackAsync();
                 }, Localization.YesCancel, Localization.No, Localization.CancelConfiguration, InitialStateChanged ? Localization.AreYouSureToCancelConfigurationWithChanges : Localization.AreYouSureToCancelConfiguration,
-                "cancel_configuration_light", iconFilePathDark: "cancel_configuration_dark"));
+                "cancel_configuration_light", darkThemeIcon: "cancel_configuration_dark"));
         }
 
         private async Task TryBeginMonitoringAsync()
@@ -296,13 +296,13 @@ namespace veldeRen.ViewModels.ZslObu.Monitoring
             {
                 await _popupNavigation.PushAsync(_genericPopupCreator.Create(null, Localization.Ok,
                     null, Localization.AirplaneMode, Localization.PleaseDisableAirplaneModeZslObu,
-                    "airplane_mode_light", iconFilePathDark: "airplane_mode_dark"));
+                    "airplane_mode_light", darkThemeIcon: "airplane_mode_dark"));
                 return;
             }
 
             await _popupNavigation.PushAsync(_genericPopupCreator.Create(async () =>
                 await BeginMonitoringAsync(), Localization.Begin, Localization.No, Localization.StartZslObuMonitoring,
-                Localization.ZslObuConfigurationConfirmationInfo, "start_zsl_obu_light", iconFilePathDark: "start_zsl_obu_dark"));
+                Localization.ZslObuConfigurationConfirmationInfo, "start_zsl_obu_light", darkThemeIcon: "start_zsl_obu_dark"));
         }
 
         private async Task BeginMonitoringAsync()

@@ -1,3 +1,8 @@
+using System.Collections.ObjectModel;
+using veldeRen.Helpers;
+using veldeRen.Domain.Enums.Common;
+using veldeRen.Resources.Localization;
+using veldeRen.Application.Models;
 using AutoMapper;
 using RideConfiguration = veldeRen.Domain.Models.RideConfiguration.RideConfiguration;
 using veldeRen.Application.Contracts;
@@ -129,7 +134,7 @@ public class InProgressVM : VeldeRenBindableBase
         RefreshCommand = new ApplicationCommand(async () => await executionWrapper.ExecuteWithNetworkRequiredAsync(() => backendCommunicationHelper.SetStatusAsync(CancellationToken.None, true, true, false)));
         // Reads the current field at execution time, so a vehicle switched later is the one whose
         // billing account is recharged.
-        RechargeAccountCommand = new ApplicationCommand(async () => await _veldeRenNavigationService.NavigateAsync("BillingAccountRecharge", NavigationParametersHelper.BuildParameters(NavigationParametersHelper.ValueIs("BillingAccountDto", mapper.Map<BillingAccountDto>(_rideConfiguration.Vehicle.BillingAccount))), flow: ApplicationFlow.ZslObu));
+        RechargeAccountCommand = new ApplicationCommand(async () => await _veldeRenNavigationService.NavigateAsync("BillingAccountRecharge", NavigationParametersHelper.BuildParameters(NavigationParametersHelper.ValueIs("BillingAccountDto", mapper.Map<BillingAccountDto>(_rideConfiguration.Vehicle.BillingAccount))), applicationFlow: ApplicationFlow.ZslObu));
         // A null result from the service is replaced with an empty list so the chooser always
         // receives a collection.
         ChangeVehicleCommand = new ApplicationCommand(async () => await _veldeRenNavigationService.NavigateAsync(Vehicle.ChooseVM.NavigationId, NavigationParametersHelper.BuildParameters(NavigationParametersHelper.ValueIs("SkipSettingCurrentVehicle", true), NavigationParametersHelper.ValueIs("Vehicles", new ObservableCollection<Domain.Models.Backend.Status.Vehicle>(await zslObuService.GetVehiclesAvailableForMonitoringAsync() ?? new List<Domain.Models.Backend.Status.Vehicle>())))));
@@ -144,7 +149,7 @@ public class InProgressVM : VeldeRenBindableBase
         _monitoringFinishedForAirplaneModeHandler = async (_, _) =>
         {
             RemoveHandlers();
-            await _popupNavigation.PushAsync(genericPopupCreator.Create(() => veldeRenNavigationService.NavigateAsync("Home", null, false, false, true, true), Localization.Ok, null, Localization.AirplaneMode, Localization.AirplaneModeMonitoringTermination, "airplane_mode_light", darkThemeIcon: "airplane_mode_dark", closeCallback: () => veldeRenNavigationService.NavigateAsync("Home", null, false, false, true, true)));
+            await _popupNavigation.PushAsync(genericPopupCreator.Create(() => veldeRenNavigationService.NavigateAsync("Home", null, false, false, true, true), Localization.Ok, null, Localization.AirplaneMode, Localization.AirplaneModeMonitoringTermination, "airplane_mode_light", darkThemeIcon: "airplane_mode_dark", cancelAction: () => veldeRenNavigationService.NavigateAsync("Home", null, false, false, true, true)));
         };
     }
 
@@ -234,9 +239,7 @@ public class InProgressVM : VeldeRenBindableBase
 
         _rideConfigurationService.SetRideConfiguration(RideConfiguration);
 
-        // activateAtAnyServiceStatus is false here, unlike the vehicle-change activations below,
-        // which pass true.
-        await _vehicleActivationService.ActivateAsync(activatedCallback: async () => await _loadingPopupService.HideLoaderAsync(), errorCallback: async () =>
+        await _vehicleActivationService.ActivateAsync(onActivationSucceeded: async () => await _loadingPopupService.HideLoaderAsync(), onActivationFailed: async () =>
         {
             // On failure the flag is flipped back and saved again, so the stored configuration
             // returns to its value before the toggle. The RideConfigurationChanged handler can
@@ -244,7 +247,7 @@ public class InProgressVM : VeldeRenBindableBase
             _rideConfiguration.WeightCategoryIncreased = !_rideConfiguration.WeightCategoryIncreased;
             _rideConfigurationService.SetRideConfiguration(_rideConfiguration);
             await _loadingPopupService.HideLoaderAsync();
-        }, activateAtAnyServiceStatus: false);
+        });
     }
 
     private void RemoveHandlers()
@@ -263,7 +266,7 @@ public class InProgressVM : VeldeRenBindableBase
 
         _zslObuService.FinishMonitoring();
 
-        await _veldeRenNavigationService.NavigateAsync("Home", flow: ApplicationFlow.ZslObu, allowResetFlow: true);
+        await _veldeRenNavigationService.NavigateAsync("Home", applicationFlow: ApplicationFlow.ZslObu, clearApplicationFlow: true);
     }
 
     private async Task ShowBatteryInformation()
@@ -316,7 +319,7 @@ public class InProgressVM : VeldeRenBindableBase
             if (vehicleChanged)
             {
                 //? The route id could be changed, during a drive, when the vehicle has more than 1 monitoring device. Whether the vehicle is changed and due to the fact that just sending a recharge match will not update it on the RTC, the selected vehicle must be activated again.
-                await _vehicleActivationService.ActivateAsync(activateAtAnyServiceStatus: true);
+                await _vehicleActivationService.ActivateAsync(null, null);
             }
         }
 
@@ -344,7 +347,7 @@ public class InProgressVM : VeldeRenBindableBase
             // vehicle only saves the configuration.
             if (vehicleChanged)
             {
-                await _vehicleActivationService.ActivateAsync(activateAtAnyServiceStatus: true);
+                await _vehicleActivationService.ActivateAsync(null, null);
             }
         }
     }
