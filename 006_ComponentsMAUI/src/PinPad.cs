@@ -85,7 +85,7 @@ public class PinPad : ContentView
             return;
         }
         Pin = pin + digit;
-        if (Pin.Length == PinLength && (PinSubmitCommand?.CanExecute(null) ?? false))
+        if (Pin?.Length == PinLength && (PinSubmitCommand?.CanExecute(null) ?? false))
         {
             PinSubmitCommand.Execute(null);
         }

@@ -59,6 +59,11 @@ public static class BackendServer
                     RejectDate(context);
                     return;
                 }
+                if (state.TakeFailure(context.Request.Path))
+                {
+                    context.Response.StatusCode = StatusCodes.Status500InternalServerError;
+                    return;
+                }
             }
             await next();
         });
@@ -424,6 +429,17 @@ public static class BackendServer
         // The test's own switch: invalidates every issued bearer token, so the next bearer call gets 401.
         // The answer counts the tokens issued since the last expiry.
         app.MapPost("/_test/tokens/expire", () => Results.Json(new { expired = state.ExpireTokens() }));
+
+        // The next count calls under path (e.g. /api/accounts) answer 500, to exercise the error page and its retry.
+        app.MapPost("/_test/fail", (string path, int count) =>
+        {
+            lock (state.Gate)
+            {
+                state.FailPath = path;
+                state.FailCount = count;
+            }
+            return Results.Ok(new { path, count });
+        });
 
         // Moves the server's clock by offsetSeconds, to exercise the date checks.
         app.MapPost("/_test/clock", (double offsetSeconds) =>

@@ -57,6 +57,21 @@ public sealed class BackendState
     public TimeSpan ClockOffset { get; set; }
     public DateTimeOffset Now => DateTimeOffset.UtcNow + ClockOffset;
 
+    /// <summary>The tests' switch: the next FailCount calls under FailPath answer 500 (see /_test/fail).</summary>
+    public string FailPath { get; set; } = "/api";
+    public int FailCount { get; set; }
+
+    /// <summary>True (and counted down) when this call is one of those set to fail.</summary>
+    public bool TakeFailure(PathString path)
+    {
+        lock (Gate)
+        {
+            if (FailCount <= 0 || !path.StartsWithSegments(FailPath)) return false;
+            FailCount--;
+            return true;
+        }
+    }
+
     public static JsonObject LoadSeed(string path)
     {
         var options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };

@@ -5,6 +5,8 @@ using System.Globalization;
 using System.Reflection;
 using Android.Content;
 using Microsoft.Maui.ApplicationModel;
+using Microsoft.Maui.ApplicationModel.Communication;
+using Microsoft.Maui.ApplicationModel.DataTransfer;
 using Microsoft.Maui.Devices;
 using Microsoft.Maui.Devices.Sensors;
 using Microsoft.Maui.Networking;
@@ -29,6 +31,22 @@ public static class PhoneServices
         Plug(typeof(Preferences), "SetDefault", new PhonePreferences());
         Plug(typeof(FileSystem), "SetCurrent", new PhoneFileSystem(dataFolder));
         Plug(typeof(Geolocation), "SetDefault", new PhoneGeolocation());
+        var system = new PhoneSystemUi();
+        Plug(typeof(Clipboard), "SetDefault", system);
+        Plug(typeof(Share), "SetDefault", system);
+        Plug(typeof(Browser), "SetDefault", system);
+        Plug(typeof(Launcher), "SetDefault", system);
+        Plug(typeof(PhoneDialer), "SetDefault", system);
+        Plug(typeof(Vibration), "SetDefault", system);
+        Plug(typeof(HapticFeedback), "SetDefault", system);
+    }
+
+    /// <summary>What the phone's own UI did for the app since the last screen (browser opened, share sheet...).</summary>
+    public static List<string> Notes { get; } = new();
+
+    private static void Note(string text)
+    {
+        lock (Notes) Notes.Add(text);
     }
 
     private static void Plug(Type essentials, string setter, object implementation) =>
@@ -144,10 +162,58 @@ public static class PhoneServices
         public string VersionString => Version.ToString(3);
         public Version Version => App.GetName().Version ?? new Version(1, 0, 0);
         public string BuildString => Version.Revision > 0 ? Version.Revision.ToString(CultureInfo.InvariantCulture) : "1";
-        public void ShowSettingsUI() => Console.WriteLine("(phone: the app's system settings screen was opened)");
+        public void ShowSettingsUI() => Note("the system settings of the app were opened");
         public AppTheme RequestedTheme => AppTheme.Light;
         public AppPackagingModel PackagingModel => AppPackagingModel.Packaged;
         public LayoutDirection RequestedLayoutDirection => LayoutDirection.LeftToRight;
+    }
+
+    /// <summary>The phone's clipboard, share sheet, browser, app launcher, dialer and vibration motor.</summary>
+    private sealed class PhoneSystemUi : IClipboard, IShare, IBrowser, ILauncher, IPhoneDialer, IVibration, IHapticFeedback
+    {
+        private string? _clip;
+
+        public bool HasText => !string.IsNullOrEmpty(_clip);
+        public event EventHandler<EventArgs>? ClipboardContentChanged;
+
+        public Task SetTextAsync(string? text)
+        {
+            _clip = text;
+            Note($"clipboard: \"{text}\"");
+            ClipboardContentChanged?.Invoke(this, EventArgs.Empty);
+            return Task.CompletedTask;
+        }
+
+        public Task<string?> GetTextAsync() => Task.FromResult(_clip);
+
+        public Task RequestAsync(ShareTextRequest request) => Shared($"\"{request.Text}\" {request.Uri}");
+        public Task RequestAsync(ShareFileRequest request) => Shared(request.File?.FullPath);
+        public Task RequestAsync(ShareMultipleFilesRequest request) => Shared(string.Join(", ", request.Files?.Select(f => f.FullPath) ?? []));
+
+        private static Task Shared(string? what)
+        {
+            Note($"share sheet: {what}");
+            return Task.CompletedTask;
+        }
+
+        public Task<bool> OpenAsync(Uri uri, BrowserLaunchOptions options) => Opened($"browser: {uri}");
+        public Task<bool> CanOpenAsync(Uri uri) => Task.FromResult(true);
+        public Task<bool> OpenAsync(Uri uri) => Opened($"opened: {uri}");
+        public Task<bool> OpenAsync(OpenFileRequest request) => Opened($"opened file: {request.File?.FullPath}");
+        public Task<bool> TryOpenAsync(Uri uri) => Opened($"opened: {uri}");
+
+        private static Task<bool> Opened(string what)
+        {
+            Note(what);
+            return Task.FromResult(true);
+        }
+
+        public bool IsSupported => true;
+        public void Open(string number) => Note($"dialer: {number}");
+        public void Vibrate() => Note("vibrated");
+        public void Vibrate(TimeSpan duration) => Note("vibrated");
+        public void Cancel() { }
+        public void Perform(HapticFeedbackType type) { }
     }
 
     /// <summary>Preferences in Android shared preferences (kept in the data folder), values stored as invariant text.</summary>

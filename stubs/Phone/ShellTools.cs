@@ -20,6 +20,7 @@ public static class ShellTools
     public static void Install()
     {
         _folder = Directory.CreateTempSubdirectory("phone-tools-").FullName;
+        AppDomain.CurrentDomain.ProcessExit += (_, _) => Directory.Delete(_folder, recursive: true);
         Write();
         Environment.SetEnvironmentVariable("PATH", _folder + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
     }

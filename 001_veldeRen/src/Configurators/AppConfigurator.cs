@@ -44,6 +44,7 @@ public class AppConfigurator : IAppConfigurator
     private readonly IMainThread _mainThread;
 
     private bool _tooLowVersionAlreadyDetected;
+    private bool _openingNewVersion;
 
     public AppConfigurator(
             [NotNull] IExecutionWrapper executionWrapper,
@@ -147,13 +148,21 @@ public class AppConfigurator : IAppConfigurator
 
         _appVersionCheckService.Configure(async () =>
         {
-            // Skips navigation when the new-version page is already on top, so repeated checks do
-            // not stack copies of it.
+            // Skips navigation when the new-version page is already on top or being opened (its own
+            // check runs again while it opens), so repeated checks do not stack copies of it.
             bool isCurrentlyDisplayingNewVersion = _navigationStackService.GetCurrentPage()?.GetType() == typeof(NewVersionExists);
 
-            if (!isCurrentlyDisplayingNewVersion)
+            if (!isCurrentlyDisplayingNewVersion && !_openingNewVersion)
             {
-                await _veldeRenNavigationService.NavigateAsync(nameof(NewVersionExists));
+                _openingNewVersion = true;
+                try
+                {
+                    await _veldeRenNavigationService.NavigateAsync(nameof(NewVersionExists));
+                }
+                finally
+                {
+                    _openingNewVersion = false;
+                }
             }
         }, platform);
     }

@@ -25,13 +25,19 @@ namespace veldeRen.Navigation
         public IReadOnlyList<PopupPage> PopupStack => _popupNavigation.PopupStack;
 
         /// <summary>
-        /// A unique popup is not opened again while one of its type is open.
+        /// A unique popup is not opened again while one of its type is open; removePreviousPopup
+        /// takes away the popup on top before this one opens.
         /// </summary>
-        public async Task PushAsync(PopupPage page, bool animate = true, bool hideOnAndroidBackButton = true, bool unique = false)
+        public async Task PushAsync(PopupPage page, bool animate = true, bool hideOnAndroidBackButton = true, bool unique = false, bool removePreviousPopup = false)
         {
             if (unique && PopupStack.Any(popup => popup.GetType() == page.GetType()))
             {
                 return;
+            }
+
+            if (removePreviousPopup && PopupStack.Count > 0)
+            {
+                await RemovePopupAsync(PopupStack[^1], animate);
             }
 
             Action backButtonAction = hideOnAndroidBackButton

@@ -115,7 +115,7 @@ public class NotificationsService : INotificationsService
             {
                 // This waits only for the popup to be pushed, not for the user to act on it.
                 // Saving to history happens later through SaveAndConfirmMessageAsync.
-                await _popupNavigation.PushAsync(_notificationPopupCreator.Create(application, SaveAndConfirmMessageAsync));
+                await _popupNavigation.PushAsync(_notificationPopupCreator.Create(application, SaveAndConfirmMessageAsync), removePreviousPopup: true);
             }
         }
 
@@ -161,7 +161,7 @@ public class NotificationsService : INotificationsService
         if (applicationMessageDto is not null && !NotificationTappedAlreadyHandled(applicationMessageDto))
         {
             NotificationIds.Add(applicationMessageDto.MessageId);
-            await _popupNavigation.PushAsync(_notificationPopupCreator.Create(applicationMessageDto, SaveAndConfirmMessageAsync));
+            await _popupNavigation.PushAsync(_notificationPopupCreator.Create(applicationMessageDto, SaveAndConfirmMessageAsync), removePreviousPopup: true);
         }
     }
 

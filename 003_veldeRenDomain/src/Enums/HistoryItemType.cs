@@ -29,14 +29,16 @@ public enum HistoryItemType
     BalanceLowInVehicleSelectedOrRideStarted = 0x00000014,
     BalanceLowInRideStoppingForm = 0x00000015,
     /// <summary>
-    /// Ride boundaries read by RideHistoryService; SuccessfullySent to SendingFailed is a range.
+    /// Names RideHistoryService reads the ride boundaries under (same values): a tolled ride runs
+    /// from Created to EndedByTransfer, a SENT ride from TransferInStarted to EndedByCancel, and
+    /// SuccessfullySent to SendingFailed is the range of the SENT-specific items.
     /// </summary>
-    Created = 0x00000016,
-    TransferInStarted = 0x00000017,
-    EndedByCancel = 0x00000018,
-    EndedByTransfer = 0x00000019,
-    SuccessfullySent = 0x0000001A,
-    SendingFailed = 0x0000001B,
+    Created = RideStartTolled,
+    TransferInStarted = RideStartSent,
+    EndedByCancel = RideEndSent,
+    EndedByTransfer = RideEndTolled,
+    SuccessfullySent = SentStart,
+    SendingFailed = SentCancel,
 
     // Names the app's ride history screen uses for the items above (same values).
     TollStartedEvent = RideStartTolled,

@@ -8,8 +8,8 @@ public enum RideConfigurationType
     Tolled,
     Sent,
     Mixed,
-    /// <summary>Ride-history classification of a group of history events.</summary>
-    Basic,
-    NearbyDetectedOnly,
-    TransferredOnSameRideId
+    /// <summary>Names RideHistoryService classifies a ride's history events under (same values).</summary>
+    Basic = Tolled,
+    NearbyDetectedOnly = Sent,
+    TransferredOnSameRideId = Mixed
 }

@@ -25,10 +25,10 @@ public class RecentVehicleProvider : IRecentVehicleProvider
     public EventHandler<RecentVehicleChangedEventArgs> RecentVehicleChanged { get; set; }
     /// <summary>
     /// Hold the result of the last popup shown; TryNotifyUserOfRecentVehicleChangedAsync shows the
-    /// popup again while a flag is false.
+    /// popup again while a flag is false. Nothing is pending before the first change.
     /// </summary>
-    public bool UserNotifiedRecentVehicleChanged { get; set; }
-    public bool UserNotifiedRecentVehicleIsNull { get; set; }
+    public bool UserNotifiedRecentVehicleChanged { get; set; } = true;
+    public bool UserNotifiedRecentVehicleIsNull { get; set; } = true;
 
     public async Task SetRecentVehicleAsync(StatusResult statusResult)
     {

@@ -48,6 +48,15 @@ namespace Microsoft.Maui
             Microsoft.Maui.ApplicationModel.Platform.Init(this, null);
             base.OnResume();
         }
+
+        /// <summary>As MAUI does: the app's window takes the back press (its page, or the navigation goes back);
+        /// one it does not take closes the activity.</summary>
+        public override void OnBackPressed()
+        {
+            var window = MauiApplication.Current?.Application?.Windows.LastOrDefault();
+            if (window?.BackButtonClicked() != true)
+                Finish();
+        }
     }
 
     public static class MauiContextAndroidExtensions

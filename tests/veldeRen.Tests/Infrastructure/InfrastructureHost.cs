@@ -24,7 +24,7 @@ public sealed class InfrastructureHost : IDisposable
     public ServiceProvider Services { get; }
     public string BackendUrl => Backend.Urls.First() + "/";
 
-    public InfrastructureHost()
+    public InfrastructureHost(Action<IServiceCollection>? configure = null)
     {
         var services = new ServiceCollection();
         var method = typeof(InfrastructureServiceRegistration).GetMethod(nameof(InfrastructureServiceRegistration.AddInfrastructureServices))!;
@@ -37,7 +37,7 @@ public sealed class InfrastructureHost : IDisposable
             services.Remove(descriptor);
             services.Insert(services.Count, new ServiceDescriptor(descriptor.ServiceType, _ => Generator.CreateInterfaceProxyWithoutTarget(descriptor.ServiceType, new DefaultAnswer()), descriptor.Lifetime));
         }
-        global::ExternalConnector.ExternalConnector.Instance.SetNetworkProbeAddress(new Uri(BackendUrl)).Build(services);
+        global::ExternalConnector.ExternalConnector.Instance.SetNetworkProbeAddress(new Uri(BackendUrl + "pages/probe")).Build(services);
         services.AddApplicationServices(typeof(InfrastructureHost).Assembly);
         var appSettings = new Dictionary<string, string>
         {
@@ -52,6 +52,7 @@ public sealed class InfrastructureHost : IDisposable
         services.AddSingleton<IVersioningProvider>(new FakeVersioning());
         services.AddSingleton<IUniqueDeviceIdProvider>(new FakeDeviceId());
         services.AddSingleton<IIocContainerProvider>(sp => new Container(sp));
+        configure?.Invoke(services);
         Services = services.BuildServiceProvider();
     }
 

@@ -10,8 +10,8 @@ namespace veldeRen.Navigation.Interfaces
 		// The popup navigation stack.
 		IReadOnlyList<PopupPage> PopupStack { get; }
 
-		// Pushes a popup page onto the stack asynchronously.
-		Task PushAsync(PopupPage page, bool animate = true, bool hideOnAndroidBackButton = true, bool unique = false);
+		// Pushes a popup page onto the stack asynchronously; removePreviousPopup first takes away the popup on top.
+		Task PushAsync(PopupPage page, bool animate = true, bool hideOnAndroidBackButton = true, bool unique = false, bool removePreviousPopup = false);
 
 		// Pops the top popup page from the stack asynchronously.
 		Task PopAsync(bool animate = true);

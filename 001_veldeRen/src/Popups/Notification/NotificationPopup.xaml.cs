@@ -14,4 +14,14 @@ public partial class NotificationPopup : VeldeRenPopup
         // Loads the XAML, whose compiled bindings expect a NotificationPopupVM binding context.
         InitializeComponent();
     }
+
+    protected override void OnDisappearing()
+    {
+        base.OnDisappearing();
+        // Closed without its button (a newer message's popup took its place): the message still reaches the inbox.
+        if (BindingContext is NotificationPopupVM viewModel)
+        {
+            _ = viewModel.AcceptWhenClosedAsync();
+        }
+    }
 }

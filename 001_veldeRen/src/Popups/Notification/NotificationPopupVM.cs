@@ -5,10 +5,13 @@ using veldeRen.Navigation.Interfaces;
 namespace veldeRen.Popups.Notification;
 
 /// <summary>
-/// Backs the message popup; accepting closes it and hands the message to the accept delegate.
+/// Backs the message popup; accepting closes it and hands the message to the accept delegate, once,
+/// also when a newer message's popup takes its place.
 /// </summary>
 public class NotificationPopupVM : PopupBaseVM
 {
+    private readonly Func<Task> _acceptOnceAsync;
+
     public string Title { get; }
 
     public string Description { get; }
@@ -27,10 +30,20 @@ public class NotificationPopupVM : PopupBaseVM
         Description = description;
         Icon = icon;
 
+        bool accepted = false;
+        _acceptOnceAsync = async () =>
+        {
+            if (accepted) return;
+            accepted = true;
+            await acceptMessageDelegate(applicationMessage);
+        };
+
         AcceptCommand = new ApplicationCommand(async () =>
         {
             CloseCommand.Execute();
-            await acceptMessageDelegate(applicationMessage);
+            await _acceptOnceAsync();
         });
     }
+
+    public Task AcceptWhenClosedAsync() => _acceptOnceAsync();
 }

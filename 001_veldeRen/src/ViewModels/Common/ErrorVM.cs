@@ -161,11 +161,13 @@ namespace veldeRen.ViewModels.Common
 
             if (parameters.ContainsKey("ErrorType"))
             {
-                // Only these two types attach a command. Any other value leaves ButtonCommand and
-                // the support button unset.
+                // Only these types attach a command (the server-error and offline pages retry the
+                // failed call too). Any other value leaves ButtonCommand and the support button unset.
                 switch (parameters.GetValue<ErrorType>("ErrorType"))
                 {
                     case ErrorType.RetryExecution:
+                    case ErrorType.Server:
+                    case ErrorType.GreyError:
                         {
                             ButtonCommand = new ApplicationCommand(async () => await _executionWrapper.RetryExecutionAsync());
                             break;
