@@ -219,8 +219,10 @@ public static class BackendServer
 
         api.MapGet("/sent", (string? groupBy) =>
         {
-            if (!string.IsNullOrEmpty(groupBy) && !groupBy.Equals("VehicleLicensePlateNumber", StringComparison.OrdinalIgnoreCase))
-                return Bad("groupBy supports VehicleLicensePlateNumber only");
+            // Home asks with groupBy=All (every transport); it gets the same plate groups as the default.
+            if (!string.IsNullOrEmpty(groupBy) && !groupBy.Equals("VehicleLicensePlateNumber", StringComparison.OrdinalIgnoreCase)
+                && !groupBy.Equals("All", StringComparison.OrdinalIgnoreCase))
+                return Bad("groupBy supports VehicleLicensePlateNumber and All only");
             var data = new JsonObject();
             lock (state.Gate)
                 foreach (var sent in state.List("sent"))

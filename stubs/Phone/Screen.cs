@@ -132,7 +132,7 @@ public sealed class Screen
                 return;
             case InputView input:
                 var shown = input is Entry { IsPassword: true } ? new string('•', input.Text?.Length ?? 0) : input.Text;
-                Add(depth, $"{(input is Editor ? "editor" : "entry")} \"{input.Placeholder}\": \"{shown}\"", () => input.IsEnabled && !input.IsReadOnly, null, text => input.Text = text);
+                Add(depth, $"{(input is Editor ? "editor" : "entry")} \"{input.Placeholder}\": \"{shown}\"", () => input.IsEnabled && !input.IsReadOnly, () => input.Focus(), text => input.Text = text);
                 return;
             case Switch toggle:
                 Add(depth, $"switch {(toggle.IsToggled ? "on" : "off")}", () => toggle.IsEnabled, () => toggle.IsToggled = !toggle.IsToggled, null);
@@ -214,10 +214,33 @@ public sealed class Screen
             return;
         }
 
-        Line(depth, $"list ({items.Count} items):");
-        int index = 0;
-        foreach (var item in items)
+        // A grouped list shows each group's header, then the group's items.
+        DataTemplate? headerTemplate = list switch
         {
+            GroupableItemsView { IsGrouped: true } grouped => grouped.GroupHeaderTemplate,
+#pragma warning disable CS0618
+            ListView { IsGroupingEnabled: true } groupedList => groupedList.GroupHeaderTemplate,
+#pragma warning restore CS0618
+            _ => null,
+        };
+        bool isGrouped = list is GroupableItemsView { IsGrouped: true }
+#pragma warning disable CS0618
+            || list is ListView { IsGroupingEnabled: true };
+#pragma warning restore CS0618
+        var entries = isGrouped
+            ? items.SelectMany(group => (group as IEnumerable)?.Cast<object>().Prepend(new GroupHeader(group)) ?? new object[] { new GroupHeader(group) }).ToList()
+            : items;
+
+        Line(depth, $"list ({entries.Count(entry => entry is not GroupHeader)} items):");
+        int index = 0;
+        foreach (var item in entries)
+        {
+            if (item is GroupHeader header)
+            {
+                var headerRow = Row(list, headerTemplate, header.Group);
+                Line(depth + 1, $"# {(headerRow == null ? header.Group.ToString() : string.Join(" | ", Texts(headerRow)))}");
+                continue;
+            }
             var row = Row(list, template, item);
             var rowIndex = index++;
             Action? tap = null;
@@ -242,6 +265,8 @@ public sealed class Screen
             Walk(row, tap != null ? depth + 2 : depth + 1);
         }
     }
+
+    private sealed record GroupHeader(object Group);
 
     /// <summary>The view a template makes for an item, kept per list and item so it keeps its state between screens.</summary>
     private static View? Row(Element list, DataTemplate? template, object item)
@@ -298,8 +323,8 @@ public sealed class Screen
     private static TapGestureRecognizer? TapRecognizer(View view) => view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
 
     private static string Describe(VisualElement element, string? text) =>
-        !string.IsNullOrWhiteSpace(text) ? text
-        : SemanticProperties.GetDescription(element) ?? AutomationProperties.GetName(element) ?? element.AutomationId ?? element.GetType().Name;
+        new[] { text, SemanticProperties.GetDescription(element), AutomationProperties.GetName(element), element.AutomationId }
+            .FirstOrDefault(name => !string.IsNullOrWhiteSpace(name)) ?? string.Empty;
 
     /// <summary>A finger on a button: down, up, click.</summary>
     private static void Press(IButton button)

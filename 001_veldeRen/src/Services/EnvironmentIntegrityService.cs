@@ -89,19 +89,22 @@ public class EnvironmentIntegrityService : IEnvironmentIntegrityService
         // airplane mode, battery saver, GPS, and finally fake location.
         if (simplifiedCheck == false)
         {
-            if (_backgroundFetchFlagProvider.IsBackgroundFetchOn() == false)
+            Console.Error.WriteLine("H14DBG _backgroundFetchFlagProvid");
+if (_backgroundFetchFlagProvider.IsBackgroundFetchOn() == false)
             {
                 await ShowBackgroundFetchDisabledInfoAsync();
                 return true;
             }
 
-            if (_airplaneModeProvider.IsAirplaneModeOn())
+            Console.Error.WriteLine("H14DBG _airplaneModeProvider.IsAi");
+if (_airplaneModeProvider.IsAirplaneModeOn())
             {
                 await _ridePopupsService.ShowAirplaneModeIsEnabledAsync();
                 return true;
             }
 
-            if (_batteryProvider.IsBatterySaverEnabled())
+            Console.Error.WriteLine("H14DBG _batteryProvider.IsBattery");
+if (_batteryProvider.IsBatterySaverEnabled())
             {
                 await _ridePopupsService.ShowBatterySaverModeIsEnabledAsync();
                 return true;
@@ -109,7 +112,8 @@ public class EnvironmentIntegrityService : IEnvironmentIntegrityService
 
             // The mock-provider check below reads VeldeRenLocation, so it runs only after GPS has
             // been confirmed available.
-            if (await _gpsProvider.CheckIfGpsIsAvailable(true) == false)
+            Console.Error.WriteLine("H14DBG await _gpsProvider.CheckIf");
+if (await _gpsProvider.CheckIfGpsIsAvailable(true) == false)
             {
                 await ShowGpsUnavailableNotificationAsync();
                 return true;
@@ -117,7 +121,8 @@ public class EnvironmentIntegrityService : IEnvironmentIntegrityService
 
             // With a debugger attached, mock locations are allowed so emulators and test routes
             // can be used.
-            if (Debugger.IsAttached == false && _gpsProvider.VeldeRenLocation.IsFromMockProvider)
+            Console.Error.WriteLine("H14DBG Debugger.IsAttached == fal");
+if (Debugger.IsAttached == false && _gpsProvider.VeldeRenLocation.IsFromMockProvider)
             {
                 await _ridePopupsService.ShowRideTerminationInfoAsync(EnvironmentIntegrityBreakType.FakeLocationDetected);
                 return true;

@@ -10,6 +10,7 @@ public enum BillingAccountType
     Postpaid,
     /// <summary>The backend's name for a postpaid account, read with Enum.TryParse.</summary>
     BalanceBased = Postpaid,
-    Card,
-    Deposit,
+    /// <summary>The app's names for a prepaid (card-topped-up, deposit) account.</summary>
+    Card = Prepaid,
+    Deposit = Prepaid,
 }

@@ -467,7 +467,7 @@ namespace Android.Locations
 
     /// <summary>
     /// The location manager. The GPS fixes come from a file of positions, one "latitude,longitude" (optionally
-    /// ",altitude,speed,bearing,accuracy") per line, named by <see cref="PositionsFile"/>; each listener gets the
+    /// ",altitude,speed,bearing,accuracy", then ",mock" for a fix from a mock-location app) per line, named by <see cref="PositionsFile"/>; each listener gets the
     /// next fix every interval, the file read round again at its end.
     /// </summary>
     public class LocationManager : Java.Lang.Object
@@ -538,6 +538,7 @@ namespace Android.Locations
                     Speed = parts.Length > 3 ? float.Parse(parts[3], culture) : 0,
                     Bearing = parts.Length > 4 ? float.Parse(parts[4], culture) : 0,
                     Accuracy = parts.Length > 5 ? float.Parse(parts[5], culture) : 5,
+                    IsFromMockProvider = parts.Length > 6 && parts[6] == "mock",
                 })
                 .ToList();
         }

@@ -41,6 +41,7 @@ public class RideConfigurationVM : RideBindableBase
     private readonly ILoadingPopupService _loadingPopupService;
     private readonly ILoadingPopupModelCreator _loadingPopupModelCreator;
     private readonly IPageBehaviorService _pageBehaviorService;
+    private readonly IEnvironmentIntegrityService _environmentIntegrityService;
     private readonly IMapper _mapper;
 
     private StatusVehicle _selectedVehicle;
@@ -180,6 +181,7 @@ public class RideConfigurationVM : RideBindableBase
         ILoadingPopupService loadingPopupService,
         ILoadingPopupModelCreator loadingPopupModelCreator,
         IPageBehaviorService pageBehaviorService,
+        IEnvironmentIntegrityService environmentIntegrityService,
         IMapper mapper)
         : base(veldeRenNavigationService, timeConsumingOperationService)
     {
@@ -194,6 +196,7 @@ public class RideConfigurationVM : RideBindableBase
         _loadingPopupService = loadingPopupService;
         _loadingPopupModelCreator = loadingPopupModelCreator;
         _pageBehaviorService = pageBehaviorService;
+        _environmentIntegrityService = environmentIntegrityService;
         _mapper = mapper;
 
         GoBackCommand = new ApplicationCommand(async () => await rideConfigurationPopupsService.AskIfWantToCancelConfigurationAsync(InitialStateChanged));
@@ -296,6 +299,13 @@ public class RideConfigurationVM : RideBindableBase
 
     private async Task StartRideAsync()
     {
+        // The full check (airplane mode, battery saver, GPS, mock location) shows its own popup
+        // and refuses the start.
+        Console.Error.WriteLine("H14DBG start");
+        if (await _environmentIntegrityService.IsIntegrityViolatedAsync(false))
+            return;
+        Console.Error.WriteLine("H14DBG integrity ok");
+
         await _executionWrapper.ExecuteWithNetworkRequiredAsync(async () =>
         {
             await _loadingPopupService.ShowLoaderAsync(_loadingPopupModelCreator.VehicleActivationInProgressPopup);
