@@ -39,6 +39,7 @@ public static class PhoneServices
         Plug(typeof(PhoneDialer), "SetDefault", system);
         Plug(typeof(Vibration), "SetDefault", system);
         Plug(typeof(HapticFeedback), "SetDefault", system);
+        PhoneViews.Install();
     }
 
     /// <summary>What the phone's own UI did for the app since the last screen (browser opened, share sheet...).</summary>

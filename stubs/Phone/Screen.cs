@@ -150,6 +150,13 @@ public sealed class Screen
             case Microsoft.Maui.Controls.WebView web:
                 Line(depth, $"web page: {(web.Source as UrlWebViewSource)?.Url ?? (web.Source as HtmlWebViewSource)?.Html}");
                 return;
+            case Microsoft.Maui.Controls.Maps.Map map:
+                Line(depth, map.VisibleRegion is { } region
+                    ? FormattableString.Invariant($"map at {region.Center.Latitude:0.####}, {region.Center.Longitude:0.####} ({region.LatitudeDegrees:0.##}° x {region.LongitudeDegrees:0.##}°):")
+                    : "map:");
+                foreach (var pin in map.Pins)
+                    Line(depth + 1, FormattableString.Invariant($"pin \"{pin.Label}\" at {pin.Location?.Latitude:0.####}, {pin.Location?.Longitude:0.####}"));
+                return;
             case ActivityIndicator { IsRunning: true }:
                 Line(depth, "(busy)");
                 return;

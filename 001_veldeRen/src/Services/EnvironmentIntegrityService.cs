@@ -89,22 +89,19 @@ public class EnvironmentIntegrityService : IEnvironmentIntegrityService
         // airplane mode, battery saver, GPS, and finally fake location.
         if (simplifiedCheck == false)
         {
-            Console.Error.WriteLine("H14DBG _backgroundFetchFlagProvid");
-if (_backgroundFetchFlagProvider.IsBackgroundFetchOn() == false)
+            if (_backgroundFetchFlagProvider.IsBackgroundFetchOn() == false)
             {
                 await ShowBackgroundFetchDisabledInfoAsync();
                 return true;
             }
 
-            Console.Error.WriteLine("H14DBG _airplaneModeProvider.IsAi");
-if (_airplaneModeProvider.IsAirplaneModeOn())
+            if (_airplaneModeProvider.IsAirplaneModeOn())
             {
                 await _ridePopupsService.ShowAirplaneModeIsEnabledAsync();
                 return true;
             }
 
-            Console.Error.WriteLine("H14DBG _batteryProvider.IsBattery");
-if (_batteryProvider.IsBatterySaverEnabled())
+            if (_batteryProvider.IsBatterySaverEnabled())
             {
                 await _ridePopupsService.ShowBatterySaverModeIsEnabledAsync();
                 return true;
@@ -112,8 +109,7 @@ if (_batteryProvider.IsBatterySaverEnabled())
 
             // The mock-provider check below reads VeldeRenLocation, so it runs only after GPS has
             // been confirmed available.
-            Console.Error.WriteLine("H14DBG await _gpsProvider.CheckIf");
-if (await _gpsProvider.CheckIfGpsIsAvailable(true) == false)
+            if (await _gpsProvider.CheckIfGpsIsAvailable(true) == false)
             {
                 await ShowGpsUnavailableNotificationAsync();
                 return true;
@@ -121,8 +117,7 @@ if (await _gpsProvider.CheckIfGpsIsAvailable(true) == false)
 
             // With a debugger attached, mock locations are allowed so emulators and test routes
             // can be used.
-            Console.Error.WriteLine("H14DBG Debugger.IsAttached == fal");
-if (Debugger.IsAttached == false && _gpsProvider.VeldeRenLocation.IsFromMockProvider)
+            if (Debugger.IsAttached == false && _gpsProvider.VeldeRenLocation.IsFromMockProvider)
             {
                 await _ridePopupsService.ShowRideTerminationInfoAsync(EnvironmentIntegrityBreakType.FakeLocationDetected);
                 return true;

@@ -18,7 +18,18 @@ public class PermissionsService : IPermissionsService
     public async Task<PermissionStatus> GetPermissionsAsync<T>() where T : Permissions.BasePermission, new()
     {
         // Only checks the current status; it never shows a system prompt to the user.
-        return await Permissions.CheckStatusAsync<T>();
+        try
+        {
+            return await Permissions.CheckStatusAsync<T>();
+        }
+        catch (NotImplementedException)
+        {
+            // MAUI's portable permission classes (no platform build of MAUI): the platform's own
+            // answer for the location permission, the only one the app checks.
+            return AndroidX.Core.Content.ContextCompat.CheckSelfPermission(Android.App.Application.Context, Android.Manifest.Permission.AccessFineLocation) == Android.Content.PM.Permission.Granted
+                ? PermissionStatus.Granted
+                : PermissionStatus.Denied;
+        }
     }
 
     /// <summary>

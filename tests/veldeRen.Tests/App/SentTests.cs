@@ -127,6 +127,9 @@ internal sealed class JobViewModels : IDisposable
 
     public JobViewModels(Action<IServiceCollection>? configure = null)
     {
+        // No phone here: an app test before this one may have plugged the phone's device info in.
+        typeof(Microsoft.Maui.Devices.DeviceInfo).GetMethod("SetCurrent", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)!
+            .Invoke(null, [null]);
         var recorder = new Recorder(_calls);
         object Recorded(Type type) => Generator.CreateInterfaceProxyWithoutTarget(type, recorder);
         Host = new InfrastructureHost(services =>

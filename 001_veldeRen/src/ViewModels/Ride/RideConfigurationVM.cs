@@ -301,10 +301,8 @@ public class RideConfigurationVM : RideBindableBase
     {
         // The full check (airplane mode, battery saver, GPS, mock location) shows its own popup
         // and refuses the start.
-        Console.Error.WriteLine("H14DBG start");
         if (await _environmentIntegrityService.IsIntegrityViolatedAsync(false))
             return;
-        Console.Error.WriteLine("H14DBG integrity ok");
 
         await _executionWrapper.ExecuteWithNetworkRequiredAsync(async () =>
         {
