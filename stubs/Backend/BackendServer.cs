@@ -443,6 +443,13 @@ public static class BackendServer
             return Results.Ok(new { path, count });
         });
 
+        // Adds a message (the seed's message form) for every device: the next status names it.
+        app.MapPost("/_test/messages", (JsonObject message) =>
+        {
+            lock (state.Gate) state.Seed["messages"]!.AsArray().Add(message);
+            return Results.Ok(new { messageId = (string?)message["messageId"] });
+        });
+
         // Moves the server's clock by offsetSeconds, to exercise the date checks.
         app.MapPost("/_test/clock", (double offsetSeconds) =>
         {

@@ -263,6 +263,9 @@ public sealed class Screen
             var text = row == null ? item.ToString() ?? string.Empty : string.Join(" | ", Texts(row));
             if (row == null || !HasControls(row))
             {
+                // A row whose own view takes taps (its template's gesture) is tapped there.
+                if (tap == null && row != null && TapRecognizer(row) is { } rowTap)
+                    tap = () => SendTapped(rowTap, row);
                 if (tap != null) Add(depth + 1, $"item \"{text}\"", () => true, tap, null);
                 else Line(depth + 1, $"- {text}");
                 continue;

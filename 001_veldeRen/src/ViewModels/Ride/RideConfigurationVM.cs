@@ -288,12 +288,13 @@ public class RideConfigurationVM : RideBindableBase
             Timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
             Vehicle = IsTolled ? _mapper.Map<RideVehicle>(SelectedVehicle) : null,
             WeightCategoryIncreased = IsTolled && TravelingWithTrailer,
-            SENTConfig = new SENTConfig
-            {
-                SentList = IsSent
-                    ? SelectedSents.Select(group => new SentList { Name = group.Name, Items = _mapper.Map<IList<SentItem>>(group.ToList()) }).ToList()
-                    : new List<SentList>()
-            }
+            // RideService.RestoreRideAsync takes a SENT configuration for a SENT part of the ride.
+            SENTConfig = IsSent
+                ? new SENTConfig
+                {
+                    SentList = SelectedSents.Select(group => new SentList { Name = group.Name, Items = _mapper.Map<IList<SentItem>>(group.ToList()) }).ToList()
+                }
+                : null
         };
     }
 
