@@ -68,8 +68,26 @@ public sealed class Screen
             Line(0, $"--- dialog: {dialog.GetType().Name}{(dialog is AndroidX.AppCompat.App.AlertDialog { Title: { } title } ? $" \"{title}\"" : string.Empty)} ---");
             if (dialog.ContentView is { } view) WalkAndroid(view, inSnackbar: true);
         }
+        var tray = Plugin.LocalNotification.LocalNotificationCenter.Current.GetDeliveredNotificationList().Result;
+        if (tray.Count > 0)
+        {
+            Line(0, "--- notification tray ---");
+            foreach (var notification in tray)
+                Add(1, $"notification \"{notification.Title}\": \"{notification.Description}\"", () => true, () => TapNotification(notification), null);
+        }
         Line(0, "=== end ===");
         return _out.ToString();
+    }
+
+    /// <summary>What a tap on a notification does first: the phone brings the app to the front.</summary>
+    public Action? BringToFront { get; set; }
+
+    /// <summary>A tap on a notification in the tray: the app comes to the front and hears of the tap.</summary>
+    private void TapNotification(Plugin.LocalNotification.NotificationRequest notification)
+    {
+        BringToFront?.Invoke();
+        Plugin.LocalNotification.LocalNotificationCenter.Current.OnNotificationActionTapped(
+            new Plugin.LocalNotification.EventArgs.NotificationActionEventArgs { Request = notification });
     }
 
     /// <summary>Taps control N; an error text when it can't be tapped.</summary>
