@@ -1,0 +1,148 @@
+using System.Text.Json.Nodes;
+using AutoMapper;
+using MediatR;
+using Microsoft.Extensions.DependencyInjection;
+using veldeRen.Application.Contracts;
+using veldeRen.Application.Contracts.Helpers;
+using veldeRen.Application.Contracts.Infrastructure;
+using veldeRen.Application.Contracts.Providers;
+using veldeRen.Application.Features.RideData.Queries.IsAnyRideDataEventPending;
+using veldeRen.Domain.Enums;
+using veldeRen.Domain.Models.Location;
+using veldeRen.Domain.Models.RideConfiguration;
+using veldeRen.Domain.Options;
+using veldeRen.Tests.Infrastructure;
+
+namespace veldeRen.Tests.App;
+
+/// <summary>The Quartz scheduler and the ride database are one per process: these tests run alone.</summary>
+[CollectionDefinition(nameof(RideTests), DisableParallelization = true)]
+public class RideTestsCollection;
+
+[Collection(nameof(RideTests))]
+public class RideTests
+{
+    /// <summary>The phone's GPS: on, and answering a fix in Warsaw.</summary>
+    private sealed class GpsOn : IGpsProvider
+    {
+        public VeldeRenLocation VeldeRenLocation { get; } = new(DateTimeOffset.UtcNow, 52.2297, 21.0122, false, 0, 100, 5, 0);
+        public Task<VeldeRenLocation> RequestCurrentLocationAsync() => Task.FromResult(VeldeRenLocation);
+        public Task<bool> CheckIfGpsIsAvailable(bool requestIfNotAvailable = true) => Task.FromResult(true);
+    }
+
+    /// <summary>The phone's loader: none on the screen, the operation runs.</summary>
+    private sealed class NoLoader : ITimeConsumingOperationService
+    {
+        public Task PerformWithLoader(Func<Task> operation, bool hideLoaderOnFinish = true, int millisecondsDelay = 0) => operation();
+    }
+
+    /// <summary>The phone's connectivity: online (plugged in as the phone's host does, through Essentials' SetCurrent).</summary>
+    private sealed class Online : Microsoft.Maui.Networking.IConnectivity
+    {
+        public IEnumerable<Microsoft.Maui.Networking.ConnectionProfile> ConnectionProfiles { get; } = [Microsoft.Maui.Networking.ConnectionProfile.WiFi];
+        public Microsoft.Maui.Networking.NetworkAccess NetworkAccess => Microsoft.Maui.Networking.NetworkAccess.Internet;
+        public event EventHandler<Microsoft.Maui.Networking.ConnectivityChangedEventArgs> ConnectivityChanged { add { } remove { } }
+    }
+
+    static RideTests() => typeof(Microsoft.Maui.Networking.Connectivity)
+        .GetMethod("SetCurrent", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)!
+        .Invoke(null, [new Online()]);
+
+    /// <summary>
+    /// 004 as the app joins it against stubs/Backend, with the status' transit rates at one second, connected,
+    /// the jobs configured as Home does, and a tolled ride with the first vehicle of the status stored.
+    /// </summary>
+    private static async Task<InfrastructureHost> PrepareTolledRideAsync()
+    {
+        var host = new InfrastructureHost(services => services.AddSingleton<IGpsProvider, GpsOn>().AddSingleton<ITimeConsumingOperationService, NoLoader>());
+        var seed = host.Backend.Services.GetRequiredService<global::Backend.BackendState>().Seed;
+        seed["transit"] = JsonNode.Parse("""{ "samplingRate": 1, "collectionRate": 1, "sentSamplingRate": 1, "sentCollectionRate": 1, "isSentAlgorithmUsed": true }""");
+        var helper = host.Services.GetRequiredService<IBackendCommunicationHelper>();
+        helper.Configure();
+        await helper.SetInitialConnectionAsync(CancellationToken.None);
+        await host.Services.GetRequiredService<IJobsService>().ConfigureJobsAsync(new StatusRefreshOptions("StatusRefreshJob", 60));
+
+        var vehicle = host.Services.GetRequiredService<IStatusProvider>().GetStatus().Vehicles.First();
+        var rideConfigurationService = host.Services.GetRequiredService<IRideConfigurationService>();
+        rideConfigurationService.IsTolled = true;
+        rideConfigurationService.SetRideConfiguration(new RideConfiguration
+        {
+            DuringRide = true,
+            Type = (int)RideConfigurationType.Tolled,
+            Timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
+            Vehicle = host.Services.GetRequiredService<IMapper>().Map<Vehicle>(vehicle)
+        });
+        return host;
+    }
+
+    private static async Task<List<JsonNode>> ReceivedEventsAsync(InfrastructureHost host)
+    {
+        var batches = JsonNode.Parse(await new HttpClient().GetStringAsync(host.BackendUrl + "_test/events"))!.AsArray();
+        return batches.SelectMany(b => b!["batch"]!["Events"]!.AsArray()).Select(e => e!).ToList();
+    }
+
+    private static async Task WaitUntilAsync(Func<Task<bool>> condition)
+    {
+        for (var i = 0; i < 100 && !await condition(); i++)
+            await Task.Delay(100);
+    }
+
+    [Fact]
+    public async Task A_tolled_ride_started_and_finished_sends_its_positions_between_start_and_end()
+    {
+        using var host = await PrepareTolledRideAsync();
+        var rideService = host.Services.GetRequiredService<IRideService>();
+        var started = new TaskCompletionSource();
+        await rideService.StartRideAsync((_, _) => started.TrySetResult(), (_, status) => started.TrySetException(new Exception(status.ToString())),
+            (_, _) => started.TrySetException(new Exception("ride configuration failed")));
+        await started.Task.WaitAsync(TimeSpan.FromSeconds(10));
+
+        // What LocationService does with each fix of the phone's location manager.
+        var locationHelper = host.Services.GetRequiredService<ILocationHelper>();
+        var lastLocation = host.Services.GetRequiredService<ILastLocationProvider>();
+        var positions = new[] { (52.2300, 21.0100), (52.2310, 21.0110), (52.2320, 21.0120) };
+        foreach (var (latitude, longitude) in positions)
+        {
+            lastLocation.SetLastKnownLocation(locationHelper.CreateLocation(DateTimeOffset.UtcNow, latitude, longitude, false, 10, 100, 5, 90));
+            await Task.Delay(1300);
+        }
+        await WaitUntilAsync(async () => (await ReceivedEventsAsync(host)).Any(e => (double?)e["Latitude"] == 52.2320));
+
+        await rideService.FinishRideAsync();
+
+        var events = await ReceivedEventsAsync(host);
+        var types = events.Select(e => (string)e["EventType"]!).ToList();
+        Assert.Equal("StartJourney", types.First());
+        Assert.Equal("EndJourney", types.Last());
+        Assert.All(types.Skip(1).SkipLast(1), t => Assert.Equal("Location", t));
+        Assert.Equal(positions.Select(p => p.Item1), events.Where(e => (string)e["EventType"]! == "Location").Select(e => (double)e["Latitude"]!).Distinct());
+        var devices = JsonNode.Parse(await new HttpClient().GetStringAsync(host.BackendUrl + "_test/devices"))!.AsArray();
+        Assert.Single(devices.Single()!["activations"]!.AsArray());
+        Assert.False(await host.Services.GetRequiredService<IMediator>().Send(new IsAnyRideDataEventPendingQuery(TargetSystemType.TargetSystemTolledOrLight)));
+        Assert.Null(rideService.RideConfigurationType);
+    }
+
+    [Fact]
+    public async Task Restoring_a_stored_ride_resumes_the_jobs_and_sends_ApplicationResume()
+    {
+        using var host = await PrepareTolledRideAsync();
+        // What the ride left behind when the app was killed: its configuration (stored above) and the last timer tick.
+        var settings = host.Services.GetRequiredService<ISettings>();
+        var lastTick = DateTime.Now.AddMinutes(-3);
+        lastTick = lastTick.AddTicks(-(lastTick.Ticks % TimeSpan.TicksPerSecond)); // settings keep whole seconds
+        settings.LastRideTimerTickDateTime = lastTick;
+        var rideService = host.Services.GetRequiredService<IRideService>();
+
+        var restored = new TaskCompletionSource();
+        await rideService.RestoreRideAsync((_, _) => restored.TrySetResult(), (_, reason) => restored.TrySetException(new Exception(reason.ToString())));
+        await restored.Task.WaitAsync(TimeSpan.FromSeconds(10));
+
+        // Sent by the running send job, not by a finish.
+        await WaitUntilAsync(async () => (await ReceivedEventsAsync(host)).Any(e => e["ApplicationTerminationTime"] is not null));
+        var resume = (await ReceivedEventsAsync(host)).Single(e => e["ApplicationTerminationTime"] is not null);
+        Assert.Equal(new DateTimeOffset(lastTick).ToUnixTimeMilliseconds(), (long)resume["ApplicationTerminationTime"]!);
+        Assert.Equal(RideConfigurationType.Tolled, rideService.RideConfigurationType);
+
+        await rideService.FinishRideAsync();
+    }
+}
