@@ -43,7 +43,8 @@ public static class BackendServer
         builder.WebHost.UseUrls(url ?? builder.Configuration["urls"] ?? DefaultUrl);
         seedPath ??= builder.Configuration["seed"] ?? Environment.GetEnvironmentVariable(SeedEnvironmentVariable)
                      ?? Path.Combine(AppContext.BaseDirectory, "seed.json");
-        var state = new BackendState(BackendState.LoadSeed(seedPath));
+        var state = new BackendState(BackendState.LoadSeed(seedPath)) { StatePath = builder.Configuration["state"] };
+        state.LoadDevices();
         builder.Services.AddSingleton(state);
 
         var app = builder.Build();

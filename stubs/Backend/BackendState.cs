@@ -122,8 +122,18 @@ public sealed class BackendState
                 RegisteredAt = Now
             };
             _devices[applicationId] = device;
+            if (StatePath != null) File.WriteAllText(StatePath, JsonSerializer.Serialize(_devices.Values));
             return device;
         }
+    }
+
+    /// <summary>Optional file (--state FILE) keeping the registered devices across a restart of the server.</summary>
+    public string? StatePath { get; init; }
+
+    public void LoadDevices()
+    {
+        if (StatePath == null || !File.Exists(StatePath)) return;
+        foreach (var device in JsonSerializer.Deserialize<List<Device>>(File.ReadAllText(StatePath))!) _devices[device.ApplicationId] = device;
     }
 
     public Device? FindDevice(string? applicationId)

@@ -39,6 +39,7 @@ public static class PhoneServices
         Plug(typeof(PhoneDialer), "SetDefault", system);
         Plug(typeof(Vibration), "SetDefault", system);
         Plug(typeof(HapticFeedback), "SetDefault", system);
+        Plug(typeof(Microsoft.Maui.Accessibility.SemanticScreenReader), "SetDefault", system);
         PhoneViews.Install();
     }
 
@@ -170,8 +171,11 @@ public static class PhoneServices
     }
 
     /// <summary>The phone's clipboard, share sheet, browser, app launcher, dialer and vibration motor.</summary>
-    private sealed class PhoneSystemUi : IClipboard, IShare, IBrowser, ILauncher, IPhoneDialer, IVibration, IHapticFeedback
+    private sealed class PhoneSystemUi : IClipboard, IShare, IBrowser, ILauncher, IPhoneDialer, IVibration, IHapticFeedback, Microsoft.Maui.Accessibility.ISemanticScreenReader
     {
+        /// <summary>The screen reader with TalkBack off: nothing is spoken.</summary>
+        public void Announce(string text) { }
+
         private string? _clip;
 
         public bool HasText => !string.IsNullOrEmpty(_clip);

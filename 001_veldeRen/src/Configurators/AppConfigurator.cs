@@ -117,15 +117,24 @@ public class AppConfigurator : IAppConfigurator
                             backButtonVisible: true,
                             icon: "vehicle_activation_failed_light",
                             darkThemeIcon: "vehicle_activation_failed_dark"),
-                async () => await _veldeRenNavigationService.PerformErrorNavigation(
+                async () =>
+                {
+                    // The status job fails offline once a minute: a second error page pushed over the
+                    // first would clear (ErrorVM.OnNavigatedFrom) the action just saved for "Try again".
+                    if (_navigationStackService.GetCurrentPage()?.GetType() == typeof(Error))
+                    {
+                        return;
+                    }
+
+                    await _veldeRenNavigationService.PerformErrorNavigation(
                             LocalizationResourceManager.Instance["NoInternetConnection"].ToString(),
                             LocalizationResourceManager.Instance["YouAreInOfflineMode"].ToString(),
                             LocalizationResourceManager.Instance["TryAgain"].ToString(),
                             ErrorType.GreyError,
                             backButtonVisible: true,
                             icon: "no_internet_connection_light",
-                            darkThemeIcon: "no_internet_connection_dark"
-                ),
+                            darkThemeIcon: "no_internet_connection_dark");
+                },
                 async () => await HandleTooLowVersion(),
                 () => _snackbarService.ShowSnackbar(Localization.NoInternetConnection, snackbarType: SnackbarType.Info));
     }

@@ -54,8 +54,6 @@ public sealed class AppHost : IDisposable
         Realms.InteropConfig.DefaultStorageFolder = Directory.CreateDirectory(Path.Combine(DataFolder, "files")).FullName;
         Phone.PhoneServices.Install(DataFolder);
         Phone.ShellTools.Install();
-        typeof(Microsoft.Maui.Accessibility.SemanticScreenReader).GetMethod("SetDefault", BindingFlags.Static | BindingFlags.NonPublic)!
-            .Invoke(null, [new ScreenReaderOff()]);
 
         // A new process: no command of an earlier app in this test process is still running.
         veldeRen.Customs.ApplicationCommand.UnsetExecutionState();
@@ -117,12 +115,6 @@ public sealed class AppHost : IDisposable
     public void Dispose()
     {
         Backend.StopAsync().GetAwaiter().GetResult();
-    }
-
-    /// <summary>The phone's screen reader with TalkBack off: nothing is spoken (stubs/Phone plugs none yet).</summary>
-    private sealed class ScreenReaderOff : Microsoft.Maui.Accessibility.ISemanticScreenReader
-    {
-        public void Announce(string text) { }
     }
 
     /// <summary>The app's settings, with the app's local backend address replaced by the test's backend.</summary>
