@@ -43,7 +43,7 @@ public static class BackendServer
         builder.WebHost.UseUrls(url ?? builder.Configuration["urls"] ?? DefaultUrl);
         seedPath ??= builder.Configuration["seed"] ?? Environment.GetEnvironmentVariable(SeedEnvironmentVariable)
                      ?? Path.Combine(AppContext.BaseDirectory, "seed.json");
-        var state = new BackendState(BackendState.LoadSeed(seedPath)) { StatePath = builder.Configuration["state"] };
+        var state = new BackendState(BackendState.LoadSeed(seedPath)) { StatePath = builder.Configuration["state"] is { Length: > 0 } statePath ? statePath : null };
         state.LoadDevices();
         builder.Services.AddSingleton(state);
 

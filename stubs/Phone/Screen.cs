@@ -68,6 +68,13 @@ public sealed class Screen
             Line(0, $"--- dialog: {dialog.GetType().Name}{(dialog is AndroidX.AppCompat.App.AlertDialog { Title: { } title } ? $" \"{title}\"" : string.Empty)} ---");
             if (dialog.ContentView is { } view) WalkAndroid(view, inSnackbar: true);
         }
+        // Windows the app added over other apps through the window manager (the floating bubble).
+        if (Android.App.Application.Context.GetSystemService(Android.Content.Context.WindowService) is Android.Views.WindowManager overlays)
+            foreach (var floating in overlays.Views.Keys)
+            {
+                Line(0, "--- floating window ---");
+                WalkFloating(floating);
+            }
         var tray = Plugin.LocalNotification.LocalNotificationCenter.Current.GetDeliveredNotificationList().Result;
         if (tray.Count > 0)
         {
@@ -165,6 +172,10 @@ public sealed class Screen
                 Add(depth, $"picker \"{picker.Title}\": \"{picker.SelectedItem}\" of {string.Join(" / ", picker.Items)}", () => picker.IsEnabled, null,
                     text => picker.SelectedIndex = int.TryParse(text, out var index) ? index : picker.Items.IndexOf(text));
                 return;
+            case DatePicker datePicker:
+                Add(depth, $"date \"{datePicker.Date:dd.MM.yyyy}\" ({datePicker.MinimumDate:dd.MM.yyyy} to {datePicker.MaximumDate:dd.MM.yyyy})", () => datePicker.IsEnabled, null,
+                    text => datePicker.Date = DateTime.ParseExact(text, "dd.MM.yyyy", System.Globalization.CultureInfo.InvariantCulture));
+                return;
             case Microsoft.Maui.Controls.WebView web:
                 Line(depth, $"web page: {(web.Source as UrlWebViewSource)?.Url ?? (web.Source as HtmlWebViewSource)?.Html}");
                 return;
@@ -197,7 +208,8 @@ public sealed class Screen
             }
             else
             {
-                Add(depth, $"{view.GetType().Name} \"{Describe(view, string.Join(" | ", inner))}\"", () => view.IsEnabled, () => SendTapped(recognizer, view), null);
+                var badge = view is Components.MAUI.IconButton { BadgeText: { Length: > 0 } badgeText } ? $" (badge {badgeText})" : string.Empty;
+                Add(depth, $"{view.GetType().Name} \"{Describe(view, string.Join(" | ", inner))}\"{badge}", () => view.IsEnabled, () => SendTapped(recognizer, view), null);
                 return;
             }
         }
@@ -284,15 +296,18 @@ public sealed class Screen
                 // A row whose own view takes taps (its template's gesture) is tapped there.
                 if (tap == null && row != null && TapRecognizer(row) is { } rowTap)
                     tap = () => SendTapped(rowTap, row);
-                if (tap != null) Add(depth + 1, $"item \"{text}\"", () => true, tap, null);
+                if (tap != null) Add(depth + 1, $"item \"{text}\"{Selected(selectable, item)}", () => true, tap, null);
                 else Line(depth + 1, $"- {text}");
                 continue;
             }
 
-            if (tap != null) Add(depth + 1, "item:", () => true, tap, null);
+            if (tap != null) Add(depth + 1, $"item{Selected(selectable, item)}:", () => true, tap, null);
             Walk(row, tap != null ? depth + 2 : depth + 1);
         }
     }
+
+    private static string Selected(SelectableItemsView? list, object item) =>
+        list != null && (Equals(list.SelectedItem, item) || list.SelectedItems?.Contains(item) == true) ? " (selected)" : string.Empty;
 
     private sealed record GroupHeader(object Group);
 
@@ -386,6 +401,28 @@ public sealed class Screen
             foreach (var child in group.Children.ToList())
                 WalkAndroid(child, inSnackbar);
     }
+
+    /// <summary>A floating window's views: its buttons by resource name, with the colour of their shape background.</summary>
+    private void WalkFloating(AView view)
+    {
+        if (view.Visibility != Android.Views.ViewStates.Visible) return;
+        if (view is Android.Widget.ImageButton button)
+        {
+            var name = typeof(_Microsoft.Android.Resource.Designer.ResourceConstant.Id).GetFields()
+                .FirstOrDefault(field => field.GetRawConstantValue() is int id && id == button.Id)?.Name ?? button.ContentDescription;
+            var colour = button.Background is Android.Graphics.Drawables.GradientDrawable shape ? ColourName(shape.Color) : null;
+            Add(1, $"button \"{name}\"{(colour == null ? string.Empty : $" {colour}")}", () => button.Enabled, () => button.PerformClick(), null);
+        }
+        if (view is Android.Views.ViewGroup group)
+            foreach (var child in group.Children.ToList())
+                WalkFloating(child);
+    }
+
+    /// <summary>A colour by its name among MAUI's named colours, else as #AARRGGBB.</summary>
+    private static string ColourName(Android.Graphics.Color colour) =>
+        typeof(Microsoft.Maui.Graphics.Colors).GetFields(BindingFlags.Public | BindingFlags.Static)
+            .FirstOrDefault(field => field.GetValue(null) is Microsoft.Maui.Graphics.Color named && named.ToInt() == colour.ToArgb())?.Name.ToLowerInvariant()
+        ?? $"#{colour.ToArgb():X8}";
 
     private static bool Clicks(AView view) =>
         typeof(AView).GetField("Click", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(view) != null;

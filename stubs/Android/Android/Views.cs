@@ -263,8 +263,10 @@ namespace Android.Views
                 return existing;
             if (id == NoId || wanted.IsAbstract)
                 return null;
+            // No layout files here: a view the layout names comes plain, on a shape background (a GradientDrawable).
             var view = (View)Activator.CreateInstance(wanted, Context)!;
             view.Id = id;
+            view.Background = new Android.Graphics.Drawables.GradientDrawable();
             AddView(view);
             return view;
         }
