@@ -11,8 +11,8 @@ public enum BatteryState
     /// <summary>Below 20 %; not zero, so the default still matches no member.</summary>
     Critical = 10,
 
-    // Names the floating window uses (same values).
-    PhoneMaximumLevel = Ok,
-    BatteryControlLevel = Medium,
-    BatteryMinimalLevel = Low
+    // Names the floating window uses for the levels the ride monitor sets (same values).
+    PhoneMaximumLevel = Medium,
+    BatteryControlLevel = Low,
+    BatteryMinimalLevel = Critical
 }
