@@ -389,7 +389,7 @@ public static class BackendServer
         {
             var tx = state.FindTransaction(txId);
             if (tx == null) return Results.NotFound();
-            var code = tx.Paid ? 0 : 7012;
+            var code = tx.Paid ? 0 : state.GatewayUserCancels ? 7001 : 7012;
             var query = string.Join("&",
                 $"txid={tx.Id}", $"sign={state.GatewaySign(tx.Id, code)}", $"responsecode={code}",
                 $"responsetext={(tx.Paid ? "APPROVED" : "DECLINED")}", "CardReferenceNumber=STANDIN0000",
@@ -452,6 +452,13 @@ public static class BackendServer
         });
 
         // Moves the server's clock by offsetSeconds, to exercise the date checks.
+        // A run's own switch: the user at the gateway cancels (true) or the payment is declined (false).
+        app.MapPost("/_test/gateway/cancel", (bool on) =>
+        {
+            state.GatewayUserCancels = on;
+            return Results.Ok(new { on });
+        });
+
         app.MapPost("/_test/clock", (double offsetSeconds) =>
         {
             state.ClockOffset = TimeSpan.FromSeconds(offsetSeconds);

@@ -55,6 +55,9 @@ public sealed class BackendState
     public JsonObject Seed { get; }
     public object Gate { get; } = new();
     public TimeSpan ClockOffset { get; set; }
+
+    /// <summary>The gateway's user cancels the payment (code 7001) instead of it being declined (7012).</summary>
+    public bool GatewayUserCancels { get; set; }
     public DateTimeOffset Now => DateTimeOffset.UtcNow + ClockOffset;
 
     /// <summary>The tests' switch: the next FailCount calls under FailPath answer 500 (see /_test/fail).</summary>
