@@ -30,6 +30,7 @@ public class SettingsVM : VeldeRenBindableBase
     public ApplicationCommand GoToSupportVeldeRenCommand { get; }
     public ApplicationCommand GoToSupportSentCommand { get; }
     public ApplicationCommand GoToAboutCommand { get; }
+    public ApplicationCommand GoToAppInfoCommand { get; }
     public ApplicationCommand ChangeLanguageCommand { get; }
     public ApplicationCommand LogoutCommand { get; }
 
@@ -46,6 +47,9 @@ public class SettingsVM : VeldeRenBindableBase
         GoToSupportVeldeRenCommand = new ApplicationCommand(async () => await navigationService.NavigateAsync("SupportVeldeRen"));
         GoToSupportSentCommand = new ApplicationCommand(async () => await navigationService.NavigateAsync("SupportSent"));
         GoToAboutCommand = new ApplicationCommand(async () => await navigationService.NavigateAsync("About"));
+        // In the START flow the tour goes back at its end instead of leading on to the regulations.
+        GoToAppInfoCommand = new ApplicationCommand(async () =>
+            await navigationService.NavigateAsync("AppInfo", applicationFlow: ApplicationFlow.START));
         // The language page shows its back button only in the Settings flow.
         ChangeLanguageCommand = new ApplicationCommand(async () =>
             await navigationService.NavigateAsync("LanguageChoice", applicationFlow: ApplicationFlow.Settings));
