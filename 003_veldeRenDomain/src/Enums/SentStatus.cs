@@ -9,6 +9,6 @@ public enum SentStatus
 
     Active,
 
-    // Can be chosen for a ride.
-    Available
+    // In the ride's configuration but not active: can be activated during the ride.
+    Available = NonActive
 }

@@ -9,6 +9,7 @@ using veldeRen.Application.Contracts.Infrastructure;
 using veldeRen.Application.Contracts.Providers;
 using veldeRen.Application.Contracts.Wrappers;
 using veldeRen.Application.Models;
+using veldeRen.Application.Models.Sent;
 using veldeRen.Classes.Base;
 using veldeRen.Customs;
 using veldeRen.Domain.Enums;
@@ -43,6 +44,8 @@ public class RideConfigurationVM : RideBindableBase
     private readonly IPageBehaviorService _pageBehaviorService;
     private readonly IEnvironmentIntegrityService _environmentIntegrityService;
     private readonly IMapper _mapper;
+    private readonly IRideConfigurationHelper _rideConfigurationHelper;
+    private List<SelectableSentListItemGroup> _sentGroups = [];
 
     private StatusVehicle _selectedVehicle;
     private bool _isTolled;
@@ -182,7 +185,8 @@ public class RideConfigurationVM : RideBindableBase
         ILoadingPopupModelCreator loadingPopupModelCreator,
         IPageBehaviorService pageBehaviorService,
         IEnvironmentIntegrityService environmentIntegrityService,
-        IMapper mapper)
+        IMapper mapper,
+        IRideConfigurationHelper rideConfigurationHelper)
         : base(veldeRenNavigationService, timeConsumingOperationService)
     {
         _veldeRenNavigationService = veldeRenNavigationService;
@@ -198,6 +202,7 @@ public class RideConfigurationVM : RideBindableBase
         _pageBehaviorService = pageBehaviorService;
         _environmentIntegrityService = environmentIntegrityService;
         _mapper = mapper;
+        _rideConfigurationHelper = rideConfigurationHelper;
 
         GoBackCommand = new ApplicationCommand(async () => await rideConfigurationPopupsService.AskIfWantToCancelConfigurationAsync(InitialStateChanged));
         // The chooser sets the chosen vehicle as the current one and returns it as SelectedVehicle.
@@ -256,7 +261,7 @@ public class RideConfigurationVM : RideBindableBase
         if (parameters.ContainsKey(SelectableSentListVM.SentListNavigationParameter))
         {
             // The list comes back whole; only the selected applications are kept, in their groups.
-            var sentGroups = parameters.GetValue<List<SelectableSentListItemGroup>>(SelectableSentListVM.SentListNavigationParameter);
+            var sentGroups = _sentGroups = parameters.GetValue<List<SelectableSentListItemGroup>>(SelectableSentListVM.SentListNavigationParameter);
             SelectedSents = new ObservableCollection<SentListItemGroup>(sentGroups
                 .Select(group => new SentListItemGroup(group.Name, group.Where(x => x.IsSelected).Select(x => x.SentModel)))
                 .Where(group => group.Count > 0));
@@ -288,12 +293,15 @@ public class RideConfigurationVM : RideBindableBase
             Timestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(),
             Vehicle = IsTolled ? _mapper.Map<RideVehicle>(SelectedVehicle) : null,
             WeightCategoryIncreased = IsTolled && TravelingWithTrailer,
-            // RideService.RestoreRideAsync takes a SENT configuration for a SENT part of the ride.
+            // RideService.RestoreRideAsync takes a SENT configuration for a SENT part of the ride: every
+            // application of the list, the selected ones active (started with the ride), the others to activate later.
             SENTConfig = IsSent
-                ? new SENTConfig
+                ? _rideConfigurationHelper.CreateSentConfiguration(_sentGroups.Select(group =>
                 {
-                    SentList = SelectedSents.Select(group => new SentList { Name = group.Name, Items = _mapper.Map<IList<SentItem>>(group.ToList()) }).ToList()
-                }
+                    var dto = new GroupedSentListDto { LicensePlateNumber = group.Name };
+                    dto.AddRange(group.Select(x => new SelectableSentDto { SentModel = x.SentModel, IsSelected = x.IsSelected }));
+                    return dto;
+                }).ToList()).SENTConfig
                 : null
         };
     }
