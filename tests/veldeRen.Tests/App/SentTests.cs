@@ -13,6 +13,7 @@ using veldeRen.Services.Interfaces;
 using veldeRen.Tests.Infrastructure;
 using veldeRen.Configurators.Interfaces;
 using veldeRen.Popups;
+using veldeRen.Popups.Ride;
 using veldeRen.ViewModels;
 using veldeRen.ViewModels.Sent;
 
@@ -136,7 +137,7 @@ internal sealed class JobViewModels : IDisposable
         {
             foreach (var type in new[] { typeof(IETollNavigationService), typeof(IETollPopupNavigationService), typeof(IGenericPopupCreator),
                          typeof(INavigationStackService), typeof(IPageBehaviorService), typeof(IPopupCreator<SafetyWarningPopup>),
-                         typeof(IRideConfigurationNavigationService), typeof(IAppConfigurator) })
+                         typeof(IRideConfigurationNavigationService), typeof(IAppConfigurator), typeof(IParameterizablePopupCreator<GenericRideIssuePopup>) })
                 services.AddSingleton(type, Recorded(type));
             services.AddSingleton<IEventAggregator, EventAggregator>();
             services.AddSingleton<ITimeConsumingOperationService, TimeConsumingOperationService>();

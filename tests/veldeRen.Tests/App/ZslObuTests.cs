@@ -44,5 +44,17 @@ public class ZslObuTests
         var activation = Assert.Single(devices.Single()!["activations"]!.AsArray())!;
         Assert.Equal(("zsl", "ZSL100200301", 7001L, true), ((string)activation["trackingDevice"]!, (string)activation["trackingZslBusinessId"]!,
             (long)activation["vehicleId"]!, (bool)activation["accepted"]!));
+
+        // InProgress shows that locator; choosing the other one there keeps the vehicle and saves it.
+        var inProgress = app.Create<InProgressVM>();
+        await inProgress.InitializeAsync(new NavigationParameters());
+        Assert.Equal("ZSL100200301", inProgress.SelectedLocator);
+        inProgress.ChooseLocatorCommand.Execute(inProgress.RideConfiguration.Vehicle.ZslBusinessIdList);
+        var back = app.Create<LocatorChooseVM>();
+        back.Initialize((INavigationParameters)app.CallsOf(nameof(IETollNavigationService.NavigateAsync)).Last().Arguments[1]);
+        back.SelectedLocator = back.AvailableLocators[0];
+        inProgress.OnNavigatedTo((INavigationParameters)app.CallsOf(nameof(IETollNavigationService.GoBackAsync)).Last().Arguments[0]);
+        await JobViewModels.WaitUntilAsync(() => app.Get<IRideConfigurationService>().GetRideConfiguration().MonitoringDeviceId == "ZSL100200300");
+        Assert.Equal(("ZSL100200300", 7001), (inProgress.SelectedLocator, app.Get<IRideConfigurationService>().GetRideConfiguration().Vehicle.Id));
     }
 }

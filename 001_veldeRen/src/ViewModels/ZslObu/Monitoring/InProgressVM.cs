@@ -138,7 +138,7 @@ public class InProgressVM : VeldeRenBindableBase
         // A null result from the service is replaced with an empty list so the chooser always
         // receives a collection.
         ChangeVehicleCommand = new ApplicationCommand(async () => await _veldeRenNavigationService.NavigateAsync(Vehicle.ChooseVM.NavigationId, NavigationParametersHelper.BuildParameters(NavigationParametersHelper.ValueIs("SkipSettingCurrentVehicle", true), NavigationParametersHelper.ValueIs("Vehicles", new ObservableCollection<Domain.Models.Backend.Status.Vehicle>(await zslObuService.GetVehiclesAvailableForMonitoringAsync() ?? new List<Domain.Models.Backend.Status.Vehicle>())))));
-        ChooseLocatorCommand = new ApplicationCommand<IList<string>>(async locatorIds => await _veldeRenNavigationService.NavigateAsync(Locator.ChooseVM.NavigationId, NavigationParametersHelper.BuildParameters(NavigationParametersHelper.ValueIs("AvailableLocators", locatorIds), NavigationParametersHelper.ValueIs("SelectedLocator", _selectedLocator))));
+        ChooseLocatorCommand = new ApplicationCommand<IList<string>>(async locatorIds => await _veldeRenNavigationService.NavigateAsync(Locator.ChooseVM.NavigationId, NavigationParametersHelper.BuildParameters(NavigationParametersHelper.ValueIs("AvailableLocators", locatorIds), NavigationParametersHelper.ValueIs("SelectedLocator", _selectedLocator), NavigationParametersHelper.ValueIs("LocatorsVehicle", mapper.Map<Domain.Models.Backend.Status.Vehicle>(_rideConfiguration.Vehicle)))));
         EndMonitoringCommand = new ApplicationCommand(async () => await _popupNavigation.PushAsync(genericPopupCreator.Create(MonitoringFinishedCallback, Localization.EndZslObuMonitoring, Localization.Revert, Localization.AreYouSureYouWantToEndZslObuMonitoring, Localization.ActiveVehicleDataWillBeForgotten, "cancel_ride_light", darkThemeIcon: "cancel_ride_dark")));
         ShowWeightExceededInformationCommand = new ApplicationCommand(async () => await rideConfigurationPopupsService.ShowWeightExceededInformationAsync());
         ShowVehicleAndBillingAccountInformationCommand = new ApplicationCommand(async () => await popupNavigation.PushAsync(genericPopupCreator.Create(() => null, Localization.Close, null, $"{Localization.Attention}!", Localization.SelectedVehicleWillOnlyBeUsedToMonitorZslObu, "vehicle_and_billing_account_light", darkThemeIcon: "vehicle_and_billing_account_dark")));
@@ -209,6 +209,7 @@ public class InProgressVM : VeldeRenBindableBase
     private async Task SetStateAsync(RideConfiguration rideConfiguration)
     {
         RideConfiguration = rideConfiguration;
+        SelectedLocator = rideConfiguration?.MonitoringDeviceId;
 
         // Only vehicle categories 14 and 42 show the weight section; for any other category, or a
         // null vehicle, the trailer state is left untouched.
@@ -323,8 +324,7 @@ public class InProgressVM : VeldeRenBindableBase
             }
         }
 
-        // Both keys are required; SelectedLocator alone, as sent back from the
-        // ChooseLocatorCommand flow, does not change the vehicle here.
+        // Both keys are required; the locator choice always hands back the vehicle it was made for.
         if (parameters.ContainsKey("SelectedLocator") && parameters.ContainsKey("LocatorsVehicle"))
         {
             var locatorsVehicle = parameters.GetValue<Domain.Models.Backend.Status.Vehicle>("LocatorsVehicle");
