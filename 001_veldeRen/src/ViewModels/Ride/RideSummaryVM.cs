@@ -26,27 +26,22 @@ public class RideSummaryVM : VeldeRenBindableBase
     private readonly IPageBehaviorService _pageBehaviorService;
 
     private RideHistoryModel _rideHistoryModel;
-    private bool _isTolled;
-    private bool _isSent;
     private IList<SentItem> _sentList = new List<SentItem>();
 
     public RideHistoryModel RideHistoryModel
     {
         get => _rideHistoryModel;
-        set => SetProperty(ref _rideHistoryModel, value);
+        set
+        {
+            SetProperty(ref _rideHistoryModel, value);
+            RaisePropertyChanged(nameof(IsTolled));
+            RaisePropertyChanged(nameof(IsSent));
+        }
     }
 
-    public bool IsTolled
-    {
-        get => _isTolled;
-        set => SetProperty(ref _isTolled, value);
-    }
+    public bool IsTolled => RideHistoryModel?.Type is RideConfigurationType.Tolled or RideConfigurationType.Mixed;
 
-    public bool IsSent
-    {
-        get => _isSent;
-        set => SetProperty(ref _isSent, value);
-    }
+    public bool IsSent => RideHistoryModel?.Type is RideConfigurationType.Sent or RideConfigurationType.Mixed;
 
     public ApplicationCommand GoBackCommand { get; }
 
@@ -85,8 +80,6 @@ public class RideSummaryVM : VeldeRenBindableBase
             _sentList = parameters.GetValue<IList<SentItem>>("SentList") ?? new List<SentItem>();
 
         RideHistoryModel = await _rideHistoryService.GetLastRideAsync();
-        IsTolled = RideHistoryModel?.Type is RideConfigurationType.Tolled or RideConfigurationType.Mixed;
-        IsSent = RideHistoryModel?.Type is RideConfigurationType.Sent or RideConfigurationType.Mixed;
 
         IsLoading = false;
 

@@ -11,32 +11,25 @@ namespace veldeRen.ViewModels.RideHistory;
 public class RideHistoryDetailsVM : VeldeRenBindableBase
 {
     private RideHistoryModel _rideHistoryModel;
-    private bool _isTolled;
-    private bool _isSent;
 
     public RideHistoryModel RideHistoryModel
     {
         get => _rideHistoryModel;
-        set => SetProperty(ref _rideHistoryModel, value);
+        set
+        {
+            SetProperty(ref _rideHistoryModel, value);
+            RaisePropertyChanged(nameof(IsTolled));
+            RaisePropertyChanged(nameof(IsSent));
+        }
     }
 
-    public bool IsTolled
-    {
-        get => _isTolled;
-        set => SetProperty(ref _isTolled, value);
-    }
+    public bool IsTolled => RideHistoryModel?.Type is RideConfigurationType.Tolled or RideConfigurationType.Mixed;
 
-    public bool IsSent
-    {
-        get => _isSent;
-        set => SetProperty(ref _isSent, value);
-    }
+    public bool IsSent => RideHistoryModel?.Type is RideConfigurationType.Sent or RideConfigurationType.Mixed;
 
     public override void Initialize(INavigationParameters parameters)
     {
         RideHistoryModel = parameters.GetValue<RideHistoryModel>(nameof(RideHistoryModel));
-        IsTolled = RideHistoryModel?.Type is RideConfigurationType.Tolled or RideConfigurationType.Mixed;
-        IsSent = RideHistoryModel?.Type is RideConfigurationType.Sent or RideConfigurationType.Mixed;
 
         base.Initialize(parameters);
     }
