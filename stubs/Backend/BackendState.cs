@@ -260,7 +260,7 @@ public sealed class BackendState
         lock (Gate) return new JsonArray(_eventBatches.Select(b => (JsonNode)b.DeepClone()).ToArray());
     }
 
-    /// <summary>The newest received event carrying this SENT number and a position, as (lat, lon, time).</summary>
+    /// <summary>The newest received location event ("type" draranex) of this SENT number with a position, as (lat, lon, time).</summary>
     public (double Latitude, double Longitude, DateTimeOffset Time, string ApplicationId)? LastEventPosition(string sentNumber)
     {
         lock (Gate)
@@ -272,7 +272,7 @@ public sealed class BackendState
                 foreach (var e in (events ?? new JsonArray()).OfType<JsonObject>().Reverse())
                 {
                     JsonNode? Get(string name) => e.FirstOrDefault(p => p.Key.Equals(name, StringComparison.OrdinalIgnoreCase)).Value;
-                    if (!string.Equals(Get("SentNumber")?.ToString(), sentNumber, StringComparison.OrdinalIgnoreCase)) continue;
+                    if ((string?)Get("type") != "draranex" || !string.Equals(Get("SentNumber")?.ToString(), sentNumber, StringComparison.OrdinalIgnoreCase)) continue;
                     if (Get("Latitude") is not JsonValue lat || Get("Longitude") is not JsonValue lon) continue;
                     var micros = Get("FixTimeEpoch") is JsonValue t && t.TryGetValue(out long us) ? us : 0;
                     return (lat.GetValue<double>(), lon.GetValue<double>(), DateTimeOffset.UnixEpoch.AddTicks(micros * 10),

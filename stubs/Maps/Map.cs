@@ -142,7 +142,16 @@ public class Map : View
         CreatePinsFromItems();
     }
 
-    private void OnItemsSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => CreatePinsFromItems();
+    /// <summary>A reset of the items (a Clear) clears every pin of the map, those added to Pins as well.</summary>
+    private void OnItemsSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+    {
+        if (e.Action == NotifyCollectionChangedAction.Reset)
+        {
+            Pins.Clear();
+        }
+
+        CreatePinsFromItems();
+    }
 
     private void CreatePinsFromItems()
     {

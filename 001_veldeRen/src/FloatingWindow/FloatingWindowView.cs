@@ -132,13 +132,13 @@ public class FloatingWindowView
     {
         switch (gpsState)
         {
-            case LocalizationCollectionState.On:
+            case LocalizationCollectionState.Ok:
                 UpdateState(Media.GPS, MediaCondition.Ok);
                 break;
-            case LocalizationCollectionState.Error:
+            case LocalizationCollectionState.Warning:
                 UpdateState(Media.GPS, MediaCondition.Warning);
                 break;
-            case LocalizationCollectionState.Off:
+            case LocalizationCollectionState.Error:
                 UpdateState(Media.GPS, MediaCondition.Error);
                 break;
             default:

@@ -51,6 +51,7 @@ namespace veldeRen.Mappings
                 HistoryItemType.SentApplicationCompletionEvent => LocalizationResourceManager.Instance["SentApplicationCompletion"].ToString(),
                 HistoryItemType.SentApplicationCancelEvent => LocalizationResourceManager.Instance["SentApplicationCancel"].ToString(),
                 HistoryItemType.TrailerWeightExceeded => LocalizationResourceManager.Instance["TrailerWeightExceeded"].ToString(),
+                HistoryItemType.TrailerWeightNotExceeded => LocalizationResourceManager.Instance["TrailerWeightExceeded"].ToString(),
                 HistoryItemType.BatteryStatusNormalEvent => LocalizationResourceManager.Instance["BatteryStatus"].ToString(),
                 HistoryItemType.BatteryStatusWarningEvent => LocalizationResourceManager.Instance["BatteryStatus"].ToString(),
                 HistoryItemType.GPSStatusNormalEvent => LocalizationResourceManager.Instance["LocationData"].ToString(),
@@ -78,6 +79,11 @@ namespace veldeRen.Mappings
                     // throws and fails the whole map for this record.
                     var additionalDataObject = JsonConvert.DeserializeObject<RideHistorySpecificSentData>(additionalData);
                     return additionalDataObject?.SentNumber;
+
+                case HistoryItemType.TrailerWeightExceeded:
+                    return LocalizationResourceManager.Instance["Yes"].ToString();
+                case HistoryItemType.TrailerWeightNotExceeded:
+                    return LocalizationResourceManager.Instance["No"].ToString();
 
                 case HistoryItemType.BatteryStatusWarningEvent:
                     return LocalizationResourceManager.Instance["Low"].ToString();
@@ -142,6 +148,8 @@ namespace veldeRen.Mappings
                 HistoryItemType.SentApplicationStartEvent => true,
                 HistoryItemType.SentApplicationCompletionEvent => true,
                 HistoryItemType.SentApplicationCancelEvent => true,
+                HistoryItemType.TrailerWeightExceeded => true,
+                HistoryItemType.TrailerWeightNotExceeded => true,
                 HistoryItemType.BatteryStatusWarningEvent => true,
                 HistoryItemType.BatteryStatusNormalEvent => true,
                 HistoryItemType.GPSStatusProblemEvent => true,

@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using System.Reflection;
 using veldeRen.Application.Contracts;
 using veldeRen.Domain.Enums;
 using veldeRen.Domain.Models.RideConfiguration;
@@ -92,12 +93,14 @@ public class RidePopupsService : IRidePopupsService
         ShowRideIssueAsync(Localization.AirplaneMode, Localization.AirplaneModeRideDescription, "airplane_mode");
 
     /// <summary>
-    /// The description is the text "Notification{reason}"; a reason without one gets the generic
-    /// security-issue text.
+    /// The description is the text "Notification{reason}" under the reason's first declared name (the enum's other
+    /// names for the same value have no text); a reason without one gets the generic security-issue text.
     /// </summary>
     public Task ShowRideTerminationInfoAsync(EnvironmentIntegrityBreakType environmentIntegrityBreakType)
     {
-        string description = Localization.ResourceManager.GetString($"Notification{environmentIntegrityBreakType}", Localization.Culture)
+        string reason = typeof(EnvironmentIntegrityBreakType).GetFields(BindingFlags.Public | BindingFlags.Static)
+            .First(field => (EnvironmentIntegrityBreakType)field.GetValue(null)! == environmentIntegrityBreakType).Name;
+        string description = Localization.ResourceManager.GetString($"Notification{reason}", Localization.Culture)
                              ?? Localization.SystemSecurityIssueDetectedDescription;
 
         return _popupNavigation.PushAsync(_genericPopupCreator.Create(null, Localization.Ok, null,

@@ -10,8 +10,4 @@ public enum LocalizationCollectionState
     Warning,
 
     Error,
-
-    // Names the floating window uses (same values; its Error case is cased on its own).
-    On = Ok,
-    Off = Warning,
 }

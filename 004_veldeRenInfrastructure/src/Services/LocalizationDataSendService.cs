@@ -142,7 +142,7 @@ namespace veldeRen.Infrastructure.Services
         /// </summary>
         private EventStreamBase DeserializePayload(RideDataDto location)
         {
-            return location.ServiceType switch
+            EventStreamBase payload = location.ServiceType switch
             {
                 ServiceType.Default => location.WithLocation
                     ? _serializationProvider.Deserialize<Domain.Models.Events.LocationCollect.Types.Location>(location.Payload)
@@ -159,6 +159,8 @@ namespace veldeRen.Infrastructure.Services
                 ServiceType.WeightCategoryIncreaseOff => _serializationProvider.Deserialize<WeightCategoryIncreaseOff>(location.Payload),
                 _ => throw new ArgumentException("Invalid ServiceType.")
             };
+            payload.Type = location.ServiceType;
+            return payload;
         }
 
         /// <summary>

@@ -11,7 +11,11 @@ using veldeRen.Domain.Enums;
 using veldeRen.Domain.Models.Location;
 using veldeRen.Domain.Models.RideConfiguration;
 using veldeRen.Domain.Options;
+using veldeRen.Navigation.Interfaces;
+using veldeRen.Popups.ChargerRecommendation;
+using veldeRen.Popups.Common;
 using veldeRen.Tests.Infrastructure;
+using veldeRen.ViewModels.Ride;
 
 namespace veldeRen.Tests.App;
 
@@ -88,41 +92,6 @@ public class RideTests
     }
 
     [Fact]
-    public async Task A_tolled_ride_started_and_finished_sends_its_positions_between_start_and_end()
-    {
-        using var host = await PrepareTolledRideAsync();
-        var rideService = host.Services.GetRequiredService<IRideService>();
-        var started = new TaskCompletionSource();
-        await rideService.StartRideAsync((_, _) => started.TrySetResult(), (_, status) => started.TrySetException(new Exception(status.ToString())),
-            (_, _) => started.TrySetException(new Exception("ride configuration failed")));
-        await started.Task.WaitAsync(TimeSpan.FromSeconds(10));
-
-        // What LocationService does with each fix of the phone's location manager.
-        var locationHelper = host.Services.GetRequiredService<ILocationHelper>();
-        var lastLocation = host.Services.GetRequiredService<ILastLocationProvider>();
-        var positions = new[] { (52.2300, 21.0100), (52.2310, 21.0110), (52.2320, 21.0120) };
-        foreach (var (latitude, longitude) in positions)
-        {
-            lastLocation.SetLastKnownLocation(locationHelper.CreateLocation(DateTimeOffset.UtcNow, latitude, longitude, false, 10, 100, 5, 90));
-            await Task.Delay(1300);
-        }
-        await WaitUntilAsync(async () => (await ReceivedEventsAsync(host)).Any(e => (double?)e["Latitude"] == 52.2320));
-
-        await rideService.FinishRideAsync();
-
-        var events = await ReceivedEventsAsync(host);
-        var types = events.Select(e => (string)e["EventType"]!).ToList();
-        Assert.Equal("StartJourney", types.First());
-        Assert.Equal("EndJourney", types.Last());
-        Assert.All(types.Skip(1).SkipLast(1), t => Assert.Equal("Location", t));
-        Assert.Equal(positions.Select(p => p.Item1), events.Where(e => (string)e["EventType"]! == "Location").Select(e => (double)e["Latitude"]!).Distinct());
-        var devices = JsonNode.Parse(await new HttpClient().GetStringAsync(host.BackendUrl + "_test/devices"))!.AsArray();
-        Assert.Single(devices.Single()!["activations"]!.AsArray());
-        Assert.False(await host.Services.GetRequiredService<IMediator>().Send(new IsAnyRideDataEventPendingQuery(TargetSystemType.TargetSystemTolledOrLight)));
-        Assert.Null(rideService.RideConfigurationType);
-    }
-
-    [Fact]
     public async Task Restoring_a_stored_ride_resumes_the_jobs_and_sends_ApplicationResume()
     {
         using var host = await PrepareTolledRideAsync();
@@ -144,5 +113,62 @@ public class RideTests
         Assert.Equal(RideConfigurationType.Tolled, rideService.RideConfigurationType);
 
         await rideService.FinishRideAsync();
+    }
+}
+
+[Collection(nameof(AppHost))]
+public class RideFromConfigurationTests
+{
+    /// <summary>The seed's first vehicle of category 14 (a trailer can be declared), the transit rates at one second.</summary>
+    [Fact]
+    public async Task A_tolled_ride_from_its_configuration_sends_typed_events_and_ends_on_its_summary()
+    {
+        using var host = new AppHost();
+        var seed = host.Backend.Services.GetRequiredService<global::Backend.BackendState>().Seed;
+        seed["transit"] = JsonNode.Parse("""{ "samplingRate": 1, "collectionRate": 1, "sentSamplingRate": 1, "sentCollectionRate": 1, "isSentAlgorithmUsed": true }""");
+        seed["vehicles"]![0]!["category"] = 14;
+        var positions = Path.GetTempFileName();
+        File.WriteAllLines(positions, ["52.2300,21.0100", "52.2310,21.0110", "52.2320,21.0120"]);
+        Android.Locations.LocationManager.PositionsFile = positions;
+        var home = await HomeTests.SetUpToHomeAsync(host);
+        var popups = host.Resolve<IETollPopupNavigationService>();
+        async Task AcceptAsync()
+        {
+            await HomeTests.WaitUntilAsync(() => popups.PopupStack.Any(p => p.BindingContext is GenericPopupVM));
+            ((GenericPopupVM)popups.PopupStack.Last(p => p.BindingContext is GenericPopupVM).BindingContext).AcceptCommand.Execute();
+        }
+
+        home.GoToRideConfigurationCommand.Execute();
+        await host.WaitForPageAsync<Views.Ride.RideConfiguration>();
+        var configuration = host.ViewModel<RideConfigurationVM>();
+        configuration.IsTolled = true;
+        configuration.StartRideCommand.Execute();
+        await host.WaitForPageAsync<Views.Ride.RideInProgress>();
+        // The phone is not charging: the charger is recommended.
+        await HomeTests.WaitUntilAsync(() => popups.PopupStack.Any(p => p is ChargerRecommendationPopup));
+        await popups.PopAllAsync();
+
+        var ride = host.ViewModel<RideInProgressVM>();
+        async Task<List<JsonNode>> Events() => JsonNode.Parse(await new HttpClient().GetStringAsync(host.BackendUrl + "_test/events"))!.AsArray()
+            .SelectMany(b => b!["batch"]!["Events"]!.AsArray()).Select(e => e!).ToList();
+        foreach (var withTrailer in new[] { true, false })
+        {
+            ride.TravelingWithTrailer = withTrailer;
+            ride.HandleTravelingWithTrailerSwitchCommand.Execute();
+            await AcceptAsync();
+        }
+        for (var i = 0; i < 100 && !(await Events()).Any(e => (double?)e["Latitude"] == 52.2320); i++) await Task.Delay(100);
+        ride.EndRideCommand.Execute();
+        await AcceptAsync();
+        await host.WaitForPageAsync<Views.Ride.RideSummary>();
+
+        var events = await Events();
+        Assert.Equal(["weightCategoryIncreaseOn", "weightCategoryIncreaseOff"], events.Select(e => (string)e["type"]!).Where(t => t != "draranex"));
+        var journey = events.Where(e => (string)e["type"]! == "draranex").Select(e => (string)e["EventType"]!).ToList();
+        Assert.Equal(("StartJourney", "EndJourney"), (journey.First(), journey.Last()));
+        Assert.Contains("Location", journey);
+        var summary = host.ViewModel<RideSummaryVM>();
+        // Latest first: the trailer off, then on.
+        Assert.Equal(["No", "Yes"], summary.RideHistoryModel.RideHistoryEvents.Where(e => e.Header == "Trailer weight exceeded").Select(e => e.Body));
     }
 }

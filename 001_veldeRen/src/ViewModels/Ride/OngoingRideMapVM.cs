@@ -95,7 +95,16 @@ public class OngoingRideMapVM : VeldeRenBindableBase
         _lastLocationProvider = lastLocationProvider;
         _rideService = rideService;
 
-        RefreshCommand = new ApplicationCommand(async () => await InitData());
+        RefreshCommand = new ApplicationCommand(async () =>
+        {
+            await InitData();
+            // The map's pins follow Pins from the first refresh on: the start and the current position.
+            Pins.Clear();
+            if (ActualStartingLocation is not null)
+                Pins.Add(new MapLocation { Label = StartingLocationDateTime, Location = ActualStartingLocation });
+            foreach (var ride in Rides)
+                Pins.Add(ride);
+        });
     }
 
     /// <summary>

@@ -45,6 +45,9 @@ public class RideConfigurationVM : RideBindableBase
     private readonly IEnvironmentIntegrityService _environmentIntegrityService;
     private readonly IMapper _mapper;
     private readonly IRideConfigurationHelper _rideConfigurationHelper;
+    private readonly IRidePopupsService _ridePopupsService;
+    private readonly ISettings _settings;
+    private readonly IBatteryProvider _batteryProvider;
     private List<SelectableSentListItemGroup> _sentGroups = [];
 
     private StatusVehicle _selectedVehicle;
@@ -186,7 +189,10 @@ public class RideConfigurationVM : RideBindableBase
         IPageBehaviorService pageBehaviorService,
         IEnvironmentIntegrityService environmentIntegrityService,
         IMapper mapper,
-        IRideConfigurationHelper rideConfigurationHelper)
+        IRideConfigurationHelper rideConfigurationHelper,
+        IRidePopupsService ridePopupsService,
+        ISettings settings,
+        IBatteryProvider batteryProvider)
         : base(veldeRenNavigationService, timeConsumingOperationService)
     {
         _veldeRenNavigationService = veldeRenNavigationService;
@@ -203,6 +209,9 @@ public class RideConfigurationVM : RideBindableBase
         _environmentIntegrityService = environmentIntegrityService;
         _mapper = mapper;
         _rideConfigurationHelper = rideConfigurationHelper;
+        _ridePopupsService = ridePopupsService;
+        _settings = settings;
+        _batteryProvider = batteryProvider;
 
         GoBackCommand = new ApplicationCommand(async () => await rideConfigurationPopupsService.AskIfWantToCancelConfigurationAsync(InitialStateChanged));
         // The chooser sets the chosen vehicle as the current one and returns it as SelectedVehicle.
@@ -326,6 +335,9 @@ public class RideConfigurationVM : RideBindableBase
                 {
                     await _veldeRenNavigationService.NavigateAsync("RideInProgress", clearNavigationStack: true, applicationFlow: ApplicationFlow.Ride);
                     await _loadingPopupService.HideLoaderAsync();
+                    // The popup asks to connect the charger, so a charging phone is not asked.
+                    if (!_settings.SkipChargerRecommendation && !_batteryProvider.IsBatteryCharging())
+                        await _ridePopupsService.ShowChargerRecommendationInfoAsync();
                 },
                 async (_, vehicleAvailabilityStatus) =>
                 {

@@ -22,7 +22,7 @@ namespace veldeRen.ViewModels.Ride;
 public class RideSummaryVM : VeldeRenBindableBase
 {
     private readonly IRideHistoryService _rideHistoryService;
-    private readonly IRideNotificationsService _rideNotificationsService;
+    private readonly IRidePopupsService _ridePopupsService;
     private readonly IPageBehaviorService _pageBehaviorService;
 
     private RideHistoryModel _rideHistoryModel;
@@ -51,13 +51,13 @@ public class RideSummaryVM : VeldeRenBindableBase
     public ApplicationCommand<RideHistoryEvent> GoToSentDetailsCommand { get; }
 
     public RideSummaryVM(IRideHistoryService rideHistoryService,
-        IRideNotificationsService rideNotificationsService,
+        IRidePopupsService ridePopupsService,
         IETollNavigationService veldeRenNavigationService,
         IPageBehaviorService pageBehaviorService,
         IMapper mapper)
     {
         _rideHistoryService = rideHistoryService;
-        _rideNotificationsService = rideNotificationsService;
+        _ridePopupsService = ridePopupsService;
         _pageBehaviorService = pageBehaviorService;
 
         GoBackCommand = new ApplicationCommand(async () => await veldeRenNavigationService.NavigateAsync("Home", clearNavigationStack: true, clearApplicationFlow: true));
@@ -83,9 +83,9 @@ public class RideSummaryVM : VeldeRenBindableBase
 
         IsLoading = false;
 
-        // A ride ended by the app for a security reason says why.
+        // A ride ended by the app for a security reason says why (the notification covers the background).
         if (parameters.ContainsKey("TerminationReason"))
-            await _rideNotificationsService.ShowRideTerminationNotificationAsync(parameters.GetValue<EnvironmentIntegrityBreakType>("TerminationReason"));
+            await _ridePopupsService.ShowRideTerminationInfoAsync(parameters.GetValue<EnvironmentIntegrityBreakType>("TerminationReason"));
 
         await base.InitializeAsync(parameters);
     }
