@@ -104,9 +104,11 @@ public class FloatingWindowOptionsVM : VeldeRenBindableBase
     private async Task RequestForSystemPermissionAsync()
     {
         // Any open popup is closed before the system permission request; the stored value then
-        // follows the result the service returns.
+        // follows the result the service returns, raised as in the cancel action so the setter is not run.
         await _popupNavigation.PopAllAsync();
         _isFloatingWindowEnabled = await _floatingWindowPermissionsService.RequestOverlayPermissionAsync();
+        _canFloatingWindowBeChanged = false;
         RaisePropertyChanged(nameof(IsFloatingWindowEnabled));
+        _canFloatingWindowBeChanged = true;
     }
 }
