@@ -18,11 +18,6 @@ public class ApplicationCommand : DelegateCommand
     /// Static, so the flag is shared by every instance across the app.
     /// </summary>
     private static bool _executionInProgress;
-
-    /// <summary>
-    /// Shared with ApplicationCommand&lt;T&gt;, so both kinds block each other.
-    /// </summary>
-    internal static bool ExecutionInProgress => _executionInProgress;
     private readonly bool _blockChainedCommands = true;
 
     public ApplicationCommand(Action executeMethod) : base(executeMethod)

@@ -8,12 +8,14 @@ namespace veldeRen.Customs;
 
 /// <summary>
 /// ApplicationCommand taking a parameter: logs exceptions instead of crashing and refuses to run
-/// while any other ApplicationCommand is running.
+/// while another ApplicationCommand&lt;T&gt; of the same T is running. Its flag is its own, so a
+/// running ApplicationCommand (a popup's close) does not drop it.
 /// </summary>
 public class ApplicationCommand<T> : DelegateCommand<T>
 {
     private ILoggingService _loggingService;
     private readonly Func<T, Task> _executeMethod;
+    private static bool _executionInProgress;
 
     public ApplicationCommand(Action<T> executeMethod) : base(executeMethod)
     {
@@ -41,12 +43,12 @@ public class ApplicationCommand<T> : DelegateCommand<T>
 
     protected override async void Execute(object parameter)
     {
-        if (ApplicationCommand.ExecutionInProgress)
+        if (_executionInProgress)
         {
             return;
         }
 
-        ApplicationCommand.SetExecutionState();
+        _executionInProgress = true;
 
         try
         {
@@ -64,6 +66,6 @@ public class ApplicationCommand<T> : DelegateCommand<T>
             await _loggingService.LogErrorAsync(e, null);
         }
 
-        ApplicationCommand.UnsetExecutionState();
+        _executionInProgress = false;
     }
 }
