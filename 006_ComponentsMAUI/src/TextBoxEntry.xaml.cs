@@ -350,7 +350,7 @@ public partial class TextBoxEntry : ContentView, IDisposable
 
     private void UpdateClearButton()
     {
-        ClearIconSvgBtn.IsVisible = ClearButtonVisible && !IsPassword && !Disabled
+        ClearIconSvgBtn.IsVisible = ClearButtonVisible && !IsPassword && !Disabled && !TextEntry.IsReadOnly
                                     && string.IsNullOrEmpty(Icon) && !string.IsNullOrEmpty(TextEntry.Text);
     }
 
@@ -465,8 +465,9 @@ public partial class TextBoxEntry : ContentView, IDisposable
     private static void RolePropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
         var textBox = (TextBoxEntry)bindable;
-        // A text box in the Button role only reacts to taps (TapCommand); its text is not typed.
+        // A text box in the Button role only reacts to taps (TapCommand); its text is not typed or cleared.
         textBox.TextEntry.IsReadOnly = (global::Components.MAUI.Accessibility.Role)newValue == global::Components.MAUI.Accessibility.Role.Button;
+        textBox.UpdateClearButton();
         textBox.SetSemanticDescription();
     }
 }
