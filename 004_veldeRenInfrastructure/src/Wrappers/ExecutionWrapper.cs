@@ -102,16 +102,16 @@ namespace veldeRen.Infrastructure.Wrappers
             return result;
         }
 
-        public async Task RetryExecutionAsync()
+        public async Task<ExecutionResult> RetryExecutionAsync()
         {
             if (ExecutionWrapperData.CurrentAction == null)
             {
-                return;
+                return ExecutionResult.Failure();
             }
 
             // Retry does not restore ignoreServerError or ignoreCallbacks; they take their
             // defaults.
-            await ExecuteWithNetworkRequiredAsync(ExecutionWrapperData.CurrentAction, ExecutionWrapperData.UseLoader, ExecutionWrapperData.NoNetworkSavedAction, useAlternateNoNetworkCallback: ExecutionWrapperData.UseAlternateNoNetworkCallback);
+            return await ExecuteWithNetworkRequiredAsync(ExecutionWrapperData.CurrentAction, ExecutionWrapperData.UseLoader, ExecutionWrapperData.NoNetworkSavedAction, useAlternateNoNetworkCallback: ExecutionWrapperData.UseAlternateNoNetworkCallback);
         }
 
         private async Task<ExecutionResult> PerformNetworkRequiredAction(Func<Task> action, Action noNetworkAction = null, bool ignoreNetworkError = false, bool ignoreServerError = false, bool useAlternateNoNetworkCallback = false, bool ignoreCallbacks = false)

@@ -1,3 +1,4 @@
+using ExternalConnector.NetworkCheck;
 using veldeRen.Application.Constants;
 using veldeRen.Application.Contracts.Wrappers;
 using veldeRen.Classes.Base;
@@ -17,7 +18,8 @@ namespace veldeRen.ViewModels.Common
     /// missing key leaves its field at the default: back and main buttons visible, support button
     /// hidden.
     /// </summary>
-    public class ErrorVM(IETollNavigationService veldeRenNavigationService, IExecutionWrapper executionWrapper, IETollPopupNavigationService popupNavigation) : VeldeRenBindableBase
+    public class ErrorVM(IETollNavigationService veldeRenNavigationService, IExecutionWrapper executionWrapper, IETollPopupNavigationService popupNavigation,
+        INetworkAccessService networkAccessService, INavigationStackService navigationStackService) : VeldeRenBindableBase
     {
         #region - Constructors -
 
@@ -28,6 +30,8 @@ namespace veldeRen.ViewModels.Common
         private IETollNavigationService _veldeRenNavigationService = veldeRenNavigationService;
         private IExecutionWrapper _executionWrapper = executionWrapper;
         private IETollPopupNavigationService _popupNavigation = popupNavigation;
+        private INetworkAccessService _networkAccessService = networkAccessService;
+        private INavigationStackService _navigationStackService = navigationStackService;
 
         #endregion
 
@@ -166,10 +170,23 @@ namespace veldeRen.ViewModels.Common
                 switch (parameters.GetValue<ErrorType>("ErrorType"))
                 {
                     case ErrorType.RetryExecution:
+                        {
+                            ButtonCommand = new ApplicationCommand(async () => await _executionWrapper.RetryExecutionAsync());
+                            break;
+                        }
                     case ErrorType.Server:
                     case ErrorType.GreyError:
                         {
-                            ButtonCommand = new ApplicationCommand(async () => await _executionWrapper.RetryExecutionAsync());
+                            // When the retried call succeeds online (offline its result is a success too) and
+                            // leaves this page on top, the page goes back to the page it covered.
+                            ButtonCommand = new ApplicationCommand(async () =>
+                            {
+                                if ((await _executionWrapper.RetryExecutionAsync()).IsSuccess && await _networkAccessService.IsNetworkAvailableAsync()
+                                    && _navigationStackService.GetCurrentPage()?.BindingContext == this)
+                                {
+                                    await _veldeRenNavigationService.GoBackAsync();
+                                }
+                            });
                             break;
                         }
                     case ErrorType.ProceduresAndVerifications:

@@ -35,5 +35,5 @@ public interface IExecutionWrapper
     /// <summary>
     /// Runs the last failed action again with the same options.
     /// </summary>
-    Task RetryExecutionAsync();
+    Task<ExecutionResult> RetryExecutionAsync();
 }
