@@ -37,10 +37,18 @@ public class PermissionsService : IPermissionsService
     /// </summary>
     /// <typeparam name="T"></typeparam>
     /// <returns><see cref="PermissionStatus" />.</returns>
-    public Task<PermissionStatus> RequestPermissionAsync<T>() where T : Permissions.BasePermission, new()
+    public async Task<PermissionStatus> RequestPermissionAsync<T>() where T : Permissions.BasePermission, new()
     {
         // May show a system permission prompt, so callers should expect user interaction before
         // the task completes.
-        return Permissions.RequestAsync<T>();
+        try
+        {
+            return await Permissions.RequestAsync<T>();
+        }
+        catch (NotImplementedException)
+        {
+            // MAUI's portable permission classes show no prompt: the answer is the permission as it stands.
+            return await GetPermissionsAsync<T>();
+        }
     }
 }
