@@ -87,6 +87,17 @@ public static class PhoneServices
             case "saver":
                 Battery.Saver = on;
                 return true;
+            case "battery-optimisation":
+                Android.OS.PowerManager.IgnoringBatteryOptimizations = !on;
+                return true;
+            case "location-permission":
+                AndroidX.Core.Content.ContextCompat.LocationPermissionGranted = on;
+                return true;
+            case "fingerprint":
+                Plugin.Fingerprint.CrossFingerprint.SensorAvailability = on
+                    ? Plugin.Fingerprint.Abstractions.FingerprintAvailability.Available
+                    : Plugin.Fingerprint.Abstractions.FingerprintAvailability.NoFingerprint;
+                return true;
             default:
                 return false;
         }

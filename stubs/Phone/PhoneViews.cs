@@ -1,7 +1,8 @@
 // Stand-in for the phone (Android host): the Android views behind MAUI views. On Android every view that is shown
 // has a handler whose platform view is an Android widget, made before the view is loaded; platform behaviours
 // (PlatformBehavior<Entry, EditText>) work on that widget. Here an entry gets its handler with an EditText as soon
-// as it joins a parent (while its page is being built), so it has it when its page joins the window.
+// as it joins a parent (while its page is being built), so it has it when its page joins the window; it takes the
+// focus when the app or a finger asks and gives it up, as the EditText does, so the entry's Focused/Unfocused run.
 // A web view loads the address set as its source and follows the server's redirects, raising Navigating for each
 // address it goes to (the app may cancel it) and Navigated once a page is loaded, as Android's WebView does.
 using System.ComponentModel;
@@ -95,9 +96,15 @@ public static class PhoneViews
         entry.Handler = handler;
     }
 
-    /// <summary>The entry's Android view: an EditText.</summary>
-    private sealed class EditTextHandler : EntryHandler
+    /// <summary>The entry's Android view: an EditText, which takes the focus when asked and gives it up.</summary>
+    private sealed class EditTextHandler() : EntryHandler(Mapper, Commands)
     {
+        private static readonly CommandMapper<IEntry, IEntryHandler> Commands = new(CommandMapper)
+        {
+            [nameof(IView.Focus)] = (_, entry, request) => (request as FocusRequest)?.TrySetResult(entry.IsFocused = true),
+            [nameof(IView.Unfocus)] = (_, entry, _) => entry.IsFocused = false,
+        };
+
         protected override object CreatePlatformView() => new Android.Widget.EditText(Android.App.Application.Context);
     }
 }

@@ -14,7 +14,7 @@ namespace Phone;
 
 public sealed class Screen
 {
-    private sealed record Control(string Text, Func<bool> Enabled, Action? Tap, Action<string>? Type);
+    private sealed record Control(string Text, Func<bool> Enabled, Action? Tap, Action<string>? Type, InputView? Field = null);
 
     private static readonly ConditionalWeakTable<object, Dictionary<object, Element>> RowViews = new();
     private readonly List<Control> _controls = new();
@@ -106,7 +106,11 @@ public sealed class Screen
     {
         if (number < 1 || number > _controls.Count) return $"no control {number}";
         var control = _controls[number - 1];
-        return control.Enabled() ? act(control) : "it is disabled";
+        if (!control.Enabled()) return "it is disabled";
+        // A finger or the keyboard on another control takes the focus from the focused field.
+        if (_controls.FirstOrDefault(other => other.Field is { IsFocused: true })?.Field is { } focused && focused != control.Field)
+            focused.Unfocus();
+        return act(control);
     }
 
     private static string? Run(Action action)
@@ -136,9 +140,9 @@ public sealed class Screen
 
     private void Line(int depth, string text) => _out.Append(' ', depth * 2).AppendLine(text);
 
-    private void Add(int depth, string text, Func<bool> enabled, Action? tap, Action<string>? type)
+    private void Add(int depth, string text, Func<bool> enabled, Action? tap, Action<string>? type, InputView? field = null)
     {
-        _controls.Add(new Control(text, enabled, tap, type));
+        _controls.Add(new Control(text, enabled, tap, type, field));
         Line(depth, $"[{_controls.Count}] {text}{(enabled() ? string.Empty : " (disabled)")}");
     }
 
@@ -157,7 +161,7 @@ public sealed class Screen
                 return;
             case InputView input:
                 var shown = input is Entry { IsPassword: true } ? new string('•', input.Text?.Length ?? 0) : input.Text;
-                Add(depth, $"{(input is Editor ? "editor" : "entry")} \"{input.Placeholder}\": \"{shown}\"", () => input.IsEnabled && !input.IsReadOnly, () => input.Focus(), text => input.Text = text);
+                Add(depth, $"{(input is Editor ? "editor" : "entry")} \"{input.Placeholder}\": \"{shown}\"", () => input.IsEnabled && !input.IsReadOnly, () => input.Focus(), text => input.Text = text, input);
                 return;
             case Switch toggle:
                 Add(depth, $"switch {(toggle.IsToggled ? "on" : "off")}", () => toggle.IsEnabled, () => toggle.IsToggled = !toggle.IsToggled, null);

@@ -660,9 +660,12 @@ namespace AndroidX.Core.Content
 {
     public static class ContextCompat
     {
-        /// <summary>The phone grants the app the permissions it declares.</summary>
+        /// <summary>Whether the user left the app its location permission; the phone's setting.</summary>
+        public static bool LocationPermissionGranted { get; set; } = true;
+
+        /// <summary>The phone grants the app the permissions it declares, the location one as the user left it.</summary>
         public static Android.Content.PM.Permission CheckSelfPermission(Context context, string permission) =>
-            Android.Content.PM.Permission.Granted;
+            LocationPermissionGranted || !permission.Contains("LOCATION") ? Android.Content.PM.Permission.Granted : Android.Content.PM.Permission.Denied;
     }
 }
 
