@@ -1,3 +1,4 @@
+using veldeRen.Application.Contracts;
 using veldeRen.Application.Contracts.Contexts;
 using veldeRen.Application.Contracts.Helpers;
 using veldeRen.Navigation.Interfaces;
@@ -22,7 +23,7 @@ public class UnlockTests
     }
 
     [Fact]
-    public async Task The_right_PIN_opens_Home_a_wrong_one_is_refused_and_three_wrong_ones_lock_even_the_right_one()
+    public async Task The_right_PIN_opens_Home_a_wrong_one_is_refused_and_three_wrong_ones_lock_even_the_right_one_until_the_lock_runs_out()
     {
         using var host = new AppHost();
         await host.StartAsync();
@@ -46,5 +47,12 @@ public class UnlockTests
         await Task.Delay(500);
         Assert.IsType<Views.Security.Authentication>(host.CurrentPage);
         Assert.True(authentication.AuthenticationLocked);
+
+        // A lock (brought to a second) runs out with the page open: the right PIN then opens Home.
+        host.Resolve<ISettings>().PinAuthenticationLockDateTime = DateTime.Now.AddSeconds(1);
+        authentication = await OpenAuthenticationAsync(host);
+        await Task.Delay(1500);
+        Enter(authentication, "1357");
+        await host.WaitForPageAsync<Views.Home>();
     }
 }

@@ -154,7 +154,8 @@ namespace veldeRen.ViewModels.Security.PinReset
 
         private void ShowLock(AuthenticationResult result)
         {
-            AuthenticationLocked = result.AuthenticationStatus == AuthenticationStatus.Locked;
+            // The service clears the lock time once it has passed but leaves the status Locked.
+            AuthenticationLocked = result.AuthenticationStatus == AuthenticationStatus.Locked && result.LockDateTime is not null;
             if (AuthenticationLocked)
             {
                 ErrorText = string.Format(LocalizationResourceManager.Instance["AuthenticationLockedUntil"].ToString(),
