@@ -10,6 +10,7 @@ using veldeRen.Domain.Models.Security;
 using veldeRen.Events.Common;
 using veldeRen.Helpers;
 using veldeRen.Navigation.Interfaces;
+using veldeRen.Services.Interfaces;
 using Prism.Events;
 using Prism.Navigation;
 
@@ -30,6 +31,7 @@ namespace veldeRen.ViewModels.Security
         private readonly IRideService _rideService;
         private readonly ISentListProvider _sentListProvider;
         private readonly IEventAggregator _eventAggregator;
+        private readonly IPageBehaviorService _pageBehaviorService;
         private readonly SubscriptionToken _biometricsLoginSubscriptionToken;
 
         private string _pinValue;
@@ -77,7 +79,8 @@ namespace veldeRen.ViewModels.Security
             IRideConfigurationService rideConfigurationService,
             IRideService rideService,
             ISentListProvider sentListProvider,
-            IEventAggregator eventAggregator)
+            IEventAggregator eventAggregator,
+            IPageBehaviorService pageBehaviorService)
         {
             _navigationService = navigationService;
             _userContext = userContext;
@@ -86,6 +89,7 @@ namespace veldeRen.ViewModels.Security
             _rideService = rideService;
             _sentListProvider = sentListProvider;
             _eventAggregator = eventAggregator;
+            _pageBehaviorService = pageBehaviorService;
 
             PinSubmitCommand = new ApplicationCommand(SubmitPinAsync);
             // The PIN is reset after the password is confirmed; the flow tells the PIN pages where
@@ -100,9 +104,17 @@ namespace veldeRen.ViewModels.Security
 
         public override void OnNavigatedTo(INavigationParameters parameters)
         {
+            // A no-op action, so the hardware back button cannot leave this page without the PIN.
+            _pageBehaviorService.InsertPageCustomBackButtonAction(() => { });
             PinValue = string.Empty;
             ShowAuthenticationResult(_userContext.GetAuthenticationStatus());
             base.OnNavigatedTo(parameters);
+        }
+
+        public override void OnNavigatedFrom(INavigationParameters parameters)
+        {
+            _pageBehaviorService.RemovePageCustomBackButtonAction();
+            base.OnNavigatedFrom(parameters);
         }
 
         public override void Destroy()
