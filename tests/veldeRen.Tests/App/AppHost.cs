@@ -5,6 +5,7 @@ using Components.MAUI;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui;
+using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Hosting;
 using Microsoft.Maui.Hosting;
@@ -55,8 +56,9 @@ public sealed class AppHost : IDisposable
         Phone.PhoneServices.Install(DataFolder);
         Phone.ShellTools.Install();
 
-        // A new process: no command of an earlier app in this test process is still running.
+        // A new process: no command of an earlier app in this test process is still running, no activity of one is in front.
         veldeRen.Customs.ApplicationCommand.UnsetExecutionState();
+        Platform.Init(null!, null);
 
         var mauiApp = CreateMauiApp();
         Services = mauiApp.Services;
