@@ -26,6 +26,8 @@ public sealed class InfrastructureHost : IDisposable
 
     public InfrastructureHost(Action<IServiceCollection>? configure = null)
     {
+        // A database of its own: neither an earlier host's nor an earlier run's rows.
+        Realms.InteropConfig.DefaultStorageFolder = Directory.CreateTempSubdirectory("veldeRen-db-").FullName;
         var services = new ServiceCollection();
         var method = typeof(InfrastructureServiceRegistration).GetMethod(nameof(InfrastructureServiceRegistration.AddInfrastructureServices))!;
         var platformTypes = method.GetGenericArguments()
