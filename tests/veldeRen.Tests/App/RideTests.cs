@@ -107,8 +107,8 @@ public class RideTests
         await restored.Task.WaitAsync(TimeSpan.FromSeconds(10));
 
         // Sent by the running send job, not by a finish.
-        await WaitUntilAsync(async () => (await ReceivedEventsAsync(host)).Any(e => e["ApplicationTerminationTime"] is not null));
-        var resume = (await ReceivedEventsAsync(host)).Single(e => e["ApplicationTerminationTime"] is not null);
+        await WaitUntilAsync(async () => (await ReceivedEventsAsync(host)).Any(e => (string?)e["type"] == "applicationResume"));
+        var resume = (await ReceivedEventsAsync(host)).Single(e => (string?)e["type"] == "applicationResume");
         Assert.Equal(new DateTimeOffset(lastTick).ToUnixTimeMilliseconds(), (long)resume["ApplicationTerminationTime"]!);
         Assert.Equal(RideConfigurationType.Tolled, rideService.RideConfigurationType);
 
