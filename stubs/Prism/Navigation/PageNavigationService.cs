@@ -2,7 +2,9 @@
 // models by registered name, puts them in the window (window page, NavigationPage stack or modal
 // stack, through MAUI's own navigation, which works without platform handlers) and makes the
 // lifecycle callbacks: Initialize -> InitializeAsync -> (page shown) -> OnNavigatedFrom (old page)
-// -> OnNavigatedTo (new page); Destroy on pages that leave for good.
+// -> OnNavigatedTo (new page); Destroy on pages that leave for good. A page popped from its
+// NavigationPage by MAUI itself (a page's Navigation.PopAsync, the system's back) gets the same
+// calls as GoBackAsync, as Prism's NavigationPage behaviour makes them.
 using System.Diagnostics;
 using Prism.Ioc;
 
@@ -14,6 +16,7 @@ internal sealed class PageNavigationService : INavigationService
 
     private readonly ServiceCollectionContainer _container;
     private readonly PrismWindowManager _windowManager;
+    private bool _popping;
 
     public PageNavigationService(ServiceCollectionContainer container, PrismWindowManager windowManager)
     {
@@ -73,7 +76,7 @@ internal sealed class PageNavigationService : INavigationService
             if (useModalNavigation != true && top is NavigationPage navigationPage && navigationPage.Navigation.NavigationStack.Count > 1)
             {
                 leaving = navigationPage.CurrentPage;
-                await navigationPage.PopAsync(animated);
+                await PopAsync(() => navigationPage.PopAsync(animated));
             }
             else if (window.Navigation.ModalStack.Count > 0)
             {
@@ -117,7 +120,7 @@ internal sealed class PageNavigationService : INavigationService
                 var leaving = navigationPage.CurrentPage;
                 var removed = stack.Skip(1).ToList();
 
-                await navigationPage.PopToRootAsync(false);
+                await PopAsync(() => navigationPage.PopToRootAsync(false));
 
                 CallNavigatedFrom(leaving, parameters);
                 CallNavigatedTo(navigationPage.CurrentPage, parameters);
@@ -181,7 +184,7 @@ internal sealed class PageNavigationService : INavigationService
                         target.Navigation.RemovePage(page);
                     }
 
-                    await target.PopAsync(false);
+                    await PopAsync(() => target.PopAsync(false));
                     removed.AddRange(above);
                 }
 
@@ -217,7 +220,7 @@ internal sealed class PageNavigationService : INavigationService
             }
 
             arriving = await CreatePageAsync(segments[1], parameters);
-            root = new NavigationPage(arriving);
+            root = CreateNavigationPage(arriving);
             next = 2;
         }
         else
@@ -267,7 +270,7 @@ internal sealed class PageNavigationService : INavigationService
             }
 
             var first = await CreatePageAsync(segments[++i], parameters);
-            await ShowAsync(window, new NavigationPage(first), first, parameters, true, animated);
+            await ShowAsync(window, CreateNavigationPage(first), first, parameters, true, animated);
         }
     }
 
@@ -322,6 +325,47 @@ internal sealed class PageNavigationService : INavigationService
         }
 
         return page;
+    }
+
+    private NavigationPage CreateNavigationPage(Page first)
+    {
+        var navigationPage = new NavigationPage(first);
+        Page poppedOutside = null;
+
+        // Without a platform handler MAUI raises no Popped: a pop is the current page leaving the
+        // stack, and the calls follow once the page below has become the current one.
+        navigationPage.ChildRemoved += (_, e) =>
+            poppedOutside = !_popping && e.Element == navigationPage.CurrentPage ? (Page)e.Element : null;
+        navigationPage.PropertyChanged += (_, e) =>
+        {
+            if (e.PropertyName != nameof(NavigationPage.CurrentPage) || poppedOutside is not { } leaving)
+            {
+                return;
+            }
+
+            poppedOutside = null;
+            var parameters = new NavigationParameters();
+            CallNavigatedFrom(leaving, parameters);
+            CallNavigatedTo(navigationPage.CurrentPage, parameters);
+            DestroyPage(leaving);
+        };
+
+        return navigationPage;
+    }
+
+    /// <summary>A pop this service makes itself; its own calls follow it.</summary>
+    private async Task PopAsync(Func<Task> pop)
+    {
+        _popping = true;
+
+        try
+        {
+            await pop();
+        }
+        finally
+        {
+            _popping = false;
+        }
     }
 
     private static Page TopPage(Window window)

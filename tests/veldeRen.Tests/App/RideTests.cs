@@ -151,11 +151,13 @@ public class RideFromConfigurationTests
         var ride = host.ViewModel<RideInProgressVM>();
         async Task<List<JsonNode>> Events() => JsonNode.Parse(await new HttpClient().GetStringAsync(host.BackendUrl + "_test/events"))!.AsArray()
             .SelectMany(b => b!["batch"]!["Events"]!.AsArray()).Select(e => e!).ToList();
-        foreach (var withTrailer in new[] { true, false })
+        foreach (var (withTrailer, type) in new[] { (true, "weightCategoryIncreaseOn"), (false, "weightCategoryIncreaseOff") })
         {
             ride.TravelingWithTrailer = withTrailer;
             ride.HandleTravelingWithTrailerSwitchCommand.Execute();
             await AcceptAsync();
+            // As the user waits for the activation's loader to go: the change has ended once its event reached the backend.
+            for (var i = 0; i < 200 && !(await Events()).Any(e => (string?)e["type"] == type); i++) await Task.Delay(100);
         }
         for (var i = 0; i < 100 && !(await Events()).Any(e => (double?)e["Latitude"] == 52.2320); i++) await Task.Delay(100);
         ride.EndRideCommand.Execute();

@@ -2,6 +2,7 @@ using veldeRen.Application.Contracts;
 using veldeRen.Application.Contracts.Contexts;
 using veldeRen.Application.Contracts.Helpers;
 using veldeRen.Navigation.Interfaces;
+using veldeRen.Services.Interfaces;
 using veldeRen.ViewModels.Security;
 
 namespace veldeRen.Tests.App;
@@ -34,6 +35,12 @@ public class UnlockTests
         userContext.SetPassword("tajne123");
 
         var authentication = await OpenAuthenticationAsync(host);
+        // Reset pin, then the NavBar's back (MAUI's own pop): Authentication holds the hardware back again.
+        authentication.ResetPinCommand.Execute();
+        await host.WaitForPageAsync<Views.Security.PinReset.ProvidePassword>();
+        await host.CurrentPage.Navigation.PopAsync();
+        await host.Resolve<IETollPopupNavigationService>().PopAllAsync();
+        Assert.NotNull(host.Resolve<IPageBehaviorService>().GetCurrentBackButtonAction());
         Enter(authentication, "2468");
         Assert.True(authentication.AuthenticationError);
         Assert.False(authentication.AuthenticationLocked);
