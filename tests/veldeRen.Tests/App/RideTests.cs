@@ -79,15 +79,17 @@ public class RideTests
         return host;
     }
 
-    private static async Task<List<JsonNode>> ReceivedEventsAsync(InfrastructureHost host)
+    /// <summary>The events that stubs/Backend's event hub has received, in order.</summary>
+    internal static async Task<List<JsonNode>> ReceivedEventsAsync(string backendUrl)
     {
-        var batches = JsonNode.Parse(await new HttpClient().GetStringAsync(host.BackendUrl + "_test/events"))!.AsArray();
+        var batches = JsonNode.Parse(await new HttpClient().GetStringAsync(backendUrl + "_test/events"))!.AsArray();
         return batches.SelectMany(b => b!["batch"]!["Events"]!.AsArray()).Select(e => e!).ToList();
     }
 
-    private static async Task WaitUntilAsync(Func<Task<bool>> condition)
+    /// <summary>Waits up to 20 seconds for the condition.</summary>
+    internal static async Task WaitUntilAsync(Func<Task<bool>> condition)
     {
-        for (var i = 0; i < 100 && !await condition(); i++)
+        for (var i = 0; i < 200 && !await condition(); i++)
             await Task.Delay(100);
     }
 
@@ -107,8 +109,8 @@ public class RideTests
         await restored.Task.WaitAsync(TimeSpan.FromSeconds(10));
 
         // Sent by the running send job, not by a finish.
-        await WaitUntilAsync(async () => (await ReceivedEventsAsync(host)).Any(e => (string?)e["type"] == "applicationResume"));
-        var resume = (await ReceivedEventsAsync(host)).Single(e => (string?)e["type"] == "applicationResume");
+        await WaitUntilAsync(async () => (await ReceivedEventsAsync(host.BackendUrl)).Any(e => (string?)e["type"] == "applicationResume"));
+        var resume = (await ReceivedEventsAsync(host.BackendUrl)).Single(e => (string?)e["type"] == "applicationResume");
         Assert.Equal(new DateTimeOffset(lastTick).ToUnixTimeMilliseconds(), (long)resume["ApplicationTerminationTime"]!);
         Assert.Equal(RideConfigurationType.Tolled, rideService.RideConfigurationType);
 
@@ -149,22 +151,20 @@ public class RideFromConfigurationTests
         await popups.PopAllAsync();
 
         var ride = host.ViewModel<RideInProgressVM>();
-        async Task<List<JsonNode>> Events() => JsonNode.Parse(await new HttpClient().GetStringAsync(host.BackendUrl + "_test/events"))!.AsArray()
-            .SelectMany(b => b!["batch"]!["Events"]!.AsArray()).Select(e => e!).ToList();
         foreach (var (withTrailer, type) in new[] { (true, "weightCategoryIncreaseOn"), (false, "weightCategoryIncreaseOff") })
         {
             ride.TravelingWithTrailer = withTrailer;
             ride.HandleTravelingWithTrailerSwitchCommand.Execute();
             await AcceptAsync();
             // As the user waits for the activation's loader to go: the change has ended once its event reached the backend.
-            for (var i = 0; i < 200 && !(await Events()).Any(e => (string?)e["type"] == type); i++) await Task.Delay(100);
+            await RideTests.WaitUntilAsync(async () => (await RideTests.ReceivedEventsAsync(host.BackendUrl)).Any(e => (string?)e["type"] == type));
         }
-        for (var i = 0; i < 100 && !(await Events()).Any(e => (double?)e["Latitude"] == 52.2320); i++) await Task.Delay(100);
+        await RideTests.WaitUntilAsync(async () => (await RideTests.ReceivedEventsAsync(host.BackendUrl)).Any(e => (double?)e["Latitude"] == 52.2320));
         ride.EndRideCommand.Execute();
         await AcceptAsync();
         await host.WaitForPageAsync<Views.Ride.RideSummary>();
 
-        var events = await Events();
+        var events = await RideTests.ReceivedEventsAsync(host.BackendUrl);
         Assert.Equal(["weightCategoryIncreaseOn", "weightCategoryIncreaseOff"], events.Select(e => (string)e["type"]!).Where(t => t != "draranex"));
         var journey = events.Where(e => (string)e["type"]! == "draranex").Select(e => (string)e["EventType"]!).ToList();
         Assert.Equal(("StartJourney", "EndJourney"), (journey.First(), journey.Last()));
