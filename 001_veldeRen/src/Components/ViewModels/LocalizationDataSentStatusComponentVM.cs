@@ -29,8 +29,8 @@ public class LocalizationDataSentStatusComponentVM : BindableBase
         ArgumentNullException.ThrowIfNull(localizationDataSendBackgroundService);
         ArgumentNullException.ThrowIfNull(networkProvider);
 
-        // Local async void handler: an exception thrown by the restart is not observed by the
-        // event source.
+        // Local async void handler: the event source does not observe its exceptions, so the
+        // restart's exception is caught here.
         async void NetworkChanged(object? o, ConnectivityStateChangedEventArgs args)
         {
             // Resending only makes sense with internet; losing the connection leaves sending as it
@@ -40,7 +40,14 @@ public class LocalizationDataSentStatusComponentVM : BindableBase
                 return;
             }
 
-            await localizationDataSendBackgroundService.RestartSendingLocationDataAsync();
+            try
+            {
+                await localizationDataSendBackgroundService.RestartSendingLocationDataAsync();
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e);
+            }
         }
 
         async Task Initialize()
