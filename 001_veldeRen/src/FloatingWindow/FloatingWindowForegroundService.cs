@@ -75,7 +75,14 @@ public sealed class FloatingWindowForegroundService : Service
         // Cleared first, so IsShown is already false if closing the window throws.
         IsShown = false;
             
-        _floatingWindowManager?.CloseWindow();
+        try
+        {
+            _floatingWindowManager?.CloseWindow();
+        }
+        catch (Exception)
+        {
+            // The window may never have been added; the receiver must still be unregistered.
+        }
             
         // Every OnCreate registers the receiver, so it is unregistered on every destroy.
         UnregisterReceiver(_floatingWindowBroadcastReceiver);
@@ -146,7 +153,12 @@ public sealed class FloatingWindowForegroundService : Service
     private void InitFloatingWindowManager(Intent intent)
     {
         // Every start command makes a new manager and adds another window; the manager held before
-        // is dropped without being closed.
+        // is closed first.
+        if (IsShown)
+        {
+            _floatingWindowManager?.CloseWindow();
+        }
+        _floatingWindowManager?.Dispose();
         _floatingWindowManager = new();
         _floatingWindowManager.OpenWindow();
             
