@@ -24,9 +24,12 @@ public class JsonHelper : IJsonHelper
 
     public T Deserialize<T>(string json)
     {
-        // Uses default options, so the reference markers written by Serialize are not resolved
-        // here.
-        var deserialized = JsonSerializer.Deserialize<T>(json);
+        // Uses the same reference handling as Serialize, so the reference markers it writes are
+        // resolved here.
+        var deserialized = JsonSerializer.Deserialize<T>(json, new JsonSerializerOptions()
+        {
+            ReferenceHandler = ReferenceHandler.Preserve,
+        });
         return deserialized;
     }
 }
