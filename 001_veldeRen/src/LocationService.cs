@@ -137,6 +137,7 @@ namespace veldeRen
                 // A mocked fix is reported and is not stored as the last location.
                 Prism.Ioc.ContainerLocator.Current.Resolve<IEnvironmentIntegrityService>()
                     .HandleEnvironmentIntegrityBreakAsync(EnvironmentIntegrityBreakType.MockedLocationApp);
+                _locked = false;
                 return;
             }
 
