@@ -165,6 +165,11 @@ public class MainActivity : MauiAppCompatActivity
             Console.WriteLine(e);
         }
 
+        if (_airplaneModeObserver != null)
+        {
+            ContentResolver?.UnregisterContentObserver(_airplaneModeObserver);
+        }
+
         base.OnDestroy();
 
         try
