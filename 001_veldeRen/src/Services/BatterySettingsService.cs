@@ -32,10 +32,12 @@ public sealed class BatterySettingsService : IBatterySettingsService, IDisposabl
 
     public void RegisterBatteryOptimizationSettingsListener(Action<bool> onBatteryOptimizationChanged)
     {
+        UnregisterBatteryOptimizationSettingsListener();
         _optimizationSettingsMonitoringTokenSource = new CancellationTokenSource();
+        var token = _optimizationSettingsMonitoringTokenSource.Token;
 
         // Start a task to monitor changes in the battery optimization settings
-        _ = Task.Run(async () => MonitorBatteryOptimizationSettingsAsync(onBatteryOptimizationChanged), _optimizationSettingsMonitoringTokenSource.Token);
+        _ = Task.Run(async () => MonitorBatteryOptimizationSettingsAsync(onBatteryOptimizationChanged, token), token);
     }
 
     public void UnregisterBatteryOptimizationSettingsListener()
@@ -51,9 +53,9 @@ public sealed class BatterySettingsService : IBatterySettingsService, IDisposabl
         }
     }
 
-    private async Task MonitorBatteryOptimizationSettingsAsync(Action<bool> onBatteryOptimizationChanged)
+    private async Task MonitorBatteryOptimizationSettingsAsync(Action<bool> onBatteryOptimizationChanged, CancellationToken token)
     {
-        while (!_optimizationSettingsMonitoringTokenSource.IsCancellationRequested)
+        while (!token.IsCancellationRequested)
         {
             bool currentStatus = IsBatteryOptimizationIgnored();
 
