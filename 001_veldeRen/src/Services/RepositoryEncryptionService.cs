@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using System.Security.Cryptography;
 using System.Text;
 using veldeRen.Application.Contracts;
 
@@ -28,9 +29,14 @@ public class RepositoryEncryptionService : IRepositoryEncryptionService
 
         if (bytes.Length == 0)
         {
-            // The first 64 characters of the public key text become the key and are saved, so
+            // 64 random characters become the key and are saved, so
             // later calls return the same 64 bytes.
-            string realmKey = _rsaService.GetRsaKeyPair().PublicKeyBase64Encoded.Substring(0, 64);
+            byte[] randomBytes = new byte[48];
+            using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
+            {
+                rng.GetBytes(randomBytes);
+            }
+            string realmKey = Convert.ToBase64String(randomBytes);
             _settings.RealmKey = realmKey;
             bytes = Encoding.ASCII.GetBytes(realmKey);
         }
