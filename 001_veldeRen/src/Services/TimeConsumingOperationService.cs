@@ -26,8 +26,16 @@ public class TimeConsumingOperationService(INavigationStackService navigationSta
         // A zero delay still yields once, giving the page a chance to show the loader first.
         await Task.Delay(millisecondsDelay);
 
-        // If the operation throws, the loader is left visible because the hide step is skipped.
-        await operation();
+        // If the operation throws, the loader is hidden before the exception propagates.
+        try
+        {
+            await operation();
+        }
+        catch
+        {
+            basePage.LoaderVisible = false;
+            throw;
+        }
 
         // Pass false when a follow-up step keeps the loader up and hides it itself.
         if (hideLoaderOnFinish)
