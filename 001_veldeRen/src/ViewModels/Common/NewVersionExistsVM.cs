@@ -35,7 +35,10 @@ public class NewVersionExistsVM : VeldeRenBindableBase
         {
             // Storing the current version as accepted records the dismissal; this runs before
             // navigation so the value is saved even if navigation fails.
-            settings.AcceptedVersion = VersionCheckResult.CurrentVersion;
+            if (VersionCheckResult != null)
+            {
+                settings.AcceptedVersion = VersionCheckResult.CurrentVersion;
+            }
 
             // A stack of one means this page is the root, so there is nothing to go back to and
             // the flow moves on to startup instead.
