@@ -83,9 +83,8 @@ namespace veldeRen.ViewModels.ZslObu.Monitoring
 
                 if (value is not null)
                 {
-                    // The locator is reset only when the vehicle has one or several locators; with
-                    // a null or empty list neither case runs and the previous flag stays as it
-                    // was.
+                    // The locator is reset for every vehicle; with a null or empty list no locator
+                    // is selected and the locator screen is not offered.
                     switch (value.ZslBusinessIdList?.Count)
                     {
                         case > 1:
@@ -99,6 +98,10 @@ namespace veldeRen.ViewModels.ZslObu.Monitoring
                             // not offered.
                             if (RideConfiguration.Vehicle.ZslBusinessIdList is not null)
                                 SelectedLocator = RideConfiguration.Vehicle.ZslBusinessIdList.First();
+                            _multipleLocatorsAvailable = false;
+                            break;
+                        default:
+                            SelectedLocator = null;
                             _multipleLocatorsAvailable = false;
                             break;
                     }
