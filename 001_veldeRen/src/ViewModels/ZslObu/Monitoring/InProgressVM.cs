@@ -215,6 +215,7 @@ public class InProgressVM : VeldeRenBindableBase
         // null vehicle, the trailer state is left untouched.
         if (RideConfiguration?.Vehicle?.Category is not (14 or 42))
         {
+            IsWeightSectionVisible = false;
             return;
         }
 
