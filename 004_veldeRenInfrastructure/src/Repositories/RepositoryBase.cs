@@ -105,13 +105,12 @@ public class RepositoryBase<T> : IAsyncRepository<T>
 
 
     /// <summary>
-    /// Returns the id of the last object in the collection's natural order, or 0 when it is empty,
+    /// Returns the highest id in the collection, or 0 when it is empty,
     /// so the first generated id is 1.
     /// </summary>
     public long GetLastId()
     {
-        var lastItem = Database.All<T>().LastOrDefault();
-        return lastItem?.Id ?? 0;
+        return Database.All<T>().AsEnumerable().Select(x => x.Id).DefaultIfEmpty(0).Max();
     }
 
     public IList<T> GetNextChunk(int chunkSize)
