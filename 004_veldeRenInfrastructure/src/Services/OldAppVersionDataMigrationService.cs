@@ -193,7 +193,7 @@ public class OldAppVersionDataMigrationService : IOldAppVersionDataMigrationServ
                     var eventBasicData = _serializationProvider.Deserialize<IosEventBasicData>(payload);
 
                     return new RideData(
-                        new DateTimeOffset(x.FixTime.DateTime).ToUnixTimeMilliseconds() * 1000,
+                        x.FixTime.ToUnixTimeMilliseconds() * 1000,
                         MapIosRideDataType(eventBasicData.EventType),
                         eventBasicData.Type,
                         payload, true, (TargetSystemType)x.TargetSystem);
