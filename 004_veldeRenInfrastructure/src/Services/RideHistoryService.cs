@@ -187,12 +187,12 @@ public class RideHistoryService(IMediator mediator, IMapper mapper) : IRideHisto
     private static void SetRideGeneralDataIfEventStartedJourney(List<RideHistoryDto> singleRideHistoryEvents, RideHistoryModel rideHistoryData)
     {
         // Ride data is taken from the Created event's AdditionalData. For a Basic ride this is the
-        // group's first element, and for TransferredOnSameRideId it is the first Created event
+        // group's last element, and for TransferredOnSameRideId it is the first Created event
         // found. TransferredOnSameRideId groups always contain a Created event, so First with a
         // predicate does not throw there.
         var rideDataString = rideHistoryData.Type switch
         {
-            RideConfigurationType.Basic => singleRideHistoryEvents.First().AdditionalData,
+            RideConfigurationType.Basic => singleRideHistoryEvents.Last().AdditionalData,
             RideConfigurationType.TransferredOnSameRideId => singleRideHistoryEvents.First(e => e.HistoryItemType is HistoryItemType.Created).AdditionalData,
             _ => null // Manually sent rides have null, so we can completelly ignore them
         };
