@@ -317,6 +317,15 @@ namespace veldeRen.Infrastructure.Services
                         },
                         true);
                 }
+                else
+                {
+                    onActivationFailed();
+
+                    _rideConfiguration.Vehicle = null;
+                    _rideConfigurationService.SetRideConfiguration(_rideConfiguration);
+
+                    await _loadingPopupService.HideLoaderAsync();
+                }
             }
         }
 

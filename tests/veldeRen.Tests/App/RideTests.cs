@@ -116,6 +116,20 @@ public class RideTests
 
         await rideService.FinishRideAsync();
     }
+
+    [Fact]
+    public async Task A_vehicle_that_the_status_does_not_hold_is_not_added_to_the_running_ride()
+    {
+        using var host = await PrepareTolledRideAsync();
+        var vehicle = host.Services.GetRequiredService<IStatusProvider>().GetStatus().Vehicles.First();
+        vehicle.Id = -1;
+        var failed = false;
+
+        await host.Services.GetRequiredService<IRideService>().StartTolledInMixedRideAsync(vehicle, () => { }, () => failed = true);
+
+        Assert.True(failed);
+        Assert.Null(host.Services.GetRequiredService<IRideConfigurationService>().GetRideConfiguration().Vehicle);
+    }
 }
 
 [Collection(nameof(AppHost))]
