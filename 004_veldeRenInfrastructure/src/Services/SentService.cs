@@ -155,8 +155,8 @@ public class SentService : ISentService
         var probeTimeDiffInMs = (long)(location.Timestamp - _lastAnalyzedLocation.Timestamp).TotalMilliseconds;
         _timeDiff += probeTimeDiffInMs;
 
-        // Altitude is read with .Value, so a probe without altitude throws here.
-        var probeLocationDiff = _locationHelper.GetDistanceBetween(_lastAnalyzedLocation.Latitude, location.Latitude, _lastAnalyzedLocation.Longitude, location.Longitude, _lastAnalyzedLocation.Altitude.Value, location.Altitude.Value);
+        // When either probe has no altitude, both sides use the same altitude so height adds nothing.
+        var probeLocationDiff = _locationHelper.GetDistanceBetween(_lastAnalyzedLocation.Latitude, location.Latitude, _lastAnalyzedLocation.Longitude, location.Longitude, _lastAnalyzedLocation.Altitude ?? location.Altitude ?? 0, location.Altitude ?? _lastAnalyzedLocation.Altitude ?? 0);
         _distanceDiff += probeLocationDiff;
 
         var probeBearing = _locationHelper.GetBearingBetweenPoints(location, _lastAnalyzedLocation);
