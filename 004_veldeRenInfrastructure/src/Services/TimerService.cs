@@ -91,6 +91,8 @@ namespace veldeRen.Infrastructure.Services
         public void StopTimer()
         {
             _timer.Stop();
+            _timerStartTime = null;
+            SecondsElapsed = null;
             ResetTimer();
         }
 

@@ -115,6 +115,11 @@ public class RideTests
         Assert.Equal(RideConfigurationType.Tolled, rideService.RideConfigurationType);
 
         await rideService.FinishRideAsync();
+        // The app goes to the background and comes back after the ride: its timer stays stopped.
+        var backgroundStatus = host.Services.GetRequiredService<IBackgroundStatusProvider>();
+        backgroundStatus.SetBackgroundProcessStatus(true);
+        backgroundStatus.SetBackgroundProcessStatus(false);
+        Assert.Null(rideService.RideTimer.SecondsElapsed);
     }
 
     [Fact]
