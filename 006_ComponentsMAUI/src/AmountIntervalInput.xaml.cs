@@ -35,8 +35,8 @@ public partial class AmountIntervalInput : Grid
         ErrorLabel.SetBinding(Label.TextProperty, new Binding("ErrorText", source: this));
         ErrorLabel.SetBinding(StyleProperty, new Binding("ErrorTextStyle", source: this));
         ErrorLabel.SetBinding(IsVisibleProperty, new Binding("IsError", source: this));
-        // This runs once here and again only when LabelText changes. Changes to IsRequired or the
-        // placeholders alone do not refresh the descriptions.
+        // This runs once here and again whenever LabelText, IsRequired or either placeholder
+        // changes.
         SetInputDescription();
         // The default styles are assigned after the bindings exist, so the bound label and error
         // label pick them up through the normal change notification. A style supplied from XAML
@@ -63,6 +63,11 @@ public partial class AmountIntervalInput : Grid
         AmountToInput.SemanticDescription = description + " " + PlaceholderTo;
     }
 
+    private static void DescriptionPartChanged(BindableObject bindable, object oldValue, object newValue)
+    {
+        ((AmountIntervalInput)bindable).SetInputDescription();
+    }
+
     #region Class Properties
 
     public static readonly BindableProperty ValueFromProperty =
@@ -72,10 +77,10 @@ public partial class AmountIntervalInput : Grid
         BindableProperty.Create("ValueTo", typeof(string), typeof(AmountIntervalInput), default(string), BindingMode.TwoWay);
 
     public static readonly BindableProperty PlaceholderFromProperty =
-        BindableProperty.Create("PlaceholderFrom", typeof(string), typeof(AmountIntervalInput), default(string), BindingMode.OneWay);
+        BindableProperty.Create("PlaceholderFrom", typeof(string), typeof(AmountIntervalInput), default(string), BindingMode.OneWay, propertyChanged: DescriptionPartChanged);
 
     public static readonly BindableProperty PlaceholderToProperty =
-        BindableProperty.Create("PlaceholderTo", typeof(string), typeof(AmountIntervalInput), default(string), BindingMode.OneWay);
+        BindableProperty.Create("PlaceholderTo", typeof(string), typeof(AmountIntervalInput), default(string), BindingMode.OneWay, propertyChanged: DescriptionPartChanged);
 
     public static readonly BindableProperty PlaceholderColorProperty =
         BindableProperty.Create("PlaceholderColor", typeof(Color), typeof(AmountIntervalInput), default(Color), BindingMode.OneWay);
@@ -100,7 +105,7 @@ public partial class AmountIntervalInput : Grid
         BindableProperty.Create("AmountInputStyle", typeof(Style), typeof(AmountIntervalInput), default(Style), BindingMode.OneWay);
 
     public static readonly BindableProperty IsRequiredProperty =
-        BindableProperty.Create("IsRequired", typeof(bool), typeof(AmountIntervalInput), false, BindingMode.TwoWay);
+        BindableProperty.Create("IsRequired", typeof(bool), typeof(AmountIntervalInput), false, BindingMode.TwoWay, propertyChanged: DescriptionPartChanged);
 
     public static readonly BindableProperty LabelTextProperty =
         BindableProperty.Create("LabelText", typeof(string), typeof(AmountIntervalInput), default(string), BindingMode.TwoWay, propertyChanged: LabelChanged);
