@@ -152,7 +152,7 @@ public static class AppHostBuilderExtension
 
                 // Only Microsoft.Maui.Controls.Label carries MaxLines; other views using
                 // LabelHandler are left as MAUI set them.
-                if (view is Microsoft.Maui.Controls.Label label &&
+                if (view is Microsoft.Maui.Controls.Label label && label.MaxLines > 0 &&
                     platformView.Ellipsize == TextUtils.TruncateAt.End)
                 {
                     // Restores the label's MaxLines when truncation is at the end, so a
