@@ -8,10 +8,10 @@ namespace Components.MAUI;
 
 public partial class BadgeButton : ButtonElement
 {
-    public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(BadgeButton), default(string?), BindingMode.TwoWay);
+    public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(BadgeButton), default(string?), BindingMode.TwoWay, propertyChanged: TextPropertyChanged);
     public static readonly BindableProperty BadgeTextProperty = BindableProperty.Create(nameof(BadgeText), typeof(string), typeof(BadgeButton), default(string?), BindingMode.TwoWay, propertyChanged: BadgeTextPropertyChanged);
     public static readonly BindableProperty CommandProperty = BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(BadgeButton), default(ICommand), BindingMode.TwoWay);
-    public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create(nameof(CommandParameterProperty), typeof(object), typeof(BadgeButton), default(ICommand), BindingMode.TwoWay);
+    public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create(nameof(CommandParameterProperty), typeof(object), typeof(BadgeButton), default(ICommand), BindingMode.TwoWay, propertyChanged: CommandParameterPropertyChanged);
 
     public string BadgeText
     {
@@ -31,9 +31,9 @@ public partial class BadgeButton : ButtonElement
         set => SetValue(CommandProperty, value);
     }
 
-    public new ICommand CommandParameter
+    public new object CommandParameter
     {
-        get => (ICommand)GetValue(CommandParameterProperty);
+        get => GetValue(CommandParameterProperty);
         set => SetValue(CommandParameterProperty, value);
     }
 
@@ -48,8 +48,23 @@ public partial class BadgeButton : ButtonElement
         TextButton.SetBinding(Button.CommandProperty, new Binding(nameof(Command), source: this));
 
         // Both values are usually still unset here, so this first description is just a space
-        // until a badge change rebuilds it.
+        // until a text or badge change rebuilds it.
         SemanticHelper.SetDescription(this, $"{Text} {BadgeText}");
+    }
+
+    private static void TextPropertyChanged(BindableObject bindable, object oldValue, object newValue)
+    {
+        if (bindable is BadgeButton badgeButton)
+            SemanticHelper.SetDescription(badgeButton, $"{badgeButton.Text} {badgeButton.BadgeText}");
+    }
+
+    private static void CommandParameterPropertyChanged(BindableObject bindable, object oldValue, object newValue)
+    {
+        if (bindable is BadgeButton badgeButton && badgeButton.TextButton is not null)
+        {
+            badgeButton.TextButton.CommandParameter = newValue;
+            badgeButton.SetValue(AccessibleElement.CommandParameterProperty, newValue);
+        }
     }
 
     public static void BadgeTextPropertyChanged(BindableObject bindable, object oldValue, object newValue)
