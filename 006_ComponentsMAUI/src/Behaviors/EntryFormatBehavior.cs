@@ -70,6 +70,8 @@ public class EntryFormatBehavior : Behavior<Entry>
         {
             case '.':
                 entry.Text = entry.Text.Replace(".", ",", Settings.Settings.StringComparisonType);
+                if (entry.Text.Count(x => x is ',') > 1)
+                    entry.Text = entry.Text.Remove(entry.Text.Length - 1);
                 entry.TextChanged += OnEntryTextChanged;
                 return;
             case ',':
