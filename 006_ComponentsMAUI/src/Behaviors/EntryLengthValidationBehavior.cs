@@ -27,7 +27,7 @@ public class EntryLengthValidationBehavior : Behavior<Entry>
         if (sender is not Entry entry)
             return;
 
-        if (entry.Text.Length <= MaxLength)
+        if ((entry.Text?.Length ?? 0) <= MaxLength)
             return;
 
         // Unsubscribes while restoring, so the restored text does not raise this handler again.
