@@ -28,7 +28,7 @@ public class BorderLessRichText : FixedEditor, INativeLayoutBehaviour
 
             // Alpha 0 makes the white fully transparent.
             handler.PlatformView.SetBackgroundColor(Color.FromRgba(255, 255, 255, 0).ToPlatform());
-            handler.PlatformView.SetRawInputType(InputTypes.TextFlagNoSuggestions);
+            handler.PlatformView.SetRawInputType(InputTypes.ClassText | InputTypes.TextFlagMultiLine | InputTypes.TextFlagNoSuggestions);
         });
 
     }
