@@ -10,11 +10,15 @@ namespace Components.MAUI.Controls;
 /// </summary>
 public class FixedCollectionView : CollectionView
 {
+    static FixedCollectionView()
+    {
+        // The mapping is added once to the shared handler mapper and only acts on FixedCollectionView instances.
+        CollectionViewHandler.Mapper.AppendToMapping("Width",
+            (CollectionViewHandler handler, CollectionView view) => (view as FixedCollectionView)?.OnWidthPropertyChanged(handler, view));
+    }
+
     public FixedCollectionView()
     {
-        // The mapping is added to the shared handler mapper, so every CollectionView is affected
-        // and each new instance adds another entry.
-        CollectionViewHandler.Mapper.AppendToMapping("Width", OnWidthPropertyChanged);
     }
 
     private void OnWidthPropertyChanged(CollectionViewHandler _, CollectionView __)
