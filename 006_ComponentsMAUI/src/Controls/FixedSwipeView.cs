@@ -12,12 +12,17 @@ namespace Components.MAUI.Controls;
 public class FixedSwipeView : SwipeView
 {
     private DisplayOrientation _currentOrientation;
+    private static bool _mappingAdded;
     public FixedSwipeView()
     {
         _currentOrientation = DeviceDisplay.Current.MainDisplayInfo.Orientation;
-        // Appended to the shared mapper, so each new instance adds an entry run for every
-        // SwipeView.
-        SwipeViewHandler.Mapper.AppendToMapping(nameof(Width), OnWidthPropertyChanged);
+        // Appended once to the shared mapper; each call is forwarded to the FixedSwipeView
+        // being mapped.
+        if (!_mappingAdded)
+        {
+            _mappingAdded = true;
+            SwipeViewHandler.Mapper.AppendToMapping(nameof(Width), (handler, view) => (view as FixedSwipeView)?.OnWidthPropertyChanged(handler, view));
+        }
     }
 
     public static readonly BindableProperty AutoCloseProperty =
