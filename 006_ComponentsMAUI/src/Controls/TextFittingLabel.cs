@@ -20,22 +20,27 @@ public class TextFittingLabel : Label
 
     public System.Action<int>? OnItemsSourceChanged { get; set; }
 
+    private NotifyCollectionChangedEventHandler? _collectionChangedHandler;
+
     private static void ItemsSourcePropertyChanged(BindableObject bindable, object oldValue, object newValue)
     {
+        var owner = (TextFittingLabel)bindable;
+        var handler = owner._collectionChangedHandler ??= new NotifyCollectionChangedEventHandler(OnCollectionChanged);
+
         if (oldValue is INotifyCollectionChanged oldCollection)
         {
-            oldCollection.CollectionChanged -= OnCollectionChanged;
+            oldCollection.CollectionChanged -= handler;
         }
 
         if (newValue is INotifyCollectionChanged newCollection)
         {
             // Removing before adding stops a duplicate subscription when the same collection is
             // set again.
-            newCollection.CollectionChanged -= OnCollectionChanged;
-            newCollection.CollectionChanged += OnCollectionChanged;
+            newCollection.CollectionChanged -= handler;
+            newCollection.CollectionChanged += handler;
         }
 
-        // The local function is a static method that captures nothing, so the same handler is
+        // The handler is created once per label and stored, so the same handler is
         // removed from the old collection and added to the new one.
         void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
