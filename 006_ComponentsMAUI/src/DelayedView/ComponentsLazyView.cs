@@ -60,8 +60,9 @@ public abstract class ComponentsLazyView : ContentView, ILazyView
 
     protected override void OnBindingContextChanged()
     {
-        // The placeholder indicator and empty content are skipped. Only real content receives the
-        // binding context.
+        base.OnBindingContextChanged();
+        // The placeholder indicator and empty content are skipped. Only real content gets the
+        // binding context set here.
         if (Content is null or ActivityIndicator)
         {
             return;
