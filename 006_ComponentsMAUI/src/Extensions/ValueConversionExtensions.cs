@@ -48,10 +48,9 @@ public static class ValueConversionExtensions
                     typeConverter = (TypeConverter?)Activator.CreateInstance(converterType);
                 }
 
-                Converter.Add(toType, typeConverter!);
-
                 if (typeConverter is not null)
                 {
+                    Converter.Add(toType, typeConverter);
                     return typeConverter.ConvertFromInvariantString((string)value);
                 }
             }
