@@ -26,7 +26,7 @@ public class AutoSizeLabelHandler : LabelHandler
     private static void EnableAutoSize(ILabelHandler labelHandler, ILabel label)
     {
         // TextSize is in pixels, and the auto-size configuration below reads it as pixels too
-        // (unit 2). For example, 42.6 px rounds to 43.
+        // (unit 0). For example, 42.6 px rounds to 43.
         var textSize = Convert.ToInt32(labelHandler.PlatformView.TextSize);
 
         // The arguments are the minimum size 1, the maximum size equal to the current size, and a
@@ -35,6 +35,6 @@ public class AutoSizeLabelHandler : LabelHandler
                                                                    1,
                                                                    textSize,
                                                                    1,
-                                                                   2);
+                                                                   (int)Android.Util.ComplexUnitType.Px);
     }
 }
