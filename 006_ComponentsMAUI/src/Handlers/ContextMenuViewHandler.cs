@@ -23,10 +23,11 @@ public class ContextMenuViewHandler : ScrollViewHandler
                                              object args,
                                              Action<IElementHandler, IElement, object> action)
     {
-        // Any failed guard returns without scrolling, so ScrollFinished is never raised for that
-        // request.
+        // Other scroll views get the default action. Any other failed guard returns without
+        // scrolling, so ScrollFinished is never raised for that request.
         if (handler.PlatformView is not ContextMenuScrollView nativeView)
         {
+            action?.Invoke(handler, scrollView, args);
             return;
         }
 
