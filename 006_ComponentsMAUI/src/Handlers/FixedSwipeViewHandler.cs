@@ -51,13 +51,15 @@ public class FixedSwipeViewHandler : Microsoft.Maui.Handlers.SwipeViewHandler
         Microsoft.Maui.Controls.MessagingCenter.Subscribe<FixedSwipeViewHandler>(this,
             AutoClosingRequest, OnMessageReceive);
 
+        swipeView.SwipeStarted -= OnSwipeStarted;
+        swipeView.SwipeEnded -= OnSwipeEnded;
         swipeView.SwipeStarted += OnSwipeStarted;
         swipeView.SwipeEnded += OnSwipeEnded;
     }
 
     private void SetDownAutoCloseMode()
     {
-        if (VirtualView is not Controls.FixedSwipeView { AutoClose: true } swipeView)
+        if (VirtualView is not Controls.FixedSwipeView swipeView)
         {
             return;
         }
