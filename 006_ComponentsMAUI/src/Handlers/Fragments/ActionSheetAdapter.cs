@@ -23,6 +23,7 @@ internal sealed class ActionSheetAdapter : RecyclerView.Adapter
     internal sealed class ActionSheetViewHolder : RecyclerView.ViewHolder
     {
         public Button? ButtonView;
+        public EventHandler? ClickHandler;
 
         public ActionSheetViewHolder(View itemView) : base(itemView)
         {
@@ -59,13 +60,16 @@ internal sealed class ActionSheetAdapter : RecyclerView.Adapter
             return;
 
         viewHolder.ButtonView!.Text = item.Text;
-        // A handler is added on every bind, so a reused holder gathers handlers from its earlier
-        // positions and one tap can run several actions.
-        viewHolder.ButtonView.Click += (_, _) =>
+        // The handler from the holder's previous bind is removed first, so a reused holder keeps
+        // only the handler of its current position.
+        if (viewHolder.ClickHandler != null)
+            viewHolder.ButtonView.Click -= viewHolder.ClickHandler;
+        viewHolder.ClickHandler = (_, _) =>
         {
             item.Action?.Invoke();
             _dismissAction?.Invoke();
         };
+        viewHolder.ButtonView.Click += viewHolder.ClickHandler;
         viewHolder.ButtonView.SetTextColor(global::Android.Content.Res.ColorStateList.ValueOf(
             (item.IsSelected ? Color.FromArgb("#2C98F0") : ColorsConstants.DarkBlueColor).ToPlatform()));
         viewHolder.ButtonView.TextSize = item.IsSelected ? 20 : 16;
