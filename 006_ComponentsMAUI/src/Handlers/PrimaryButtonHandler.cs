@@ -30,6 +30,8 @@ public class PrimaryButtonHandler : ButtonHandler
             return;
         }
         
+        args.Handled = false;
+
         // Raw screen coordinates are tested against the view bounds; any event outside them,
         // including a move, reports cancel.
         if (ViewPositioningHelper.IsPointInView(args.Event.RawX, args.Event.RawY, sender as View))
