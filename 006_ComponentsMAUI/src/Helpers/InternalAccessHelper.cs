@@ -55,9 +55,9 @@ public static class InternalAccessHelper
 
     public static object CallExtensionMethod([NotNull] Type type, string methodName, params object[] args) {
 	    Assembly mauiControlsAssembly = type.Assembly;
-        // Looks for a type named after the assembly's full name; when none exists this always
-        // returns null.
-        Type extensionClass = mauiControlsAssembly.GetType(mauiControlsAssembly.FullName, false);
+        // Looks up the given type by its full name in its own assembly; returns null when it is
+        // not found.
+        Type extensionClass = mauiControlsAssembly.GetType(type.FullName, false);
 
         if (extensionClass is not null) {
 	        MethodInfo method = extensionClass.GetMethod(methodName, BindingFlags.NonPublic | BindingFlags.Static);
