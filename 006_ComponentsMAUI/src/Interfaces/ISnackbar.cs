@@ -63,6 +63,7 @@ namespace Components.MAUI.Interfaces
         public void Clean()
         {
             Description = null;
+            Footer = null;
             Title = null;
             HasIcon = false;
             HasCloseButton = false;
