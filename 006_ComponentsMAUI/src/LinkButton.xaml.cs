@@ -28,10 +28,10 @@ public partial class LinkButton : Label
             Command = new Command(async () =>
             {
                 // A null, empty or malformed Url is ignored, so the tap does nothing.
-                if (Uri.IsWellFormedUriString(Url, UriKind.RelativeOrAbsolute))
+                if (Uri.IsWellFormedUriString(Url, UriKind.Absolute))
                 {
-                    // Relative strings also pass the check above, so whether they open is left to
-                    // Launcher.
+                    // Only absolute strings pass the check above, so relative ones are ignored
+                    // like malformed ones.
                     await Launcher.OpenAsync(Url);
                 }
             })
