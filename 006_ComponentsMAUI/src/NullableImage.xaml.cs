@@ -231,9 +231,12 @@ public partial class NullableImage
         {
             ImageContentView.IsVisible = true;
             ImageLabel.IsVisible = false;
-            // The recognizer is added on every call while an image is present, so repeated
-            // non-blank values add it again each time. Remove takes off one instance per call.
-            ImageContentView.GestureRecognizers.Add(_tappedGestureRecognizer);
+            // The recognizer is added only when it is not already attached, so repeated
+            // non-blank values keep a single instance.
+            if (!ImageContentView.GestureRecognizers.Contains(_tappedGestureRecognizer))
+            {
+                ImageContentView.GestureRecognizers.Add(_tappedGestureRecognizer);
+            }
         }
         else
         {
