@@ -45,13 +45,11 @@ public partial class OptionPicker : Grid
     public object? SelectedItem
     {
         get => GetValue(SelectedItemProperty);
-        // The setter runs the command only when SelectedItem is assigned through this CLR
-        // property; changes that arrive through the two-way binding from the inner picker go
-        // through the BindableProperty and skip this setter.
+        // The command runs from the BindableProperty's propertyChanged handler, so it fires both
+        // for assignments through this CLR property and for changes from the two-way binding.
         set
         {
             SetValue(SelectedItemProperty, value);
-            SelectedItemChangedCommand?.Execute(SelectedItemChangedCommandParameter);
         }
     }
 
@@ -165,7 +163,12 @@ public partial class OptionPicker : Grid
             typeof(object),
             typeof(OptionPicker),
             null,
-            BindingMode.TwoWay
+            BindingMode.TwoWay,
+            propertyChanged: (bindable, _, _) =>
+            {
+                var control = (OptionPicker)bindable;
+                control.SelectedItemChangedCommand?.Execute(control.SelectedItemChangedCommandParameter);
+            }
         );
 
         ItemDisplayBindingProperty = BindableProperty.Create(
