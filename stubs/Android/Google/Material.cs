@@ -91,6 +91,13 @@ namespace Google.Android.Material.Snackbar
             return this;
         }
 
+        public Snackbar RemoveCallback(Callback? callback)
+        {
+            if (callback != null)
+                _callbacks.Remove(callback);
+            return this;
+        }
+
         /// <summary>Adds the snackbar's view to its parent; a timed one goes by itself after its duration (ms).</summary>
         public void Show()
         {

@@ -269,7 +269,7 @@ public class Snackbar : AndroidOnScreenOverlay, ISnackbar, IDisposable
     /// </summary>
     protected override void DetachOverlayFromParent()
     {
-        _platformSnackbar?.AddCallback(null);
+        _platformSnackbar?.RemoveCallback(_snackbarCallback);
         _platformSnackbar?.Dismiss();
         _platformSnackbar = null;
 
