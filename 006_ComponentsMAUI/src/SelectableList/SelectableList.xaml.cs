@@ -272,9 +272,8 @@ public sealed partial class SelectableList : ContentView
         SelectableList selectableList = (SelectableList)bindable;
         ClearListItems(selectableList);
 
-        // Only an ICollection is handled because the count check below needs Count; a plain
-        // IEnumerable leaves the list empty of cards while the XAML binding still feeds the
-        // CollectionView.
+        // Only an ICollection is handled; a plain IEnumerable leaves the list empty of cards while
+        // the XAML binding still feeds the CollectionView.
         if (newValue is not ICollection itemsSource)
             return;
 
@@ -312,16 +311,14 @@ public sealed partial class SelectableList : ContentView
                     contentView.Content = newItem;
                 }
 
-                // Once the binding-context change count reaches the collection size, the selected
-                // item is reapplied to the built cards. The count also rises on recycled and null
-                // contexts, so with 3 items the third event of any kind triggers it, and later
-                // events never match again.
-                if (++counter != itemsSource.Count)
+                // When the first card is built, the selected item is reapplied to the built cards;
+                // cards built later take their selection state when they are built.
+                if (++counter != 1)
                     return;
 
                 SelectedItemPropertyChanged(selectableList, null, selectableList.SelectedItem);
 
-                // _isInitialized stays false until the first full pass, so the initial
+                // _isInitialized stays false until the first card is built, so the initial
                 // SelectedItem only marks a card and does not fire SelectedItemChangedCommand;
                 // after that, every non-null change fires it.
                 if (!selectableList._isInitialized)
@@ -364,6 +361,7 @@ public sealed partial class SelectableList : ContentView
         });
 
         // ListItem
+        Dictionary<object, SelectableListItem> builtItems = new Dictionary<object, SelectableListItem>();
         selectableList.ItemsCollection.ItemTemplate = new DataTemplate(() =>
         {
             ContentView layout = new ContentView();
@@ -374,7 +372,19 @@ public sealed partial class SelectableList : ContentView
                     return;
 
                 object item = ((BindableObject)contentView)?.BindingContext;
-                contentView.Content = BuildListItem(selectableList, item);
+                if (item is null)
+                    return;
+
+                if (builtItems.TryGetValue(item, out SelectableListItem existing))
+                {
+                    contentView.Content = existing;
+                    return;
+                }
+
+                SelectableListItem newItem = BuildListItem(selectableList, item);
+                builtItems[item] = newItem;
+                contentView.Content = newItem;
+                selectableList._isInitialized = true;
             };
 
             return layout;
@@ -474,6 +484,7 @@ public sealed partial class SelectableList : ContentView
 
         selectableListItem.ItemContent = selectableList.GetRowView(item);
         selectableListItem.Item = item;
+        selectableListItem.IsSelected = item == selectableList.SelectedItem;
 
         selectableListItem.GestureRecognizers.Add(new TapGestureRecognizer
         {
