@@ -34,7 +34,8 @@ public partial class StatusMessage {
             nameof(MessageStatus),
             typeof(StatusMessageType),
             typeof(StatusMessage),
-            null
+            null, BindingMode.OneWay,
+            propertyChanged: (bindable, _, _) => ((StatusMessage)bindable).UpdateSvgIcon()
         );
 
     public static readonly
@@ -93,6 +94,7 @@ public partial class StatusMessage {
     /// </summary>
     public StatusMessage() {
         this.InitializeComponent();
+        this.UpdateSvgIcon();
 
         this.BindingContextChanged += (sender, _) => {
             // Any status not listed, including the default value, falls back to the plain info
@@ -104,9 +106,17 @@ public partial class StatusMessage {
                 _ => "status_message_info"
             };
 
-            // The icon is chosen only when the binding context changes, so setting MessageStatus
-            // afterwards does not swap the icon until the context changes again.
+            // The icon is also chosen again whenever the binding context changes.
             this.SvgIcon.Source = svgPath;
+        };
+    }
+
+    private void UpdateSvgIcon() {
+        this.SvgIcon.Source = this.MessageStatus switch {
+            StatusMessageType.Success => "status_message_success",
+            StatusMessageType.Error => "status_message_error",
+            StatusMessageType.InfoGray => "status_message_info_gray",
+            _ => "status_message_info"
         };
     }
 }
