@@ -13,7 +13,9 @@ public partial class TileComponent
     public static readonly BindableProperty SemanticDescriptionProperty =
         BindableProperty.Create (propertyName: nameof (SemanticDescription),
             returnType: typeof (string),
-            declaringType: typeof (TileComponent));
+            declaringType: typeof (TileComponent),
+            propertyChanged: (bindable, oldValue, newValue) =>
+                SemanticProperties.SetDescription (bindable, (string)newValue));
 
     /// <summary>
     /// Identifies the BackgroundColorProperty bindable property.
@@ -76,8 +78,8 @@ public partial class TileComponent
         // view by name for colour and accessibility exclusion.
         InitializeComponent ();
         // This reads SemanticDescription once, right after construction, so it is still the
-        // default (null) here; a value assigned later by XAML or code is not copied to the
-        // semantic description by this line.
+        // default (null) here; a value assigned later by XAML or code is copied to the
+        // semantic description by the property's change handler.
         SemanticProperties.SetDescription (this, SemanticDescription);
     }
 }
