@@ -62,10 +62,10 @@ public partial class TransparentIconButton : ButtonElement
 	}
 
 	/// <summary>
-	/// No default is given, so this starts at 0, and the binding passes that 0 to the label's
+	/// The default is -1, the label's unset value, and the binding passes it to the label's
 	/// LineHeight.
 	/// </summary>
-	public static readonly BindableProperty ButtonLineHeightProperty = BindableProperty.Create(nameof(ButtonLineHeight), typeof(double), typeof(TransparentIconButton));
+	public static readonly BindableProperty ButtonLineHeightProperty = BindableProperty.Create(nameof(ButtonLineHeight), typeof(double), typeof(TransparentIconButton), -1d);
 
 	public double ButtonLineHeight
 	{
