@@ -26,9 +26,9 @@ public class RideHistoryEventsService : IRideHistoryEventsService
 	const string ConstSent = "SENT";
 
 
-	IMediator mx;
-	IRideConfigurationService my;
-	Application.Contracts.Providers.ISerializationProvider mz;
+	IMediator _mediator;
+	IRideConfigurationService _rideConfigurationService;
+	Application.Contracts.Providers.ISerializationProvider _serializationProvider;
 
 
 	public RideHistoryEventsService (
@@ -38,9 +38,9 @@ public class RideHistoryEventsService : IRideHistoryEventsService
 
 	)
 	{
-		mx = mediator;
-		my = rideConfigurationService;
-		mz = serializationProvider;
+		_mediator = mediator;
+		_rideConfigurationService = rideConfigurationService;
+		_serializationProvider = serializationProvider;
 	}
 
 
@@ -70,31 +70,31 @@ public class RideHistoryEventsService : IRideHistoryEventsService
 	/// extra data, unlike ride events whose timestamp comes from the caller.
 	/// </summary>
 	public async Task CreateTrailerWeightExceededAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.TrailerWeightExceeded, null));
+		=> await _mediator.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.TrailerWeightExceeded, null));
 
 	public async Task CreateTrailerWeightNotExceededAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.TrailerWeightNotExceeded, null));
+		=> await _mediator.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.TrailerWeightNotExceeded, null));
 
 	public async Task CreateBatteryLowAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.BatteryLow, null));
+		=> await _mediator.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.BatteryLow, null));
 
 	public async Task CreateBatteryGoodAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.BatteryGood, null));
+		=> await _mediator.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.BatteryGood, null));
 
 	public async Task CreateGpsLowAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.GpsLow, null));
+		=> await _mediator.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.GpsLow, null));
 
 	public async Task CreateGpsGoodAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.GpsGood, null));
+		=> await _mediator.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.GpsGood, null));
 
 	public async Task CreateInternetLowAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.InternetLow, null));
+		=> await _mediator.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.InternetLow, null));
 
 	public async Task CreateInternetGoodAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.InternetGood, null));
+		=> await _mediator.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.InternetGood, null));
 
 	public async Task CreateFakeGpsDetectedAsync ()
-		=> await mx.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.FakeGpsDetected, null));
+		=> await _mediator.Send (new AddRideHistoryCommand (GetCurrentTimeForHistoryRecords (), HistoryItemType.FakeGpsDetected, null));
 
 
 	/// <summary>
@@ -109,7 +109,7 @@ public class RideHistoryEventsService : IRideHistoryEventsService
 	/// and cannot be told apart afterwards.
 	/// </summary>
 	string GetBoolValueAsString (bool? value)
-		=> value != null && (bool)value ? ConstTrue : ConstFalse;
+		=> value == true ? ConstTrue : ConstFalse;
 
 
 
@@ -120,16 +120,16 @@ public class RideHistoryEventsService : IRideHistoryEventsService
 	/// </summary>
 	async Task CreateTolledRideHistory (long timestamp, HistoryItemType historyItemType)
 	{
-		var rideConfiguration = my.GetRideConfiguration ();
+		var rideConfiguration = _rideConfigurationService.GetRideConfiguration ();
 		if (rideConfiguration == null)
 			return;
 
 		var rideData = CreateTolledRideData (rideConfiguration);
 
-		await mx.Send (new AddRideHistoryCommand (
+		await _mediator.Send (new AddRideHistoryCommand (
 			timestamp: timestamp,
 			historyItemType: historyItemType,
-			additionalData: mz.Serialize (rideData)));
+			additionalData: _serializationProvider.Serialize (rideData)));
 	}
 
 	/// <summary>
@@ -142,15 +142,15 @@ public class RideHistoryEventsService : IRideHistoryEventsService
 			RideType = ConstSent,
 		};
 
-		await mx.Send (new AddRideHistoryCommand (
+		await _mediator.Send (new AddRideHistoryCommand (
 			timestamp: timestamp,
 			historyItemType: historyItemType,
-			additionalData: mz.Serialize (rideData)));
+			additionalData: _serializationProvider.Serialize (rideData)));
 	}
 
 	async Task CreateSentSpecificRideHistory (long timestamp, string sentNumber, HistoryItemType historyItemType)
 	{
-		var rideConfiguration = my.GetRideConfiguration ();
+		var rideConfiguration = _rideConfigurationService.GetRideConfiguration ();
 		// An unknown configuration or a null or empty shipment number writes no entry at all; the
 		// caller is not told that nothing was recorded.
 		if (rideConfiguration == null || string.IsNullOrEmpty (sentNumber))
@@ -170,10 +170,10 @@ public class RideHistoryEventsService : IRideHistoryEventsService
 
 		var rideData = CreateSpecificSentData (sent);
 
-		await mx.Send (new AddRideHistoryCommand (
+		await _mediator.Send (new AddRideHistoryCommand (
 			timestamp: timestamp,
 			historyItemType: historyItemType,
-			additionalData: mz.Serialize (rideData)));
+			additionalData: _serializationProvider.Serialize (rideData)));
 	}
 
 
