@@ -12,12 +12,12 @@ namespace Components.MAUI.Behaviors;
 /// </summary>
 public class ButtonTextAlignmentBehavior : PlatformBehavior<Button, MaterialButton>
 {
-    public static readonly BindableProperty TextPropertyProperty = BindableProperty.CreateAttached("TextAlignment", typeof(TextAlignment), typeof(ButtonTextAlignmentBehavior), TextAlignment.Center, BindingMode.OneWay, null, OnTextAlignmentChanged);
+    public static readonly BindableProperty TextAlignmentProperty = BindableProperty.CreateAttached("TextAlignment", typeof(TextAlignment), typeof(ButtonTextAlignmentBehavior), TextAlignment.Center, BindingMode.OneWay, null, OnTextAlignmentChanged);
 
     public TextAlignment TextAlignment
     {
-        get => (TextAlignment)GetValue(TextPropertyProperty);
-        set => SetValue(TextPropertyProperty, value);
+        get => (TextAlignment)GetValue(TextAlignmentProperty);
+        set => SetValue(TextAlignmentProperty, value);
     }
 
     public Button? Button { get; set; }

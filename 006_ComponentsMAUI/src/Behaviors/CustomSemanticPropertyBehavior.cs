@@ -22,19 +22,19 @@ public class CustomSemanticPropertyBehavior : PlatformBehavior<Microsoft.Maui.Co
     /// <summary>
     /// 视图的描述信息
     /// </summary>
-    public static readonly BindableProperty DescriptionPropertyProperty = BindableProperty.CreateAttached(
+    public static readonly BindableProperty DescriptionProperty = BindableProperty.CreateAttached(
         propertyName: "Description",                                 // 属性名
         returnType: typeof(string),                                  // 属性类型
         declaringType: typeof(CustomSemanticPropertyBehavior),       // 属性拥有者的类型
         defaultValue: default(string),                               // 属性的默认值
         defaultBindingMode: BindingMode.OneWay,                      // 默认绑定模式
         validateValue: null,                                         // 属性值的验证器
-        propertyChanged: OnTextAlignmentChanged                      //属性值变化时触发的方法
+        propertyChanged: OnDescriptionChanged                        //属性值变化时触发的方法
     );
     public string Description
     {
-        get => (string)GetValue(DescriptionPropertyProperty);
-        set => SetValue(DescriptionPropertyProperty, value);
+        get => (string)GetValue(DescriptionProperty);
+        set => SetValue(DescriptionProperty, value);
     }
     public IView View { get; set; }
     /// <summary>
@@ -43,15 +43,15 @@ public class CustomSemanticPropertyBehavior : PlatformBehavior<Microsoft.Maui.Co
     /// <param name="bindable">绑定的对象(行为)</param>
     /// <param name="oldValue">属性的原值</param>
     /// <param name="newValue">属性的新值</param>
-    private static void OnTextAlignmentChanged(BindableObject bindable, object oldValue, object newValue)
+    private static void OnDescriptionChanged(BindableObject bindable, object oldValue, object newValue)
     {
         // A null new value returns early, so setting Description back to null leaves the last
         // delegate on the view.
-        if (bindable is not CustomSemanticPropertyBehavior CSPB || newValue is not string Description)
+        if (bindable is not CustomSemanticPropertyBehavior behavior || newValue is not string description)
         {
             return;
         }
-        CSPB.SetDescription(Description);
+        behavior.SetDescription(description);
     }
     /// <summary>
     /// View must be set before SetDescription, which reaches the native view through View's
@@ -75,7 +75,7 @@ public class CustomSemanticPropertyBehavior : PlatformBehavior<Microsoft.Maui.Co
     private void SetDescription(string description)
     {
         // With no handler, or a platform view that is not an Android View, nothing is set.
-        if ((View?.Handler?.PlatformView as AView) is not { } AV)
+        if ((View?.Handler?.PlatformView as AView) is not { } platformView)
         {
             return;
         }
@@ -83,7 +83,7 @@ public class CustomSemanticPropertyBehavior : PlatformBehavior<Microsoft.Maui.Co
         {
             // 创建自定义 AccessibilityDelegate
             _accessibilityDelegate = new Others.CustomAccessibilityDelegate("android.view.View", true, description);
-            AV.SetAccessibilityDelegate(_accessibilityDelegate);
+            platformView.SetAccessibilityDelegate(_accessibilityDelegate);
         }
         catch (Exception)
         {

@@ -18,7 +18,7 @@ public class NoLeadingSpaceBehavior : PlatformBehavior<Microsoft.Maui.Controls.E
     /// <summary>
     /// 禁止开头空格的输入过滤器
     /// </summary>
-    private NoLeadingSpaceInputFilter _decimalInputFilter;
+    private NoLeadingSpaceInputFilter _noLeadingSpaceInputFilter;
     /// <summary>
     /// SetFilters replaces the whole filter array, so attaching this and
     /// CultureInfoSeparatorBehavior to one Entry keeps only the filter of whichever attached last.
@@ -33,16 +33,16 @@ public class NoLeadingSpaceBehavior : PlatformBehavior<Microsoft.Maui.Controls.E
             return;
         }
         // 初始化过滤器
-        _decimalInputFilter = new NoLeadingSpaceInputFilter();
+        _noLeadingSpaceInputFilter = new NoLeadingSpaceInputFilter();
         // 添加禁止开头空格的输入过滤器
-        platformView.SetFilters([_decimalInputFilter]);
+        platformView.SetFilters([_noLeadingSpaceInputFilter]);
     }
     protected override void OnDetachedFrom(Microsoft.Maui.Controls.Entry bindable, [NotNull] EditText platformView)
     {
         // 调用基类方法
         base.OnDetachedFrom(bindable, platformView);
         // 释放过滤器
-        _decimalInputFilter?.Dispose();
+        _noLeadingSpaceInputFilter?.Dispose();
         // This clears all filters on the EditText, including any added by other behaviors.
         platformView.SetFilters([]);
     }
@@ -61,7 +61,7 @@ public class NoLeadingSpaceBehavior : PlatformBehavior<Microsoft.Maui.Controls.E
         if (disposing)
         {
             // 释放托管资源
-            _decimalInputFilter?.Dispose();
+            _noLeadingSpaceInputFilter?.Dispose();
         }
         _disposed = true;
     }
