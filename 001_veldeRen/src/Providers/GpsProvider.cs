@@ -46,10 +46,10 @@ public class GpsProvider : IGpsProvider
 
         var request = new GeolocationRequest(GeolocationAccuracy.Best, TimeSpan.FromSeconds(5));
 
-        GeoLocation veldeRenLocation;
+        GeoLocation geoLocation;
         try
         {
-            veldeRenLocation = await Geolocation.Default.GetLocationAsync(request);
+            geoLocation = await Geolocation.Default.GetLocationAsync(request);
         }
         catch (FeatureNotSupportedException ex)
         {
@@ -62,34 +62,34 @@ public class GpsProvider : IGpsProvider
             return null;
         }
 
-        if (veldeRenLocation == null)
+        if (geoLocation == null)
         {
             await _loggingService.LogInformationAsync(
                 "Despite location permissions, device didn't share location.");
             return null;
         }
 
-        VeldeRenLocation veldeRenDeviceLocation = _locationHelper
+        VeldeRenLocation veldeRenLocation = _locationHelper
             .CreateLocation(
-                veldeRenLocation.Timestamp,
-                veldeRenLocation.Latitude,
-                veldeRenLocation.Longitude,
-                veldeRenLocation.IsFromMockProvider,
-                veldeRenLocation.Speed,
-                veldeRenLocation.Altitude,
-                veldeRenLocation.Accuracy,
+                geoLocation.Timestamp,
+                geoLocation.Latitude,
+                geoLocation.Longitude,
+                geoLocation.IsFromMockProvider,
+                geoLocation.Speed,
+                geoLocation.Altitude,
+                geoLocation.Accuracy,
                 null
             );
 
         // Mocked locations are still returned to the caller but never stored as the last known
         // location.
-        if (IsMockedLocation(veldeRenLocation))
+        if (IsMockedLocation(geoLocation))
         {
-            return veldeRenDeviceLocation;
+            return veldeRenLocation;
         }
 
-        _lastLocationProvider.SetLastKnownLocation(veldeRenDeviceLocation);
-        return veldeRenDeviceLocation;
+        _lastLocationProvider.SetLastKnownLocation(veldeRenLocation);
+        return veldeRenLocation;
     }
 
     /// <summary>

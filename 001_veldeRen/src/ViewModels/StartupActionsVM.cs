@@ -194,8 +194,8 @@ namespace veldeRen.ViewModels
             // Reads IsFirstRun again after HandleFirstRun, because a completed migration has just
             // cleared it.
             _pageToBeNavigatedTo = _settings.Value!.IsFirstRun
-                ? HandleFirstRunProcessAsync()
-                : HandleNextRunProcessAsync()
+                ? GetFirstRunStartPage()
+                : GetNextRunStartPage()
             ;
 
             // When new terms or a new version exist, startup stops here. Connections, remote
@@ -266,7 +266,7 @@ namespace veldeRen.ViewModels
         /// was saved. Otherwise the device language is used when supported, and the user is asked
         /// to choose when it is not.
         /// </summary>
-        string HandleFirstRunProcessAsync()
+        string GetFirstRunStartPage()
         {
             if (!string.IsNullOrWhiteSpace(_settings.Value.SelectedLanguage)
                 && _settings.Value.DeviceLanguageCode == CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
@@ -301,7 +301,7 @@ namespace veldeRen.ViewModels
         /// when the device language changes, the app follows it, or asks the user when it is
         /// unsupported or nothing is selected.
         /// </summary>
-        string HandleNextRunProcessAsync()
+        string GetNextRunStartPage()
         {
             if (_settings.Value.SelectedLanguageWeakSave && _settings.Value.DeviceLanguageCode != CultureInfo.CurrentUICulture.TwoLetterISOLanguageName)
             {

@@ -140,26 +140,26 @@ namespace veldeRen.Infrastructure.Services
         /// An unknown ServiceType throws, and since this runs inside the query that builds Events,
         /// the whole call fails before anything is sent or deleted.
         /// </summary>
-        private EventStreamBase DeserializePayload(RideDataDto location)
+        private EventStreamBase DeserializePayload(RideDataDto rideData)
         {
-            EventStreamBase payload = location.ServiceType switch
+            EventStreamBase payload = rideData.ServiceType switch
             {
-                ServiceType.Default => location.WithLocation
-                    ? _serializationProvider.Deserialize<Domain.Models.Events.LocationCollect.Types.Location>(location.Payload)
-                    : _serializationProvider.Deserialize<LocationWithoutLocation>(location.Payload),
-                ServiceType.ActivateVehicle => _serializationProvider.Deserialize<ActivateVehicle>(location.Payload),
-                ServiceType.StartSent => _serializationProvider.Deserialize<StartSent>(location.Payload),
-                ServiceType.StopSent => _serializationProvider.Deserialize<StopSent>(location.Payload),
-                ServiceType.CancelSent => _serializationProvider.Deserialize<CancelSent>(location.Payload),
-                ServiceType.ChangeDevice => _serializationProvider.Deserialize<ChangeTrackingDevice>(location.Payload),
-                ServiceType.ApplicationResume => _serializationProvider.Deserialize<ApplicationResume>(location.Payload),
-                ServiceType.GpsLow => _serializationProvider.Deserialize<GpsLow>(location.Payload),
-                ServiceType.FakeGpsDetected => _serializationProvider.Deserialize<FakeGpsDetected>(location.Payload),
-                ServiceType.WeightCategoryIncreaseOn => _serializationProvider.Deserialize<WeightCategoryIncreaseOn>(location.Payload),
-                ServiceType.WeightCategoryIncreaseOff => _serializationProvider.Deserialize<WeightCategoryIncreaseOff>(location.Payload),
+                ServiceType.Default => rideData.WithLocation
+                    ? _serializationProvider.Deserialize<Domain.Models.Events.LocationCollect.Types.Location>(rideData.Payload)
+                    : _serializationProvider.Deserialize<LocationWithoutLocation>(rideData.Payload),
+                ServiceType.ActivateVehicle => _serializationProvider.Deserialize<ActivateVehicle>(rideData.Payload),
+                ServiceType.StartSent => _serializationProvider.Deserialize<StartSent>(rideData.Payload),
+                ServiceType.StopSent => _serializationProvider.Deserialize<StopSent>(rideData.Payload),
+                ServiceType.CancelSent => _serializationProvider.Deserialize<CancelSent>(rideData.Payload),
+                ServiceType.ChangeDevice => _serializationProvider.Deserialize<ChangeTrackingDevice>(rideData.Payload),
+                ServiceType.ApplicationResume => _serializationProvider.Deserialize<ApplicationResume>(rideData.Payload),
+                ServiceType.GpsLow => _serializationProvider.Deserialize<GpsLow>(rideData.Payload),
+                ServiceType.FakeGpsDetected => _serializationProvider.Deserialize<FakeGpsDetected>(rideData.Payload),
+                ServiceType.WeightCategoryIncreaseOn => _serializationProvider.Deserialize<WeightCategoryIncreaseOn>(rideData.Payload),
+                ServiceType.WeightCategoryIncreaseOff => _serializationProvider.Deserialize<WeightCategoryIncreaseOff>(rideData.Payload),
                 _ => throw new ArgumentException("Invalid ServiceType.")
             };
-            payload.Type = location.ServiceType;
+            payload.Type = rideData.ServiceType;
             return payload;
         }
 

@@ -1121,8 +1121,8 @@ public class OldAppVersionDataMigrationService : IOldAppVersionDataMigrationServ
         {
             if (ios)
             {
-                var cameWas = _settings.SkipDriverWarning;
-                _settings.SkipDriverWarning = !cameWas;
+                var skipDriverWarning = _settings.SkipDriverWarning;
+                _settings.SkipDriverWarning = !skipDriverWarning;
                 _settings.SelectedLanguageWeakSave = false;
                 _settings.RecentVehicle = null;
                 if (string.IsNullOrEmpty(_settings.SelectedLanguage))

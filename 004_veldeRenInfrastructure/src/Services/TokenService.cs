@@ -27,7 +27,7 @@ public class TokenService : ITokenService
             return CreateAndroidToken(claims, privateRsaKey);
         }
 
-        RSAParameters provider;
+        RSAParameters rsaParameters;
         using (var reader = new StringReader(privateRsaKey))
         {
             var pemReader = new PemReader(reader);
@@ -42,12 +42,12 @@ public class TokenService : ITokenService
 
             var privateKeyParams = keyPair.Private as RsaPrivateCrtKeyParameters;
 
-            provider = DotNetUtilities.ToRSAParameters(privateKeyParams);
+            rsaParameters = DotNetUtilities.ToRSAParameters(privateKeyParams);
         }
 
         // The 2048 size is replaced by the imported key's parameters.
         using var cryptoProvider = new RSACryptoServiceProvider(2048);
-        cryptoProvider.ImportParameters(provider);
+        cryptoProvider.ImportParameters(rsaParameters);
 
         // Claims become payload entries keyed by type; a repeated claim type throws from
         // ToDictionary.
@@ -58,7 +58,7 @@ public class TokenService : ITokenService
 
     private static string CreateAndroidToken(IEnumerable<Claim> claims, string privateRsaKey)
     {
-        RSAParameters provider;
+        RSAParameters rsaParameters;
         using (var reader = new StringReader(privateRsaKey))
         {
             var pemReader = new PemReader(reader);
@@ -66,16 +66,14 @@ public class TokenService : ITokenService
             // The direct cast throws if the PEM holds anything other than an RSA private CRT key.
             var keyPair = (RsaPrivateCrtKeyParameters)pemReader.ReadObject();
 
-            provider = DotNetUtilities.ToRSAParameters(keyPair);
+            rsaParameters = DotNetUtilities.ToRSAParameters(keyPair);
         }
         
         var payload = claims.ToDictionary(claim => claim.Type, claim => (object)claim.Value);
         using var cryptoProvider = new RSACryptoServiceProvider(2048);
-        cryptoProvider.ImportParameters(provider);
+        cryptoProvider.ImportParameters(rsaParameters);
 
         
-        var token = JWT.Encode(payload, cryptoProvider, JwsAlgorithm.RS256);
-        
-        return token;
+        return JWT.Encode(payload, cryptoProvider, JwsAlgorithm.RS256);
     }
 }

@@ -1,5 +1,5 @@
-using G = Microsoft.Maui.TextAlignment;
-using P = Android.Views.TextAlignment;
+using MauiTextAlignment = Microsoft.Maui.TextAlignment;
+using AndroidTextAlignment = Android.Views.TextAlignment;
 
 namespace Components.MAUI.Extensions;
 
@@ -8,11 +8,11 @@ public static class TextAlignmentExtensions
     /// <summary>
     /// Only Start, Center and End are mapped; any other value throws.
     /// </summary>
-    public static P ToPlatform(this G textAlignment) => textAlignment switch
+    public static AndroidTextAlignment ToPlatform(this MauiTextAlignment textAlignment) => textAlignment switch
     {
-        G.End => P.TextEnd,
-        G.Start => P.TextStart,
-        G.Center => P.Center,
+        MauiTextAlignment.End => AndroidTextAlignment.TextEnd,
+        MauiTextAlignment.Start => AndroidTextAlignment.TextStart,
+        MauiTextAlignment.Center => AndroidTextAlignment.Center,
         _ => throw new NotImplementedException()
     };
 }

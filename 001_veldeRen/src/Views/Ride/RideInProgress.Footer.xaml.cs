@@ -11,46 +11,46 @@ public partial class RideInProgress : veldeRen.Classes.Base.VeldeRenPanelPage
 	/// </summary>
 		private View CreateFooter()
 		{
-			var verticalstacklayout = new VerticalStackLayout();
-			verticalstacklayout.Margin = (Thickness)FindResource("LargerTopMargin");
+			var footer = new VerticalStackLayout();
+			footer.Margin = (Thickness)FindResource("LargerTopMargin");
 
 			var systemInfo = new global::veldeRen.Components.SystemInfoComponent();
 			systemInfo.SetBinding(global::veldeRen.Components.SystemInfoComponent.RideMonitorServiceProperty, "RideService.RideMonitorService");
 			systemInfo.SetBinding(global::veldeRen.Components.SystemInfoComponent.ShowSystemInfoCommandProperty, "ShowSystemInfoCommand");
-			verticalstacklayout.Children.Add(systemInfo);
+			footer.Children.Add(systemInfo);
 
-			var label = new Label();
-			label.Style = (Style)FindResource("DefaultTextColorLabel");
-			label.Margin = (Thickness)FindResource("LargerTopMargin");
-			label.FontFamily = (string)FindResource("BoldFont");
-			label.FontSize = (double)FindResource("SmallFontSize");
+			var headingLabel = new Label();
+			headingLabel.Style = (Style)FindResource("DefaultTextColorLabel");
+			headingLabel.Margin = (Thickness)FindResource("LargerTopMargin");
+			headingLabel.FontFamily = (string)FindResource("BoldFont");
+			headingLabel.FontSize = (double)FindResource("SmallFontSize");
 			var translateExtension = new global::Components.MAUI.Extensions.TranslateExtension();
 			translateExtension.Key = "RideInProgress";
 			// The translated text comes in as a binding from the markup extension rather than a
 			// fixed string, so the heading can change when the translation source does.
-			label.SetBinding(Label.TextProperty, ((IMarkupExtension<BindingBase>)translateExtension).ProvideValue(new global::Microsoft.Maui.Controls.Xaml.Internals.XamlServiceProvider()));
-			label.HorizontalOptions = LayoutOptions.Center;
-			verticalstacklayout.Children.Add(label);
+			headingLabel.SetBinding(Label.TextProperty, ((IMarkupExtension<BindingBase>)translateExtension).ProvideValue(new global::Microsoft.Maui.Controls.Xaml.Internals.XamlServiceProvider()));
+			headingLabel.HorizontalOptions = LayoutOptions.Center;
+			footer.Children.Add(headingLabel);
 
-			var label_1 = new Label();
-			label_1.Style = (Style)FindResource("DefaultTextColorLabel");
-			label_1.Margin = (Thickness)FindResource("LargerBottomMargin");
+			var rideTimerLabel = new Label();
+			rideTimerLabel.Style = (Style)FindResource("DefaultTextColorLabel");
+			rideTimerLabel.Margin = (Thickness)FindResource("LargerBottomMargin");
 			// The path runs through RideService to RideTimer, so the elapsed time stays blank
 			// until both are set on the binding context.
-			label_1.SetBinding(Label.TextProperty, "RideService.RideTimer.TimeString");
-			label_1.HorizontalOptions = LayoutOptions.Center;
-			label_1.FontFamily = (string)FindResource("BoldFont");
-			label_1.FontSize = (double)FindResource("BiggerFontSize");
-			verticalstacklayout.Children.Add(label_1);
+			rideTimerLabel.SetBinding(Label.TextProperty, "RideService.RideTimer.TimeString");
+			rideTimerLabel.HorizontalOptions = LayoutOptions.Center;
+			rideTimerLabel.FontFamily = (string)FindResource("BoldFont");
+			rideTimerLabel.FontSize = (double)FindResource("BiggerFontSize");
+			footer.Children.Add(rideTimerLabel);
 
-			var button = new Button();
-			button.Style = (Style)FindResource("FinishRideButtonStyle");
+			var finishButton = new Button();
+			finishButton.Style = (Style)FindResource("FinishRideButtonStyle");
 			// Padding of 10 applies to top and bottom only; the left and right are left at 0.
-			button.Padding = new Thickness(0d, 10d);
-			button.Margin = new Thickness(0d, 0d, 0d, 18d);
-			verticalstacklayout.Children.Add(button);
+			finishButton.Padding = new Thickness(0d, 10d);
+			finishButton.Margin = new Thickness(0d, 0d, 0d, 18d);
+			footer.Children.Add(finishButton);
 
-			return verticalstacklayout;
+			return footer;
 		}
 
 		/// <summary>
