@@ -2,6 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
+using veldeRen.Application.Constants;
 using veldeRen.Application.Contracts;
 using veldeRen.Application.Extensions;
 
@@ -36,8 +37,8 @@ public class UniqueDeviceIdProvider : IUniqueDeviceIdProvider
 		return AddAndroidPrefix(CheckSum(new PseudoUniqueDeviceIdProvider().GenerateUniqueDeviceId()));
 	}
 
-	private string AddIosPrefix(string uniqueDeviceId) => string.Concat(ConstIosPrefix, uniqueDeviceId).TrimTo(50);
-	private string AddAndroidPrefix(string uniqueDeviceId) => string.Concat(ConstAndroidPrefix, uniqueDeviceId).TrimTo(50);
+	private string AddIosPrefix(string uniqueDeviceId) => string.Concat(ConstIosPrefix, uniqueDeviceId).TrimTo(ConfigurationConstants.BackendDeviceIdMaxLength);
+	private string AddAndroidPrefix(string uniqueDeviceId) => string.Concat(ConstAndroidPrefix, uniqueDeviceId).TrimTo(ConfigurationConstants.BackendDeviceIdMaxLength);
 
 	/// <summary>
 	/// Lowercases, hashes with SHA-256, then hashes that 64-char hex text with SHA-1, giving 40

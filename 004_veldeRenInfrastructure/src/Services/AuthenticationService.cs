@@ -1,5 +1,6 @@
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
+using veldeRen.Application.Constants;
 using veldeRen.Application.Contracts;
 using veldeRen.Application.Contracts.Infrastructure;
 using veldeRen.Domain.Enums;
@@ -136,13 +137,13 @@ public class AuthenticationService(
             // The third consecutive failure locks and resets the counter to 0, so after the lock
             // expires the user again gets three tries. Example: failures at 1 and 2 return
             // Unauthenticated, failure 3 returns Locked.
-            if (authenticationResult.ErrorsCounter is 3)
+            if (authenticationResult.ErrorsCounter is ConfigurationConstants.AuthenticationMaxAttempts)
             {
                 authenticationResult.AuthenticationStatus = AuthenticationStatus.Locked;
                 authenticationResult.ErrorsCounter = 0;
                 // Lock time uses the device clock directly, while expiry is checked against the
                 // date-time service.
-                authenticationResult.LockDateTime = DateTime.Now.AddMinutes(3);
+                authenticationResult.LockDateTime = DateTime.Now.AddMinutes(ConfigurationConstants.AuthenticationLockMinutes);
             }
             else
                 authenticationResult.AuthenticationStatus = AuthenticationStatus.NotAuthenticated;

@@ -1,3 +1,4 @@
+using veldeRen.Application.Constants;
 using veldeRen.Application.Contracts;
 using veldeRen.Application.Contracts.Infrastructure;
 using veldeRen.Application.Extensions;
@@ -31,10 +32,10 @@ public class DeviceIdService : IDeviceIdService
         var deviceIdFromSettings = _settings.DeviceId;
         if (!string.IsNullOrEmpty(deviceIdFromSettings))
         {
-            return deviceIdFromSettings.TrimTo(50);
+            return deviceIdFromSettings.TrimTo(ConfigurationConstants.BackendDeviceIdMaxLength);
         }
 
-        var deviceId = _uniqueDeviceIdProvider.GetUniqueDeviceId().TrimTo(50);
+        var deviceId = _uniqueDeviceIdProvider.GetUniqueDeviceId().TrimTo(ConfigurationConstants.BackendDeviceIdMaxLength);
 
         // A device id that matches the listed value gets its last 10 characters reordered so it
         // differs from other devices reporting the same value.

@@ -11,6 +11,7 @@ using veldeRen.Application.Contracts.Infrastructure;
 using veldeRen.Application.Contracts.Providers;
 using veldeRen.Application.Contracts.Wrappers;
 using veldeRen.Classes.Base;
+using veldeRen.Constants;
 using veldeRen.Customs;
 using veldeRen.Navigation.Interfaces;
 using veldeRen.Popups.Interfaces;
@@ -275,7 +276,7 @@ public class InProgressVM : VeldeRenBindableBase
     {
         // Warns only on first arrival, and only when the device is not charging and below 50
         // percent; for example 49 percent on battery warns, 49 percent while charging does not.
-        if (!_initialized && !_batteryProvider.IsBatteryCharging() && _batteryProvider.GetBatteryPercentage() < 50)
+        if (!_initialized && !_batteryProvider.IsBatteryCharging() && _batteryProvider.GetBatteryPercentage() < CommonConstants.BatteryThreshold)
         {
             await _popupNavigation.PushAsync(_parameterizableGenericRideIssuePopupCreator.Create(NavigationParametersHelper.BuildParameters(NavigationParametersHelper.ValueIs("Icon", "low_battery_light"), NavigationParametersHelper.ValueIs("DarkThemeIcon", "low_battery_dark"), NavigationParametersHelper.ValueIs("Title", global::Components.MAUI.Localization.LocalizationResourceManager.Instance["LowBattery"].ToString()), NavigationParametersHelper.ValueIs("Description", global::Components.MAUI.Localization.LocalizationResourceManager.Instance["BatteryLevelIsLow"].ToString()))));
         }
