@@ -24,7 +24,7 @@ namespace Components.MAUI
         {
             // Evitar codificar nomes i usar interfícies o base classes, pes cada app tindra la sevas propies. 
             _skipOnDestroy ??= (BindingContext as ISkipOnDestroyViewModel)?.SkipOnDestroy ?? false;
-            if ((_skipOnDestroy ?? false) == true)
+            if (_skipOnDestroy == true)
             {
                 // The skip applies once. The next OnDestroy cleans even if the view model still
                 // asks to skip.

@@ -14,22 +14,20 @@ public class JsonHelper : IJsonHelper
     /// </summary>
     public string Serialize(object toSerialize)
     {
-        var serialized = JsonSerializer.Serialize(toSerialize, new JsonSerializerOptions()
+        return JsonSerializer.Serialize(toSerialize, new JsonSerializerOptions()
         {
             WriteIndented = true,
             ReferenceHandler = ReferenceHandler.Preserve,
         });
-        return serialized;
     }
 
     public T Deserialize<T>(string json)
     {
         // Uses the same reference handling as Serialize, so the reference markers it writes are
         // resolved here.
-        var deserialized = JsonSerializer.Deserialize<T>(json, new JsonSerializerOptions()
+        return JsonSerializer.Deserialize<T>(json, new JsonSerializerOptions()
         {
             ReferenceHandler = ReferenceHandler.Preserve,
         });
-        return deserialized;
     }
 }

@@ -52,10 +52,8 @@ public class ManifestResourceProvider : IManifestResourceProvider
     {
         // resourcePath is a regular expression, not an exact name; the first matching resource in
         // manifest order wins, and each match times out after 3 seconds.
-        var realResponsePath = GetResourceList().FirstOrDefault(e => Regex.IsMatch(e, resourcePath, RegexOptions.None,
+        return GetResourceList().FirstOrDefault(e => Regex.IsMatch(e, resourcePath, RegexOptions.None,
             System.TimeSpan.FromSeconds(3)));
-
-        return realResponsePath;
     }
 
     private IEnumerable<string> GetResourceList()

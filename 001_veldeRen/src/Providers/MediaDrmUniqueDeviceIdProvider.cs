@@ -16,9 +16,7 @@ public class MediaDrmUniqueDeviceIdProvider
             using var wideVineUuid = new UUID(-1301668207276963122L, -6645017420763422227L);
             wvDrm = new MediaDrm(wideVineUuid);
             // The id is an uppercase hex string of the device's DRM unique id bytes.
-            string wideVineId = Convert.ToHexString(wvDrm.GetPropertyByteArray("deviceUniqueId"));
-
-            return wideVineId;
+            return Convert.ToHexString(wvDrm.GetPropertyByteArray("deviceUniqueId"));
         }
         catch (Exception e)
         {

@@ -29,8 +29,7 @@ public class VersioningProvider : IVersioningProvider
 	/// </summary>
 	public string GetCurrentSystemVersionString()
 	{
-		var platformSplit = $"SPOE_JALSANOR/{_applicationVersionProvider.Version} ({GetOperatingSystemName()} {DeviceInfo.VersionString})";
-		return platformSplit;
+		return $"SPOE_JALSANOR/{_applicationVersionProvider.Version} ({GetOperatingSystemName()} {DeviceInfo.VersionString})";
 	}
 
 	/// <summary>

@@ -202,9 +202,7 @@ public class RemoteConfigurationService : IRemoteConfigurationService
 
         // Walks nested keys in order, for example ["a","b"] reads config["a"]["b"]; a missing
         // level yields null for the rest of the path.
-        JToken? jToken = path.Aggregate<string, JToken?>(refreshedConfig,
+        return path.Aggregate<string, JToken?>(refreshedConfig,
             (current1, key) => current1?[key]);
-
-        return jToken;
     }
 }

@@ -8,8 +8,7 @@ namespace veldeRen.Application.Helpers
         {
             var uri = new Uri(url);
 
-            var baseUrl = $"{uri.Scheme}://{uri.Host}{(uri.IsDefaultPort ? "" : ":" + uri.Port)}";
-            return baseUrl;
+            return $"{uri.Scheme}://{uri.Host}{(uri.IsDefaultPort ? "" : ":" + uri.Port)}";
         }
 
 
@@ -17,8 +16,7 @@ namespace veldeRen.Application.Helpers
         {
             var uri = new Uri(url);
 
-            var path = uri.AbsolutePath.TrimStart('/');
-            return path;
+            return uri.AbsolutePath.TrimStart('/');
         }
     }
 }

@@ -232,13 +232,11 @@ public class UserContext : ContextBase, IUserContext
         }).ToList();
 
         // BalanceBased accounts are filed as postpaid; other types are left out.
-        BillingAccountsDto billingAccount = new()
+        return new BillingAccountsDto
         {
             Prepaid = new List<BillingAccountDto>(billingAccountDtos.Where(x => x.Type is BillingAccountType.Prepaid)),
             Postpaid = new List<BillingAccountDto>(billingAccountDtos.Where(x => x.Type is BillingAccountType.BalanceBased)),
         };
-
-        return billingAccount;
     }
 
     /// <summary>

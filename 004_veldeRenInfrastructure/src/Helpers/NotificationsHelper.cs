@@ -56,10 +56,8 @@ public partial class NotificationsHelper : INotificationsHelper
         // The language is picked by reflecting on a property named after the first two letters,
         // upper-cased, so "uk-UA" reads UK and "pl" reads PL. A code shorter than two characters
         // throws; an unknown code yields null.
-        var localizedText = localizedContentBase?.GetType()
+        return localizedContentBase?.GetType()
             .GetProperty(languageCode[..2].ToUpperInvariant())?.GetValue(localizedContentBase)?.ToString();
-
-        return localizedText;
     }
 
     public string CreateLocalizedNotification(ResourceManager resourceManager, string headerResource, string messageResource, params object[] messageParameters)

@@ -47,7 +47,7 @@ public class EventStreamLocationMergeService : IEventStreamLocationMergeService
 
         // Missing altitude, speed, accuracy or bearing become 0. Altitude and accuracy are rounded
         // to 2 decimals, for example 123.456 becomes 123.46.
-        var locationResult = new Location
+        return new Location
         {
             TargetSystem = (int) rideTargetSystem,
             DataId = dataId.ToString(CultureInfo.InvariantCulture),
@@ -63,7 +63,5 @@ public class EventStreamLocationMergeService : IEventStreamLocationMergeService
             VehicleId = vehicleId,
             BillingAccountId = billingAccountId
         };
-
-        return locationResult;
     }
 }

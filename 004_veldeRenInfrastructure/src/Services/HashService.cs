@@ -87,10 +87,8 @@ public class HashService : IHashService
         }
 
         // Convert result into a base64-encoded string.
-        var hashValue = Convert.ToBase64String(hashWithSaltBytes);
-
         // Return the result.
-        return hashValue;
+        return Convert.ToBase64String(hashWithSaltBytes);
     }
 
     public bool VerifyHash(string plainText, HashType hashAlgorithm, string hashValue)

@@ -42,10 +42,9 @@ public class LanguageService : ILanguageService
     {
         // Matches when a code contains the two-letter UI language, for example "uk" matches
         // "uk-UA". The first match in list order wins, and null is returned when none match.
-        var found = _availableLanguages.FirstOrDefault(x =>
+        return _availableLanguages.FirstOrDefault(x =>
             x?.Code?.Contains(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName,
                 StringComparison.InvariantCultureIgnoreCase) == true);
-        return found;
     }
 
     public void ReloadLanguage() => SetLanguage(SelectedLanguage);

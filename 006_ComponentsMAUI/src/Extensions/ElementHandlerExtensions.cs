@@ -42,8 +42,6 @@ public static class ElementHandlerExtensions
         IServiceProvider services = handler.GetServiceProvider();
 
         // Throws InvalidOperationException when no service of type T is registered.
-        T service = services.GetRequiredService<T>();
-
-        return service;
+        return services.GetRequiredService<T>();
     }
 }

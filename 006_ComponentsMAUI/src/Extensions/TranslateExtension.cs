@@ -13,8 +13,7 @@ public class TranslateExtension : IMarkupExtension<BindingBase>
     {
         // Key "Loading" gives path "[Loading]", a one-way binding to the shared resource manager's
         // indexer.
-        var binding = new Binding { Mode = BindingMode.OneWay, Path = "[" + Key + "]", Source = Localization.LocalizationResourceManager.Instance };
-        return binding;
+        return new Binding { Mode = BindingMode.OneWay, Path = "[" + Key + "]", Source = Localization.LocalizationResourceManager.Instance };
     }
 
     public string Key { get; set; } = string.Empty;

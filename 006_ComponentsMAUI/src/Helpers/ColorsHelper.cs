@@ -12,10 +12,8 @@ public static class ColorsHelper
         Behavior behavior = img.Behaviors
             .FirstOrDefault(x => x is IconTintColorBehavior);
         // Images without an IconTintColorBehavior report the default gray rather than null.
-        Color tintColor = behavior == null
+        return behavior == null
             ? ColorsConstants.GrayColor
             : (behavior as IconTintColorBehavior).TintColor;
-
-        return tintColor;
     }
 }

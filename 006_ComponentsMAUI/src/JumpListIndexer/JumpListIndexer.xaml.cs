@@ -192,9 +192,7 @@ public partial class JumpListIndexer
             // Every child of the strip must be an IndexView, otherwise the cast throws and no
             // letter is selected.
             List<IndexView> indexViews = IndexesContainer.Children.Cast<IndexView>().ToList();
-			IndexView selectedIndexView = currentChar.GetIndexViewByIndex(indexViews);
-
-			return selectedIndexView;
+			return currentChar.GetIndexViewByIndex(indexViews);
         }
         catch (Exception)
         {

@@ -19,12 +19,11 @@ public class GenericPopupCreator(IETollPopupNavigationService popupNavigation) :
     {
         // A new popup and view model pair is built on each call, so no state carries over between
         // dialogs.
-        var popup = new GenericPopup
+        return new GenericPopup
         {
             BindingContext = new GenericPopupVM(popupNavigation, acceptAction, acceptText, cancelText,
                 title, description, icon, additionalActionText, additionalAction, cancelAction,
                 darkThemeIcon, descriptionNumericListItems)
         };
-        return popup;
     }
 }

@@ -171,11 +171,11 @@ namespace veldeRen.ViewModels.Common
         {
             PreviousButtonVisible = _currentIndex != 0;
             // With three items, index 2 hides Skip and shows Continue; indexes 0 and 1 show Next.
-            SkipButtonVisible = _currentIndex != AppInfoItems.Count - 1 ? true : false;
+            SkipButtonVisible = _currentIndex != AppInfoItems.Count - 1;
             ContinueButtonText = SkipButtonVisible ? Localization.Next : Localization.Continue;
             for (int i = 0; i < AppInfoItems.Count; i++)
             {
-                AppInfoSteps[i].Active = i == _currentIndex ? true : false;
+                AppInfoSteps[i].Active = i == _currentIndex;
             }
         }
     }

@@ -194,13 +194,8 @@ public class ListOfActiveVM : VeldeRenBindableBase
             return false;
         }
 
-        var tmp =
-            selectedSents
-                .Any(x =>
-                    x.SentModel.Vehicle?.LicensePlateNumber != SelectedAvailableSentVehicleLicencePlateNumber
-                    );
-        if (tmp != false) return true;
-        return false;
+        return selectedSents
+            .Any(x => x.SentModel.Vehicle?.LicensePlateNumber != SelectedAvailableSentVehicleLicencePlateNumber);
     }
 
     private void RemoveIncompatibleSelection(List<SelectableSentModel> selectedSents)
