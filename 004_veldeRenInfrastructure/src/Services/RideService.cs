@@ -306,26 +306,23 @@ namespace veldeRen.Infrastructure.Services
                             await _loadingPopupService.HideLoaderAsync();
                             onActivationSucceeded();
                         },
-                        async () =>
-                        {
-                            onActivationFailed();
-
-                            _rideConfiguration.Vehicle = null;
-                            _rideConfigurationService.SetRideConfiguration(_rideConfiguration);
-
-                            await _loadingPopupService.HideLoaderAsync();
-                        },
+                        async () => await RemoveVehicleAsync(),
                         true);
                 }
                 else
                 {
-                    onActivationFailed();
-
-                    _rideConfiguration.Vehicle = null;
-                    _rideConfigurationService.SetRideConfiguration(_rideConfiguration);
-
-                    await _loadingPopupService.HideLoaderAsync();
+                    await RemoveVehicleAsync();
                 }
+            }
+
+            async Task RemoveVehicleAsync()
+            {
+                onActivationFailed();
+
+                _rideConfiguration.Vehicle = null;
+                _rideConfigurationService.SetRideConfiguration(_rideConfiguration);
+
+                await _loadingPopupService.HideLoaderAsync();
             }
         }
 
