@@ -96,21 +96,13 @@ public partial class StatusMessage {
         this.InitializeComponent();
         this.UpdateSvgIcon();
 
-        this.BindingContextChanged += (sender, _) => {
-            // Any status not listed, including the default value, falls back to the plain info
-            // icon.
-            var svgPath = (sender as StatusMessage)?.MessageStatus switch {
-                StatusMessageType.Success => "status_message_success",
-                StatusMessageType.Error => "status_message_error",
-                StatusMessageType.InfoGray => "status_message_info_gray",
-                _ => "status_message_info"
-            };
-
-            // The icon is also chosen again whenever the binding context changes.
-            this.SvgIcon.Source = svgPath;
-        };
+        // The icon is also chosen again whenever the binding context changes.
+        this.BindingContextChanged += (_, _) => this.UpdateSvgIcon();
     }
 
+    /// <summary>
+    /// Any status not listed, including the default value, falls back to the plain info icon.
+    /// </summary>
     private void UpdateSvgIcon() {
         this.SvgIcon.Source = this.MessageStatus switch {
             StatusMessageType.Success => "status_message_success",
