@@ -77,13 +77,14 @@ public class LoadingPopupService : ILoadingPopupService
 
     public async Task HideLoaderAsync()
     {
-        // Checks the stack so a popup closed elsewhere is not removed twice. IsLoaderVisible stays
-        // true if the popup was popped some other way.
+        // Checks the stack so a popup closed elsewhere is not removed twice. IsLoaderVisible is
+        // cleared either way, so a popup popped some other way can be shown again.
         if (_popupNavigation.PopupStack.Contains(_loadingPopup))
         {
             await _popupNavigation.RemovePopupAsync(_loadingPopup);
-            IsLoaderVisible = false;
         }
+
+        IsLoaderVisible = false;
     }
 
     public async Task ShowLastLoaderAsync()

@@ -1,5 +1,8 @@
+using veldeRen.Application.Contracts;
 using veldeRen.Application.Contracts.Contexts;
 using veldeRen.Application.Contracts.Helpers;
+using veldeRen.Application.Models;
+using veldeRen.Navigation.Interfaces;
 using veldeRen.ViewModels;
 using veldeRen.ViewModels.Common;
 using veldeRen.ViewModels.Configuration;
@@ -49,6 +52,15 @@ public class HomeTests
         var choose = host.ViewModel<ChooseVM>();
         Assert.Equal(["WX1234A", "KR5678B"], choose.Vehicles.Select(v => v.LicensePlateNumber));
         choose.SelectedVehicle = choose.Vehicles[1];
+
+        // A loader closed another way (the error page's PopAllAsync, the back button) is shown again on the next call.
+        var loader = host.Resolve<ILoadingPopupService>();
+        var popups = host.Resolve<IETollPopupNavigationService>();
+        await loader.ShowLoaderAsync(new LoadingPopupModel { Message = "Ładowanie" });
+        await popups.PopAllAsync();
+        await loader.HideLoaderAsync();
+        await loader.ShowLoaderAsync(new LoadingPopupModel { Message = "Ładowanie" });
+        Assert.IsType<Popups.Loading.LoadingPopup>(Assert.Single(popups.PopupStack));
 
         using var restarted = new AppHost(host.Backend, host.DataFolder);
         await restarted.StartAsync();
