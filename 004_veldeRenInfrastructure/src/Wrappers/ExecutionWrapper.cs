@@ -72,8 +72,8 @@ namespace veldeRen.Infrastructure.Wrappers
         }
 
         /// <summary>
-        /// Returns Failure carrying the caught exception only for the types handled in
-        /// TryPerformNetworkOperation; any other exception propagates.
+        /// Returns Failure offline, with no exception, or carrying the caught exception for the
+        /// types handled in TryPerformNetworkOperation; any other exception propagates.
         /// </summary>
         public async Task<ExecutionResult> ExecuteWithNetworkRequiredAsync([NotNull] Func<Task> action, bool useLoader = false, Action noNetworkAction = null, bool ignoreNetworkError = false, bool ignoreServerError = false, bool useAlternateNoNetworkCallback = false, bool ignoreCallbacks = false)
         {
@@ -117,11 +117,13 @@ namespace veldeRen.Infrastructure.Wrappers
         private async Task<ExecutionResult> PerformNetworkRequiredAction(Func<Task> action, Action noNetworkAction = null, bool ignoreNetworkError = false, bool ignoreServerError = false, bool useAlternateNoNetworkCallback = false, bool ignoreCallbacks = false)
         {
             Exception exception = null;
+            bool noNetwork = false;
             await _networkAccessService.PerformNetworkOperationAsync(async () =>
             {
                 exception = await TryPerformNetworkOperation(action, ignoreServerError);
             }, noNetworkCallback: () =>
             {
+                noNetwork = true;
                 if (ignoreNetworkError)
                 {
                     return Task.CompletedTask;
@@ -147,7 +149,8 @@ namespace veldeRen.Infrastructure.Wrappers
                 return Task.CompletedTask;
             });
 
-            return exception != null
+            // Offline, the action never ran, so the result is a failure without an exception.
+            return exception != null || noNetwork
                 ? ExecutionResult.Failure(exception)
                 : ExecutionResult.Success();
         }

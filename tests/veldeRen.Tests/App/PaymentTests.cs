@@ -50,5 +50,11 @@ public class PaymentTests
         Assert.Equal(PaymentStatus.Success, result.PaymentStatus);
         var inbox = await app.Get<IMediator>().Send(new GetAllNotificationHistorySortedQuery());
         Assert.Single(inbox, m => m.MessageJson.Contains("Account Konto przedpłacone (9001) was topped up with 100"));
+
+        // Finished offline, Finish never reaches the server: the result is a lost connection, not an error.
+        await app.Host.Backend.StopAsync();
+        await payment.FinishPaymentAsync(FinishPaymentParameters.FromDictionary(data.Data!));
+        var offline = (PaymentResultParameters)((INavigationParameters)app.CallsOf(nameof(IETollNavigationService.NavigateAsync))[1].Arguments[1])["PaymentResultParameters"];
+        Assert.Equal(PaymentStatus.ConnectionLost, offline.PaymentStatus);
     }
 }
