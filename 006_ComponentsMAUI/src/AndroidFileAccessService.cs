@@ -160,13 +160,15 @@ namespace Components.MAUI
 
                                     outputStream.Write(content);
                                     outputStream.Close();
+                                    _onSuccess?.Invoke(this, EventArgs.Empty);
+                                    return;
                                 }
                             }
                         }
                     }
                 }
 
-                _onSuccess?.Invoke(this, EventArgs.Empty);
+                HandleError(new AndroidFileAccessServiceException("File was not written"));
             }
             catch (Exception ex)
             {
