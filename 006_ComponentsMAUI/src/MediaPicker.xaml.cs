@@ -225,7 +225,17 @@ public partial class MediaPicker : ContentView
 
         // The constructor installs the default commands. A value set or bound later replaces them
         // for new items only.
-        SelectMediaCommand = new Command(async () => await SelectMediaAsync());
+        SelectMediaCommand = new Command(async () =>
+        {
+            // A denied permission or a missing camera ends the selection without an item.
+            try
+            {
+                await SelectMediaAsync();
+            }
+            catch (Exception ex) when (ex is PermissionException or FeatureNotSupportedException)
+            {
+            }
+        });
 
         MediaItemTapCommand = new Command<MediaFile>(async (mediaFile) =>
         {
@@ -247,7 +257,7 @@ public partial class MediaPicker : ContentView
 
     /// <summary>
     /// Captures a photo or video, or picks a file, according to MediaPickerType, and then appends
-    /// one MediaFile to MediaFiles.
+    /// one MediaFile to MediaFiles unless the user cancelled.
     /// </summary>
     private async Task SelectMediaAsync()
     {
@@ -293,6 +303,8 @@ public partial class MediaPicker : ContentView
                     await stream.CopyToAsync(memoryStream);
                     var data = memoryStream.ToArray();
                     mediaFile.Image = ImageSource.FromStream(() => new MemoryStream(data));
+                    mediaFile.IsVideo = true;
+                    mediaFile.FullPath = video.FullPath;
                 }
                 break;
 
@@ -315,7 +327,9 @@ public partial class MediaPicker : ContentView
                 throw new ArgumentOutOfRangeException(nameof(MediaPickerType));
         }
 
-        // If no collection is bound, the new item is dropped without notice.
-        MediaFiles?.Add(mediaFile);
+        // A cancelled capture or pick adds nothing. If no collection is bound, the new item is
+        // dropped without notice.
+        if ((photo ?? video ?? file) is not null)
+            MediaFiles?.Add(mediaFile);
     }
 }
