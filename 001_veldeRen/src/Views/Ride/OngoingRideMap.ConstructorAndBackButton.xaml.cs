@@ -28,6 +28,7 @@ public partial class OngoingRideMap
         AddMapControlTemplates();
 
         BindingContext = viewModel;
+        _mapManager = Container.Resolve<IMapManager>();
     }
 
     protected override bool OnBackButtonPressed()
